@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Unity still calls the empty Update every frame while this is enabled.
+/// </summary>
+public class Freeze : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

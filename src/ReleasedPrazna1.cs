@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Same snap-back as Released, with its own fixed spot.
+/// </summary>
+public class ReleasedPrazna1 : MonoBehaviour
+{
+	public Vector3 originalPos;
+
+	void Start()
+	{
+		
+	}
+
+	void Update()
+	{
+		
+	}
+
+	public void ResetPosition()
+	{
+		originalPos = new Vector3(-4.367f, -0.786f, 8f);
+		transform.position = originalPos;
+	}
+
+	public void ReleaseObject()
+	{
+		if(Input.GetMouseButtonUp(0))
+		{
+			this.ResetPosition();
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component does nothing at runtime.
+/// </summary>
+public class SubText : MonoBehaviour {
+
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ZvuciSveZmija : MonoBehaviour {
+
+    public AudioSource[] zvuciSvi;
+
+
+    void Start() {
+        
+    }
+
+    public void PustiZvuk(int zvuk) {
+    }
+	
+}
