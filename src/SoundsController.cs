@@ -149,7 +149,11 @@ public class SoundsController : MonoBehaviour {
 		ALL_PIECES_TURNING,
 		FALLING_INTO_THE_GRASS,
 		FALLING_KEY,
-		DOOR_OPEN_FIZICKO
+		DOOR_OPEN_FIZICKO,
+		MUVE,
+		MUVE_WON,
+		MUVE_LOOP,
+		MIX_1
 	}
 
 	[System.Serializable]
