@@ -92,3 +92,28 @@ public abstract class GameTest : IDisposable
         Assert.True(Host.Exceptions.Count == 0, Host.Exceptions.Count == 0 ? "" : Host.Exceptions[0].ToString());
     }
 }
+
+// A test that runs from the program's start: the main scene as the start builds it.
+public abstract class MainSceneTest : GameTest
+{
+    protected MainSceneTest()
+    {
+        MainScene.StartAndLoad(DataPath);
+    }
+
+    // Starts the program again on the same data folder.
+    protected void Relaunch()
+    {
+        Host.Quit();
+        MainScene.StartAndLoad(DataPath);
+    }
+
+    protected static GameObject Find(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        Assert.True(go != null, "no active object " + name);
+        return go;
+    }
+
+    protected static void Tap(string name) { Host.Tap(Find(name)); }
+}
