@@ -307,14 +307,28 @@ public static partial class MainScene
         nac.HudCamera = new GameObject("HudCamera").AddComponent<Camera>();
         nac.bgColiderBtn = Button("NativeAdBackground", nativeAd.transform, null);
 
-        BuildParts(lc, ppc, comm);
+        // The other areas' objects, each in its own file (Scene.<Area>.cs).
+        BuildSettings(lc, ppc, comm);
+        BuildShop(lc, ppc, comm);
+        BuildRewards(lc, ppc, comm);
+        BuildTutorial(lc, ppc, comm);
+        BuildSharing(lc, ppc, comm);
+        BuildAds(lc, ppc, comm);
+        BuildLevelSelect(lc, ppc, comm);
+        BuildHints(lc, ppc, comm);
 
         foreach (GameObject g in new[] { LevelsScreen, LevelUI, LevelUIDialogs, HelpScreenDialog, ppc.getHintScreen, ppc.getSkipScreen, ShopScreen, YouWinScreen, winHelper.freeHint, comm.noConnectionScreen, comm.AfterBuy, gift, comm.rateYesNo, backQuit.dialog, nativeAd })
             g.SetActive(false);
     }
 
-    // The other areas' objects (settings, shop, rewards, tutorial, ...), each in its own file.
-    static partial void BuildParts(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildSettings(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildShop(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildRewards(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildTutorial(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildSharing(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildAds(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildLevelSelect(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildHints(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
 
     static void LevelSlot(int i, LevelChoese choose)
     {
