@@ -147,6 +147,7 @@ namespace UnityEngine
         public Color endColor { get; set; } = Color.white;
     }
 
+    [RequireComponent(typeof(MeshRenderer))]
     public sealed class TextMesh : Component
     {
         public string text { get; set; } = "";
