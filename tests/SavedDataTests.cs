@@ -1,5 +1,11 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Hosting;
+using UnityEngine.UI;
 using Xunit;
 
 // Job 2: saved data.
@@ -27,5 +33,91 @@ public class SavedDataTests : GameTest
         Assert.Equal(2, PlayerPrefs.listaItemaPrefs[0].tip);
         Assert.Equal(3, PlayerPrefs.listaItemaPrefs[1].tip);
         NoExceptions();
+    }
+
+    GameObject saveButton, loadButton;
+
+    // The save/load screen's slot buttons, wired to SaveGame/LoadGame with their slot number.
+    SaveLoadControll SaveLoadScreen(int saveSlot, int loadSlot)
+    {
+        SaveLoadControll slc = null;
+        Build(() =>
+        {
+            slc = Make<SaveLoadControll>("SaveLoad");
+            Transform canvas = Canvas();
+            saveButton = UI("SaveSlot", canvas, new Vector2(50f, 50f), new Vector2(40f, 40f));
+            loadButton = UI("LoadSlot", canvas, new Vector2(150f, 50f), new Vector2(40f, 40f));
+            saveButton.AddComponent<Image>();
+            loadButton.AddComponent<Image>();
+            UnityEventTools.AddIntPersistentListener(saveButton.AddComponent<Button>().onClick, slc.SaveGame, saveSlot);
+            UnityEventTools.AddIntPersistentListener(loadButton.AddComponent<Button>().onClick, slc.LoadGame, loadSlot);
+        });
+        return slc;
+    }
+
+    static void Progress(long coins, int[] points, int hints)
+    {
+        PlayerPrefsX.SetLong("coins", coins);
+        PlayerPrefsX.SetIntArray("points", points);
+        PlayerPrefs.SetInt("hintsLeft", hints);
+        PlayerPrefs.SetFloat("volume", 0.5f);
+    }
+
+    static void AssertProgress(long coins, int[] points, int hints)
+    {
+        Assert.Equal(coins, PlayerPrefsX.GetLong("coins"));
+        Assert.Equal(points, PlayerPrefsX.GetIntArray("points"));
+        Assert.Equal(hints, PlayerPrefs.GetInt("hintsLeft"));
+        Assert.Equal(0.5f, PlayerPrefs.GetFloat("volume"));
+    }
+
+    [Fact]
+    public void ASavedSlotAndTheCloudBlobBringBackCoinsPointsAndHints()
+    {
+        SaveLoadControll slc = SaveLoadScreen(1, 1);
+        Progress(250, new[] { 900, -1 }, 3);
+        Click(saveButton);
+        Assert.True(File.Exists(Path.Combine(DataPath, "playerInfo1.dat")));
+        byte[] blob = slc.GetPlayerData();
+
+        Progress(10, new[] { 0, 0 }, 0);
+        Click(loadButton);
+        Wait(0.5f);
+        AssertProgress(250, new[] { 900, -1 }, 3);
+
+        Progress(10, new[] { 0, 0 }, 0);
+        slc.SetPlayerData(blob);
+        Wait(0.5f);
+        AssertProgress(250, new[] { 900, -1 }, 3);
+
+        slc.PodesiLoadSaveEkranNaPocetku(3);
+        Assert.Equal(1, PlayerPrefs.GetInt("brojSacuvanihProgresa"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LoadingASlotNeverSavedLeavesTheStoreEmpty()
+    {
+        SaveLoadScreen(1, 2);
+        Progress(250, new[] { 900 }, 3);
+        Click(saveButton);
+        Click(loadButton);
+        Wait(0.5f);
+        Assert.False(PlayerPrefs.HasKey("coins"));
+        Assert.False(PlayerPrefs.HasKey("hintsLeft"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ABlobOfAnotherTypeIsRefusedAndChangesNothing()
+    {
+        SaveLoadControll slc = SaveLoadScreen(1, 1);
+        Progress(250, new[] { 900 }, 3);
+        MemoryStream other = new MemoryStream();
+        new BinaryFormatter().Serialize(other, new Dictionary<string, int> { { "coins", 99999 } });
+
+        Assert.Throws<SerializationException>(() => slc.SetPlayerData(other.ToArray()));
+        Wait(0.5f);
+        Assert.Equal(250, PlayerPrefsX.GetLong("coins"));
     }
 }
