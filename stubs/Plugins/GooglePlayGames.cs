@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games plug-in: sign-in is a local player that always succeeds, saved games are files in "savedgames" under Application.persistentDataPath, and the leaderboard UI is a logged line.
+// Stand-in for the Google Play Games plug-in: sign-in is a local player that succeeds unless a test refuses it (PlayGamesPlatform.RefuseSignIn), saved games are files in "savedgames" under Application.persistentDataPath, answered on a later frame, and the leaderboard UI is a logged line.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
+using GooglePlayGames.OurUtils;
 
 namespace GooglePlayGames
 {
@@ -29,6 +30,11 @@ namespace GooglePlayGames
         /// When true, sign-in and sign-out are logged.
         /// </summary>
         public static bool DebugLogEnabled { get; set; }
+
+        /// <summary>
+        /// When set (by a test's own call), sign-in is refused: Authenticate answers false.
+        /// </summary>
+        public static bool RefuseSignIn { get; set; }
 
         /// <summary>
         /// The platform made by InitializeInstance; without that call, one with saved games off.
@@ -138,10 +144,19 @@ namespace GooglePlayGames
         }
 
         /// <summary>
-        /// Signs in at once; the callback gets true before this returns.
+        /// Signs in at once; the callback gets true before this returns (false when refused).
         /// </summary>
         public void Authenticate(Action<bool> callback)
         {
+            if (PlayGamesPlatform.RefuseSignIn)
+            {
+                Debug.Log("PlayGamesPlatform: sign-in refused");
+                if (callback != null)
+                {
+                    callback(false);
+                }
+                return;
+            }
             signedIn = true;
             if (PlayGamesPlatform.DebugLogEnabled)
             {
@@ -165,8 +180,8 @@ namespace GooglePlayGames
 
     /// <summary>
     /// Saved games as files: NAME.bin holds the data, NAME.json the description, played time and
-    /// last change, NAME.png the cover image when one was given. Every call answers before it
-    /// returns, and answers AuthenticationError when the user is signed out.
+    /// last change, NAME.png the cover image when one was given. Every call answers on a later
+    /// frame, as the plug-in does, and answers AuthenticationError when the user is signed out.
     /// </summary>
     class LocalSavedGameClient : ISavedGameClient
     {
@@ -178,6 +193,11 @@ namespace GooglePlayGames
         internal LocalSavedGameClient(PlayGamesLocalUser user)
         {
             this.user = user;
+        }
+
+        static void Answer(Action answer)
+        {
+            PlayGamesHelperObject.RunOnGameThread(answer);
         }
 
         static string Folder
@@ -211,7 +231,7 @@ namespace GooglePlayGames
                     status = SavedGameRequestStatus.InternalError;
                 }
             }
-            callback(status, games);
+            Answer(() => callback(status, games));
         }
 
         /// <summary>
@@ -226,7 +246,7 @@ namespace GooglePlayGames
             if (!user.authenticated)
             {
                 Debug.Log("PlayGamesPlatform.ShowSelectSavedGameUI " + uiTitle + ": not signed in");
-                callback(SelectUIStatus.AuthenticationError, null);
+                Answer(() => callback(SelectUIStatus.AuthenticationError, null));
                 return;
             }
             List<LocalSavedGameMetadata> games;
@@ -237,23 +257,23 @@ namespace GooglePlayGames
             catch (Exception e)
             {
                 Debug.Log("PlayGamesPlatform.ShowSelectSavedGameUI " + uiTitle + ": listing failed: " + e.Message);
-                callback(SelectUIStatus.InternalError, null);
+                Answer(() => callback(SelectUIStatus.InternalError, null));
                 return;
             }
             if (games.Count > 0)
             {
                 Debug.Log("PlayGamesPlatform.ShowSelectSavedGameUI " + uiTitle + ": selected " + games[0].Filename);
-                callback(SelectUIStatus.SavedGameSelected, games[0]);
+                Answer(() => callback(SelectUIStatus.SavedGameSelected, games[0]));
             }
             else if (showCreateSaveUI)
             {
                 Debug.Log("PlayGamesPlatform.ShowSelectSavedGameUI " + uiTitle + ": selected a new saved game");
-                callback(SelectUIStatus.SavedGameSelected, new LocalSavedGameMetadata("", "", TimeSpan.Zero, DateTime.MinValue, false));
+                Answer(() => callback(SelectUIStatus.SavedGameSelected, new LocalSavedGameMetadata("", "", TimeSpan.Zero, DateTime.MinValue, false)));
             }
             else
             {
                 Debug.Log("PlayGamesPlatform.ShowSelectSavedGameUI " + uiTitle + ": no saved games, closed");
-                callback(SelectUIStatus.UserClosedUI, null);
+                Answer(() => callback(SelectUIStatus.UserClosedUI, null));
             }
         }
 
@@ -267,12 +287,12 @@ namespace GooglePlayGames
         {
             if (!user.authenticated)
             {
-                callback(SavedGameRequestStatus.AuthenticationError, null);
+                Answer(() => callback(SavedGameRequestStatus.AuthenticationError, null));
                 return;
             }
             if (filename == null || !ValidFilename.IsMatch(filename))
             {
-                callback(SavedGameRequestStatus.BadInputError, null);
+                Answer(() => callback(SavedGameRequestStatus.BadInputError, null));
                 return;
             }
             LocalSavedGameMetadata game;
@@ -283,7 +303,7 @@ namespace GooglePlayGames
             catch (Exception e)
             {
                 Debug.Log("PlayGamesPlatform: opening saved game " + filename + " failed: " + e.Message);
-                callback(SavedGameRequestStatus.InternalError, null);
+                Answer(() => callback(SavedGameRequestStatus.InternalError, null));
                 return;
             }
             if (game == null)
@@ -294,7 +314,7 @@ namespace GooglePlayGames
             {
                 game.IsOpen = true;
             }
-            callback(SavedGameRequestStatus.Success, game);
+            Answer(() => callback(SavedGameRequestStatus.Success, game));
         }
 
         /// <summary>
@@ -307,13 +327,13 @@ namespace GooglePlayGames
         {
             if (!user.authenticated)
             {
-                callback(SavedGameRequestStatus.AuthenticationError, null);
+                Answer(() => callback(SavedGameRequestStatus.AuthenticationError, null));
                 return;
             }
             LocalSavedGameMetadata game = metadata as LocalSavedGameMetadata;
             if (game == null || !game.IsOpen || updateForMetadata == null || updatedBinaryData == null)
             {
-                callback(SavedGameRequestStatus.BadInputError, null);
+                Answer(() => callback(SavedGameRequestStatus.BadInputError, null));
                 return;
             }
             string description = updateForMetadata.IsDescriptionUpdated ? updateForMetadata.UpdatedDescription ?? "" : game.Description;
@@ -336,11 +356,11 @@ namespace GooglePlayGames
             catch (Exception e)
             {
                 Debug.Log("PlayGamesPlatform: writing saved game " + game.Filename + " failed: " + e.Message);
-                callback(SavedGameRequestStatus.InternalError, null);
+                Answer(() => callback(SavedGameRequestStatus.InternalError, null));
                 return;
             }
             game.IsOpen = false;
-            callback(SavedGameRequestStatus.Success, written);
+            Answer(() => callback(SavedGameRequestStatus.Success, written));
         }
 
         /// <summary>
@@ -351,13 +371,13 @@ namespace GooglePlayGames
         {
             if (!user.authenticated)
             {
-                completedCallback(SavedGameRequestStatus.AuthenticationError, null);
+                Answer(() => completedCallback(SavedGameRequestStatus.AuthenticationError, null));
                 return;
             }
             LocalSavedGameMetadata game = metadata as LocalSavedGameMetadata;
             if (game == null || !game.IsOpen)
             {
-                completedCallback(SavedGameRequestStatus.BadInputError, null);
+                Answer(() => completedCallback(SavedGameRequestStatus.BadInputError, null));
                 return;
             }
             byte[] data = null;
@@ -372,10 +392,10 @@ namespace GooglePlayGames
             catch (Exception e)
             {
                 Debug.Log("PlayGamesPlatform: reading saved game " + game.Filename + " failed: " + e.Message);
-                completedCallback(SavedGameRequestStatus.InternalError, null);
+                Answer(() => completedCallback(SavedGameRequestStatus.InternalError, null));
                 return;
             }
-            completedCallback(SavedGameRequestStatus.Success, data);
+            Answer(() => completedCallback(SavedGameRequestStatus.Success, data));
         }
 
         // All stored saved games, closed, the most recently changed first.
@@ -450,6 +470,40 @@ namespace GooglePlayGames
     // Named by the game's plug-in glue (src/BlendModes/Stubs.cs) only.
     public interface TokenClient
     {
+    }
+}
+
+namespace GooglePlayGames.OurUtils
+{
+    /// <summary>
+    /// Runs the plug-in's answers on the game thread, in the next Update of a hidden object that
+    /// survives scene loads.
+    /// </summary>
+    public class PlayGamesHelperObject : MonoBehaviour
+    {
+        static PlayGamesHelperObject instance;
+        readonly List<Action> queue = new List<Action>();
+
+        public static void RunOnGameThread(Action action)
+        {
+            if (instance == null)
+            {
+                GameObject go = new GameObject("PlayGamesHelperObject");
+                DontDestroyOnLoad(go);
+                instance = go.AddComponent<PlayGamesHelperObject>();
+            }
+            instance.queue.Add(action);
+        }
+
+        void Update()
+        {
+            Action[] run = queue.ToArray();
+            queue.Clear();
+            foreach (Action action in run)
+            {
+                action();
+            }
+        }
     }
 }
 
