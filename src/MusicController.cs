@@ -73,13 +73,9 @@ public class MusicController : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// This reads the saved flag the other way round from CheckMusicStart: it unmutes when music is
-	/// saved as off and mutes when it is on.
-	/// </summary>
 	public void CheckMusic () {
 		musicEnable = PlayerPrefsX.GetBool ("music", true);
-		if (musicEnable != true) {
+		if (musicEnable == true) {
 
 			Unmute ();
 		} else {

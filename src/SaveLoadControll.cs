@@ -309,6 +309,8 @@ public class SaveLoadControll : MonoBehaviour
                 PlayerPrefs.SetString(loadovani_podaci.kljuceviString[j], loadovani_podaci.vrednostiString[j]);
                 Debug.Log("gplay game_bilans ucitan pref " + loadovani_podaci.kljuceviString[j] + "=" + loadovani_podaci.vrednostiString[j]);
             }
+            // DeleteAll wiped the LISTA entries; write them back so a later UcitajListu finds the keys.
+            PlayerPrefs.SacuvajCeluListu();
 
         }
 
@@ -395,6 +397,7 @@ public class SaveLoadControll : MonoBehaviour
 
             PlayerPrefs.SetString(loadovani_podaci.kljuceviString[j], loadovani_podaci.vrednostiString[j]);
         }
+        PlayerPrefs.SacuvajCeluListu();
 
         yield return new WaitForSeconds(0.2f);
 

@@ -24,6 +24,7 @@ public class StopSoundTimeScale : MonoBehaviour
         }
         else if(paused)
         {
+            paused = false;
             GetComponent<AudioSource>().UnPause();
         }
 

@@ -33,6 +33,17 @@ public class GooglePlayTests : MainSceneTest
         Assert.Equal(120, PlayerPrefsX.GetLong("coins"));
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 
+        // A save made after a load carries the coins too.
+        PlayerPrefsX.SetLong("coins", 90);
+        Tap("SettingsButton");
+        Tap("SaveButton");
+        Wait(1f);
+        PlayerPrefsX.SetLong("coins", 7);
+        Tap("SettingsButton");
+        Tap("LoadButton");
+        Wait(1f);
+        Assert.Equal(90, PlayerPrefsX.GetLong("coins"));
+
         Tap("SettingsButton");
         Tap("LeaderboardButton");
         Assert.Contains("PlayGamesPlatform.ShowLeaderboardUI LEADERBOARD_ID_PLACEHOLDER", Host.Log);

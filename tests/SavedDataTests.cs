@@ -78,13 +78,15 @@ public class SavedDataTests : GameTest
         Progress(250, new[] { 900, -1 }, 3);
         Click(saveButton);
         Assert.True(File.Exists(Path.Combine(DataPath, "playerInfo1.dat")));
-        byte[] blob = slc.GetPlayerData();
 
         Progress(10, new[] { 0, 0 }, 0);
         Click(loadButton);
         Wait(0.5f);
         AssertProgress(250, new[] { 900, -1 }, 3);
 
+        // The main scene loads again; its copy of SaveLoadControll reloads the registry.
+        Build(() => Make<SaveLoadControll>("SaveLoad"));
+        byte[] blob = slc.GetPlayerData();
         Progress(10, new[] { 0, 0 }, 0);
         slc.SetPlayerData(blob);
         Wait(0.5f);
