@@ -22,6 +22,7 @@ namespace UnityEngine.Hosting
             SceneManager.scenes.Clear();
             SceneManager.active = new Scene { index = 0, sceneName = "" };
             Android.calls.Clear();
+            Android.installedApps.Clear();
             Application.openedUrls.Clear();
             Application.quitRequested = false;
             Application.dataPathSetting = dataPath;
@@ -35,6 +36,7 @@ namespace UnityEngine.Hosting
         public static IList<Exception> Exceptions { get { return Engine.exceptions; } }
         public static IList<string> Log { get { return Debug.lines; } }
         public static IList<string> ActivityCalls { get { return Android.calls; } }
+        public static ICollection<string> InstalledApps { get { return Android.installedApps; } }
         public static IList<string> OpenedUrls { get { return Application.openedUrls; } }
         public static bool QuitRequested { get { return Application.quitRequested; } }
 

@@ -192,7 +192,7 @@ namespace UnityEngine
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
             Android.Record(className, methodName, args);
-            return Android.Answer<ReturnType>(methodName);
+            return Android.Answer<ReturnType>(methodName, args);
         }
         public FieldType GetStatic<FieldType>(string fieldName)
         {
@@ -220,10 +220,15 @@ namespace UnityEngine
             Debug.Log("[Activity] " + line);
         }
 
-        // Ad ids are empty, no video or ad network is ready, nothing is bought.
-        internal static T Answer<T>(string method)
+        // The apps that the package manager finds a launch intent for; a test installs them.
+        public static readonly HashSet<string> installedApps = new HashSet<string>();
+
+        // Ad ids are empty, no video or ad network is ready, nothing is bought, no app is installed unless a test says so.
+        internal static T Answer<T>(string method, object[] args)
         {
             if (typeof(T) == typeof(string)) return (T)(object)"";
+            if (typeof(T) == typeof(AndroidJavaObject) && (method == "getPackageManager" || method == "getLaunchIntentForPackage" && installedApps.Contains((string)args[0])))
+                return (T)(object)new AndroidJavaObject(method);
             return default(T);
         }
 
