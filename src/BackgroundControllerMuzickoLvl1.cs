@@ -150,7 +150,7 @@ public class BackgroundControllerMuzickoLvl1 : MonoBehaviour
         Debug.Log("odabrani " + instance.opened.name);
         if (AssetBarMuzickoLvl1.selected != null)
         {
-            AssetBarMuzickoLvl1.selected.GetComponent<AssetBarItem>().Deactivate();
+            AssetBarMuzickoLvl1.selected.GetComponent<AssetBarItemMuzickoLvl1>().Deactivate();
         }
 
 

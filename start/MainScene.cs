@@ -123,6 +123,7 @@ public static partial class MainScene
         PlayerPrefsController ppc = camGo.AddComponent<PlayerPrefsController>();
         TouchController touch = camGo.AddComponent<TouchController>();
         touch.touchCamera = cam;
+        camGo.AddComponent<SetCameraFieldOfView>().touchCamera = cam;
 
         new GameObject("RasporedNivoa").AddComponent<RasporedNivoa>();
         new GameObject("SaveLoad").AddComponent<SaveLoadControll>();
@@ -148,7 +149,8 @@ public static partial class MainScene
         // The level's own UI: hint, skip, restart, back, the level label and the coins.
         LevelUI = Panel("LevelUI", MainCanvas);
         LevelUI.tag = "levelUI";
-        LevelUI.AddComponent<OnStart>();
+        OnStart levelUIOnStart = LevelUI.AddComponent<OnStart>();
+        UnityEventTools.AddBoolPersistentListener(levelUIOnStart.onEnable, levelUIOnStart.EnableZoom, true);
         LevelUIDialogs = Panel("LevelUIDialogs", MainCanvas);
         HelpScreenDialog = Panel("HelpScreen", LevelUIDialogs.transform);
         HelpScreen help = HelpScreenDialog.AddComponent<HelpScreen>();
@@ -257,7 +259,7 @@ public static partial class MainScene
         lc.LevelUIDialogs = LevelUIDialogs;
         lc.MainCanvas = MainCanvas.gameObject;
         lc.TouchCamera = cam;
-        lc.SelectStatePrefab = Host.Prefab(() => new GameObject("SelectState"));
+        lc.SelectStatePrefab = Host.Prefab(() => new GameObject("SelectState", typeof(RectTransform), typeof(Image)));
         lc.musicFadeInDelay = 1f;
 
         // The communication controller, as Manager2P finds it by name.

@@ -87,6 +87,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            // The old scene's objects are gone, so statics that still point at them compare == null.
+            foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); timedDestroys.Clear();
             pendingScene = null; exceptions.Clear(); loading = 0; buildingAsset = 0; levelLoadTime = 0f;
             Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;

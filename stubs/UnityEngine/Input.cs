@@ -30,9 +30,12 @@ namespace UnityEngine
         internal static Touch[] touches;
 
         public static Vector3 mousePosition { get { return mouse; } }
-        public static bool GetMouseButton(int button) { return held[button]; }
-        public static bool GetMouseButtonDown(int button) { return down[button]; }
-        public static bool GetMouseButtonUp(int button) { return up[button]; }
+        // As on Android, button 1 is down while two or more fingers touch (the host's touches).
+        public static bool GetMouseButton(int button) { return held[button] || button == 1 && Fingers() >= 2; }
+        public static bool GetMouseButtonDown(int button) { return down[button] || button == 1 && Fingers() >= 2 && lastFingers < 2; }
+        public static bool GetMouseButtonUp(int button) { return up[button] || button == 1 && Fingers() < 2 && lastFingers >= 2; }
+        static int Fingers() { return touches == null ? 0 : touches.Length; }
+        internal static int lastFingers;
         public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
@@ -66,7 +69,7 @@ namespace UnityEngine
             mouse = lastMouse = Vector3.zero;
             for (int i = 0; i < 3; i++) held[i] = down[i] = up[i] = false;
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); axes.Clear();
-            touches = null; acceleration = Vector3.zero;
+            touches = null; acceleration = Vector3.zero; lastFingers = 0;
             hover = pressed = uiHover = uiPress = uiClick = uiDrag = null;
             dragging = false;
         }
@@ -76,6 +79,7 @@ namespace UnityEngine
             for (int i = 0; i < 3; i++) down[i] = up[i] = false;
             keysDown.Clear(); keysUp.Clear();
             lastMouse = mouse;
+            lastFingers = Fingers();
         }
 
         // Mouse messages (OnMouseDown, ...) to the nearest collider under the pointer, seen from Camera.main.
