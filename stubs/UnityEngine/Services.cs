@@ -1,6 +1,6 @@
 // Stand-in for Unity's platform services: Application, Debug, PlayerPrefs (a file under the data path),
 // Resources, SceneManager, UnityWebRequest (a real HTTP GET) and the Android bridge, whose activity
-// records each call and answers as a device with no ads, no purchases and no video ready.
+// records each call and answers as a device with no ads, no purchases, no video ready and no other app installed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
