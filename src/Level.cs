@@ -541,8 +541,7 @@ public class Level : MonoBehaviour
     public void GoToNextLvl()
 	{
         LevelController.instance.LevelUI.GetComponent<OnStart>().onEnable.Invoke();
-        // The next id must be set before nextLevel runs, since that call reads currentLevelID.
-        LevelController.currentLevelID = RasporedNivoa.instance.UzmiSledeci(LevelController.currentLevelID);
+        // nextLevel itself moves currentLevelID on to the next level.
         Camera.main.GetComponent<LevelController>().nextLevel();
     }
 

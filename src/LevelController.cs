@@ -157,8 +157,8 @@ public class LevelController : MonoBehaviour
         LevelUI.GetComponent<OnStart>().onEnable.Invoke();
         currentLevelID = RasporedNivoa.instance.UzmiSledeci(currentLevelID);
         Destroy(currentLvlInstance);
-        int realID = RasporedNivoa.instance.UzmiIndexPoID(LevelController.currentLevelID);
-        // An index above 99 wraps to the first prefab; for example 100 loads resource "0".
+        // The prefab is loaded by level id, as in ToLevel; an id above 99 wraps to resource "0".
+        int realID = LevelController.currentLevelID;
         if (realID > 99)
         {
             realID = 0;

@@ -63,6 +63,11 @@ public static partial class MainScene
             ObjectClickEvents toNext = level.toNextLvl.AddComponent<ObjectClickEvents>();
             UnityEventTools.AddPersistentListener(toNext.onClick, level.ToYouWinScreen);
             level.toNextLvl.SetActive(false);
+            // The level's puzzle: a tap on it solves it and finishes the level.
+            GameObject puzzle = Child(root, "Puzzle");
+            puzzle.transform.localPosition = new Vector3(-4f, -8f, 8f);
+            puzzle.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 0.1f);
+            UnityEventTools.AddPersistentListener(puzzle.AddComponent<ObjectClickEvents>().onClick, level.FinishLevel);
             return root;
         });
     }
@@ -123,6 +128,7 @@ public static partial class MainScene
         PlayerPrefsController ppc = camGo.AddComponent<PlayerPrefsController>();
         TouchController touch = camGo.AddComponent<TouchController>();
         touch.touchCamera = cam;
+        camGo.AddComponent<SetCameraFieldOfView>().touchCamera = cam;
 
         new GameObject("RasporedNivoa").AddComponent<RasporedNivoa>();
         new GameObject("SaveLoad").AddComponent<SaveLoadControll>();

@@ -487,7 +487,7 @@ namespace UnityEngine
             for (Type t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (engineFields.Contains(f.Name) || f.IsStatic) continue;
+                    if ((t.Assembly == typeof(Engine).Assembly && engineFields.Contains(f.Name)) || f.IsStatic) continue;
                     if (engine ? t.Assembly != typeof(Engine).Assembly : !IsSerialized(f)) continue;
                     if (f.IsInitOnly && !engine) continue;
                     f.SetValue(dst, CopyValue(f.GetValue(src), map, 0, engine));
