@@ -346,7 +346,7 @@ public static partial class MainScene
         for (int c = 0; c < 11; c++)
         {
             GameObject part = Panel("Part" + c, button.transform);
-            if (c == 5) { Text("Number", part.transform, (i + 1).ToString()).gameObject.AddComponent<Outline>(); }
+            if (c == 5) { part.AddComponent<Text>().text = (i + 1).ToString(); part.AddComponent<Outline>(); }
             if (c == 6)
             {
                 Image img = part.AddComponent<Image>();
