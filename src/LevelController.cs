@@ -250,7 +250,7 @@ public class LevelController : MonoBehaviour
         Debug.Log("test_za_native ZAVRSIO Instantianting");
         // The tutorial start runs only while the level's entry in the saved "points" array is
         // still -1. Otherwise doAtTheStart runs, except for "2(Clone)", which does nothing here.
-        if (HintWithAssets.instance != null && HintWithAssets.instance.tutorial && (PlayerPrefsX.GetIntArray("points")[HintWithAssets.instance.gameObject.GetComponent<Level>().id] == -1))
+        if (HintWithAssets.instance != null && HintWithAssets.instance.tutorial && (PlayerPrefsX.GetIntArray("points")[RasporedNivoa.instance.UzmiIndexPoID(HintWithAssets.instance.gameObject.GetComponent<Level>().id)] == -1))
         {
             Debug.Log(gameObject.name);
             // Unity appends "(Clone)" to instantiated objects, so these names match the prefabs
@@ -342,7 +342,7 @@ public class LevelController : MonoBehaviour
     /// </summary>
     void delay()
     {
-        if (HintWithAssets.instance != null && HintWithAssets.instance.tutorial && (PlayerPrefsX.GetIntArray("points")[HintWithAssets.instance.gameObject.GetComponent<Level>().id] == -1))
+        if (HintWithAssets.instance != null && HintWithAssets.instance.tutorial && (PlayerPrefsX.GetIntArray("points")[RasporedNivoa.instance.UzmiIndexPoID(HintWithAssets.instance.gameObject.GetComponent<Level>().id)] == -1))
         {
             if (HintWithAssets.instance != null && HintWithAssets.instance.gameObject.name == "2(Clone)" || HintWithAssets.instance.gameObject.name == "63(Clone)") // treci nivo
             {

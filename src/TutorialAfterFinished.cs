@@ -11,9 +11,9 @@ public class TutorialAfterFinished : MonoBehaviour {
         {
             case 0: // Tutorial for level1
                 {
-                    // A points entry of -1 means the level has not been played yet. The array must
-                    // have an entry for this id.
-                    if (PlayerPrefsX.GetIntArray("points")[GetComponent<Level>().id] != -1)
+                    // A points entry of -1 means the level has not been played yet. Points are kept by
+                    // play-order index, so the id is converted first.
+                    if (PlayerPrefsX.GetIntArray("points")[RasporedNivoa.instance.UzmiIndexPoID(GetComponent<Level>().id)] != -1)
                     {
                         GetComponent<HintWithAssets>().SetStepDone(0);
                         transform.GetChild(0).GetComponent<BackgroundController>().enabled = true;
@@ -22,7 +22,7 @@ public class TutorialAfterFinished : MonoBehaviour {
                 }
             case 1: // Tutorial for level2
                 {
-                    if (PlayerPrefsX.GetIntArray("points")[GetComponent<Level>().id] != -1)
+                    if (PlayerPrefsX.GetIntArray("points")[RasporedNivoa.instance.UzmiIndexPoID(GetComponent<Level>().id)] != -1)
                     {
                         GetComponent<HintWithAssets>().SetStepDone(0);
                     }
@@ -30,7 +30,7 @@ public class TutorialAfterFinished : MonoBehaviour {
                 }
             case 2: // Tutorial for level3
                 {
-                    if (PlayerPrefsX.GetIntArray("points")[GetComponent<Level>().id] != -1)
+                    if (PlayerPrefsX.GetIntArray("points")[RasporedNivoa.instance.UzmiIndexPoID(GetComponent<Level>().id)] != -1)
                     {
                         GetComponent<HintWithAssets>().SetStepDone(0);
                         GetComponent<HintWithAssets>().SetStepDone(1);
@@ -43,7 +43,7 @@ public class TutorialAfterFinished : MonoBehaviour {
                 }
             case 3: // Tutorial for level4
                 {
-                    if (PlayerPrefsX.GetIntArray("points")[GetComponent<Level>().id] != -1)
+                    if (PlayerPrefsX.GetIntArray("points")[RasporedNivoa.instance.UzmiIndexPoID(GetComponent<Level>().id)] != -1)
                     {
                         GetComponent<HintWithAssets>().SetStepDone(0);
                         GetComponent<Level>().DeactivateListenerOnFinish(0);
