@@ -63,6 +63,11 @@ public static partial class MainScene
             ObjectClickEvents toNext = level.toNextLvl.AddComponent<ObjectClickEvents>();
             UnityEventTools.AddPersistentListener(toNext.onClick, level.ToYouWinScreen);
             level.toNextLvl.SetActive(false);
+            // The level's puzzle: a tap on it solves it and finishes the level.
+            GameObject puzzle = Child(root, "Puzzle");
+            puzzle.transform.localPosition = new Vector3(-4f, -8f, 8f);
+            puzzle.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 0.1f);
+            UnityEventTools.AddPersistentListener(puzzle.AddComponent<ObjectClickEvents>().onClick, level.FinishLevel);
             return root;
         });
     }
@@ -342,7 +347,7 @@ public static partial class MainScene
         for (int c = 0; c < 11; c++)
         {
             GameObject part = Panel("Part" + c, button.transform);
-            if (c == 5) { Text("Number", part.transform, (i + 1).ToString()).gameObject.AddComponent<Outline>(); }
+            if (c == 5) { part.AddComponent<Text>().text = (i + 1).ToString(); part.AddComponent<Outline>(); }
             if (c == 6)
             {
                 Image img = part.AddComponent<Image>();
