@@ -184,12 +184,9 @@ public class ObjectFunctions : MonoBehaviour
         DrawShape.hint = false;
     }
 
-    /// <summary>
-    /// Both this and DectivateSelfAfter pass false, so the object ends inactive either way.
-    /// </summary>
     public void ActivateSelfAfter(float sec)
     {
-        StartCoroutine(ActivationSelf(sec, false));
+        StartCoroutine(ActivationSelf(sec, true));
     }
 
     public void DectivateSelfAfter(float sec)
