@@ -1,3 +1,4 @@
+using System;
 using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
@@ -30,20 +31,18 @@ public class SceneEventTests : MainSceneTest
 
         Click(lever);
         Frames(5);
-        Assert.False(key.activeSelf);
-        Assert.False(lamp.activeSelf);
+        Assert.False(key.activeSelf || lamp.activeSelf);
         Wait(0.5f);
-        Assert.True(key.activeSelf);
-        Assert.True(lamp.activeSelf);
+        Assert.True(key.activeSelf && lamp.activeSelf);
         NoExceptions();
     }
 
     [Fact]
     public void DelayedHelpersActHideDestroyAndRepeatAfterTheirDelays()
     {
-        GameObject kept = null, hidden = null, gone = null, animated = null, selfOff = null, selfOn = null;
-        GameObject[] effects = null;
-        AudioSource beforePlay = null;
+        GameObject hidden = null, gone = null, animated = null, selfOff = null, selfOn = null;
+        GameObject[] fx = null;
+        AudioSource beforePlay = null, ticks = null;
         Build(() =>
         {
             OnStart start = Make<OnStart>("Starter");
@@ -56,14 +55,14 @@ public class SceneEventTests : MainSceneTest
             sa.nameOfTheAnimation = "Open";
             (sa.gObject = animated = Make("Animated")).AddComponent<Animator>();
             UnityEventTools.AddPersistentListener(start.onStart, sa.AnimationDisableObject);
-            EffectActivator fx = start.gameObject.AddComponent<EffectActivator>();
-            fx.effects = effects = new[] { Make("Spark"), Make("Smoke") };
-            fx.turnOnDeley = new[] { 0.1f, 0.2f };
-            UnityEventTools.AddPersistentListener(start.onStart, fx.StartEffects);
+            EffectActivator effects = start.gameObject.AddComponent<EffectActivator>();
+            effects.effects = fx = new[] { Make("Spark"), Make("Smoke") };
+            effects.turnOnDeley = new[] { 0.1f, 0.2f };
+            UnityEventTools.AddPersistentListener(start.onStart, effects.StartEffects);
             ObjectFunctions off = Make<ObjectFunctions>("SelfOff"), on = Make<ObjectFunctions>("SelfOn");
             UnityEventTools.AddFloatPersistentListener(start.onStart, off.DectivateSelfAfter, 0.5f);
             UnityEventTools.AddFloatPersistentListener(start.onStart, on.ActivateSelfAfter, 0.5f);
-            selfOff = off.gameObject; selfOn = on.gameObject; kept = Make("Kept");
+            selfOff = off.gameObject; selfOn = on.gameObject;
             DoAfter idle = Make<DoAfter>("IdleTimer");
             idle.secounds = 0.2f;
             UnityEventTools.AddPersistentListener(idle.Event, (beforePlay = Make<AudioSource>("BeforePlay")).Play);
@@ -71,18 +70,16 @@ public class SceneEventTests : MainSceneTest
 
         Wait(0.35f);
         Assert.Equal("Open", animated.GetComponent<Animator>().currentState);
-        Assert.True(animated.activeSelf && hidden.activeSelf && effects[0].activeSelf && effects[1].activeSelf);
+        Assert.True(animated.activeSelf && hidden.activeSelf && fx[0].activeSelf && fx[1].activeSelf);
         Wait(0.25f);
         Assert.False(animated.activeSelf || hidden.activeSelf || selfOff.activeSelf);
-        Assert.True(gone == null);
-        Assert.True(selfOn.activeSelf && kept.activeSelf);
+        Assert.True(gone == null && selfOn.activeSelf);
         Wait(1f);
-        Assert.False(effects[0].activeSelf || effects[1].activeSelf);
+        Assert.False(fx[0].activeSelf || fx[1].activeSelf);
         Assert.Equal(0, beforePlay.playCount);
 
         // A timer started while the level is on screen fires, and again each period when looping.
         Tap("PlayButton");
-        AudioSource ticks = null;
         Build(() =>
         {
             DoAfter timer = Make<DoAfter>("LevelTimer");
@@ -92,6 +89,119 @@ public class SceneEventTests : MainSceneTest
         });
         Wait(0.65f);
         Assert.Equal(3, ticks.playCount);
+        NoExceptions();
+    }
+}
+
+// Job 14: the rules the relays, lifecycle events and fades rest on.
+public class SceneEventRuleTests : GameTest
+{
+    static void On(UnityEvent e, AudioSource counter) { UnityEventTools.AddPersistentListener(e, counter.Play); }
+    static AudioSource[] Counters(int n) { return Array.ConvertAll(new int[n], i => Make<AudioSource>("Counter")); }
+    static int[] Counts(AudioSource[] c) { return Array.ConvertAll(c, a => a.playCount); }
+
+    static GameObject Sprite2D(string name, Vector3 position, float alpha = 1f)
+    {
+        GameObject go = Make(name);
+        go.transform.position = position;
+        go.AddComponent<BoxCollider2D>();
+        go.AddComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, alpha);
+        return go;
+    }
+
+    [Fact]
+    public void ADraggedObjectDroppedOnItsZoneFiresOnReleaseAndLeavingFiresExit()
+    {
+        GameObject key = null, stone = null, zone = null, lamp = null;
+        Build(() =>
+        {
+            MainCamera();
+            key = Sprite2D("Key", new Vector3(-2f, 0f, -1f));
+            UnityEventTools.AddPersistentListener(key.AddComponent<ObjectClickEvents2D>().onDrag, key.AddComponent<DragObject>().Draging);
+            stone = Sprite2D("Stone", new Vector3(2f, 1f, 0f));
+            zone = Sprite2D("Zone", new Vector3(2f, 0f, 0f));
+            zone.GetComponent<BoxCollider2D>().size = new Vector2(3f, 3f);
+            zone.GetComponent<BoxCollider2D>().isTrigger = true;
+            OnTriggerEnterEvent relay = zone.AddComponent<OnTriggerEnterEvent>();
+            relay.otherName = "Key";
+            relay.onRelese = true;
+            UnityEventTools.AddBoolPersistentListener(relay.onOtherEnter, (lamp = Make("Lamp")).SetActive, true);
+            UnityEventTools.AddBoolPersistentListener(relay.onOtherExit, lamp.SetActive, false);
+            lamp.SetActive(false);
+        });
+        Vector2 start = Host.ScreenPointOf(key), drop = Host.ScreenPointOf(zone);
+
+        Click(stone);
+        Host.Pointer(start); Host.PointerDown(); Frames(1);
+        Host.Pointer(drop); Frames(3);
+        Assert.False(lamp.activeSelf);
+        Host.PointerUp(); Frames(1);
+        Assert.True(lamp.activeSelf);
+        Host.Drag(drop, start);
+        Assert.False(lamp.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void OnStartFiresStartEnableAndDisableEventsSkippingTheFirstEnable()
+    {
+        GameObject panel = null, safe = null;
+        AudioSource[] c = null;
+        Build(() =>
+        {
+            c = Counters(5);
+            OnStart start = Make<OnStart>("Panel");
+            panel = start.gameObject;
+            start.useOnStartFirstTime = true;
+            On(start.onStart, c[0]); On(start.onEnable, c[1]); On(start.onDisable, c[2]);
+            OnEnableOnDisable toggle = panel.AddComponent<OnEnableOnDisable>();
+            On(toggle.onEnableEvent, c[3]); On(toggle.onDisableEvent, c[4]);
+            safe = Make<openSef>("Safe", panel.transform).gameObject;
+        });
+
+        Frames(1);
+        Assert.Equal(new[] { 1, 0, 0, 1, 0 }, Counts(c));
+        Assert.False(safe.activeSelf);
+        panel.SetActive(false);
+        panel.SetActive(true);
+        Assert.Equal(new[] { 1, 1, 1, 2, 1 }, Counts(c));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AClickedButtonFadesReachTheirEndAlphaAndAReleaseOffItStartsNone()
+    {
+        Image glow = null;
+        SpriteRenderer ghost = null, label = null, sign = null;
+        AudioSource[] c = null;
+        GameObject button = null;
+        Build(() =>
+        {
+            MainCamera();
+            c = Counters(2);
+            glow = UI("Glow", Canvas(), new Vector2(100f, 100f), new Vector2(50f, 50f)).AddComponent<Image>();
+            FadeInImage fadeImage = glow.gameObject.AddComponent<FadeInImage>();
+            fadeImage.onlyTo = true;
+            fadeImage.percent = 0.5f;
+            FadeOutSprite fadeOut = (ghost = Sprite2D("Ghost", new Vector3(3f, 0f, 0f)).GetComponent<SpriteRenderer>()).gameObject.AddComponent<FadeOutSprite>();
+            FadeInSprite fadeIn = (label = Sprite2D("Label", new Vector3(-3f, 0f, 0f)).GetComponent<SpriteRenderer>()).gameObject.AddComponent<FadeInSprite>();
+            On(label.gameObject.AddComponent<NatpisCheck>().OnHalfColor, c[0]);
+            FadeOutSprite signFade = (sign = Sprite2D("Sign", new Vector3(0f, 3f, 0f), 0f).GetComponent<SpriteRenderer>()).gameObject.AddComponent<FadeOutSprite>();
+            On(signFade.onFadeOut, c[1]);
+            UnityEvent click = (button = Sprite2D("Button", Vector3.zero)).AddComponent<ObjectClickEvents2D>().onClick;
+            UnityEventTools.AddPersistentListener(click, fadeImage.FadeIn);
+            UnityEventTools.AddPersistentListener(click, fadeOut.FadeOut);
+            UnityEventTools.AddPersistentListener(click, fadeIn.FadeIn);
+            UnityEventTools.AddFloatPersistentListener(click, signFade.FadeIn, 0.2f);
+        });
+
+        Host.Drag(Host.ScreenPointOf(button), new Vector2(900f, 1500f));
+        Assert.True(glow.color.a == 0f && label.color.a == 0f);
+        Click(button);
+        Wait(1.5f);
+        Assert.InRange(glow.color.a, 0.5f, 0.53f);
+        Assert.True(ghost.color.a <= 0f && label.color.a >= 1f && sign.color.a >= 1f);
+        Assert.Equal(new[] { 1, 1 }, Counts(c));
         NoExceptions();
     }
 }
