@@ -17,7 +17,8 @@ public class ClickedDifference : MonoBehaviour
     public ChangePositionsDeley efekat2;
     private List<Vector3> pozicijeZaEfekte;
     /// <summary>
-    /// Static, so the flags are shared between instances and stay set until a finish clears them.
+    /// Static, so the flags are shared between instances and stay set until a finish or leaving the
+    /// level clears them.
     /// </summary>
     public static bool[] dots;
     public static bool dot1 = false, dot2 = false, dot3 = false, dot4 = false, dot5 = false;
@@ -50,6 +51,12 @@ public class ClickedDifference : MonoBehaviour
             }
         }
     }
+    // Leaving the level mid-puzzle clears the flags, so the next visit starts with none found.
+    void OnDestroy()
+    {
+        dot1 = dot2 = dot3 = dot4 = dot5 = false;
+    }
+
     IEnumerator SolveMiniGame()
     {
         // The first child's collider is disabled so nothing can be clicked during the 2-second

@@ -64,20 +64,20 @@ public class Kosilica : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sound 105 plays while a fuelled mower is held; an unfuelled press with no selection plays
-	/// 104.
+	/// The running sound (104) plays while a fuelled mower is held; an unfuelled press with no
+	/// selection plays the no-fuel sound (103).
 	/// </summary>
 	public void Press () {
 		if (fuel) {
-			SoundsController.soundsController.GameSounds [105].Clip.Play ();
+			SoundsController.soundsController.GameSounds [104].Clip.Play ();
 		} else {
 			if (AssetBar.selected == null) {
-				SoundsController.soundsController.GameSounds [104].Clip.Play ();
+				SoundsController.soundsController.GameSounds [103].Clip.Play ();
 			}
 		}
 	}
 
 	public void Release () {
-		SoundsController.soundsController.GameSounds [105].Clip.Stop ();
+		SoundsController.soundsController.GameSounds [104].Clip.Stop ();
 	}
 }

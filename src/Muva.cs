@@ -54,11 +54,9 @@ public class Muva : MonoBehaviour
 				nextPos.x = UnityEngine.Random.Range(minX + 0.5f, minX + 0.25f);
 		}
 
-		// Compares the local target with the world position, so facing is correct only when the
-		// parent sits at the origin.
-		if (nextPos.x > transform.position.x)
+		if (nextPos.x > transform.localPosition.x)
 			transform.localScale = new Vector3(0.55f, 0.55f, 0.55f);
-		else if (nextPos.x < transform.position.x)
+		else if (nextPos.x < transform.localPosition.x)
 			transform.localScale = new Vector3(-0.55f, 0.55f, 0.55f);
 
 	}
