@@ -28,6 +28,9 @@ public class LevelPropTests : MainSceneTest
         return Clickable(name, world, parent ?? LevelRoot).AddComponent<ObjectClickEvents>();
     }
 
+    // The level's background, which the asset bar and the mini-games check.
+    static void Background() { Make<ObjectClickEvents>("Background", LevelRoot).gameObject.AddComponent<BackgroundController>(); }
+
     // An inventory slot on the main canvas for an item in the level; a tap selects it.
     static AssetBarItem Asset(string name, GameObject item, float x)
     {
@@ -51,7 +54,7 @@ public class LevelPropTests : MainSceneTest
             ObjectClickEvents[] diffs = new ObjectClickEvents[5];
             Build(() =>
             {
-                Make<ObjectClickEvents>("Background", LevelRoot).gameObject.AddComponent<BackgroundController>();
+                Background();
                 GameObject game = Make("Differences", LevelRoot);
                 Clickable("Picture", new Vector3(0f, 3f, 8f), game.transform);
                 ClickedDifference checker = game.AddComponent<ClickedDifference>();
@@ -95,7 +98,7 @@ public class LevelPropTests : MainSceneTest
         GameObject swatterMove = null;
         Build(() =>
         {
-            Make<ObjectClickEvents>("Background", LevelRoot).gameObject.AddComponent<BackgroundController>();
+            Background();
             MuvaChecker checker = Make<MuvaChecker>("FlyChecker", LevelRoot);
             checker.lvl = Level.instance;
             checker.muhotepMove = swatterMove = Clickable("SwatterMove", new Vector3(0f, -3f, 8f), LevelRoot);
@@ -136,6 +139,7 @@ public class LevelPropTests : MainSceneTest
         AssetBarItem fuel = null;
         Build(() =>
         {
+            Background();
             garden = Make("Garden", LevelRoot).transform;
             garden.position = new Vector3(-3f, 0f, 8f);
             grass = Clickable("KosilicaTrigger", garden.TransformPoint(new Vector3(3f, -2.06f, 0f)), garden).GetComponent<BoxCollider>();
@@ -172,6 +176,145 @@ public class LevelPropTests : MainSceneTest
         Assert.Equal(3, Array.FindAll(garden.GetComponentsInChildren<Transform>(), t => t.name == "Leaf(Clone)").Length);
         Assert.Equal(3, Sound(S.LAWNMOWER_RUNNING).playCount);
         Assert.False(Sound(S.LAWNMOWER_RUNNING).isPlaying);
+        NoExceptions();
+    }
+
+    static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 1e-3f, actual.ToString()); }
+
+    static Transform[] Hands(string clock)
+    {
+        Transform face = Make(clock, LevelRoot).transform;
+        return new[] { Make("Hours", face).transform, Make("Minutes", face).transform, Make("Seconds", face).transform };
+    }
+
+    static void Shows(Transform hand, float clockwiseDegrees)
+    {
+        Assert.True(Quaternion.Angle(hand.localRotation, Quaternion.Euler(0f, 0f, -clockwiseDegrees)) < 0.1f, hand.parent.name + " " + hand.name);
+    }
+
+    [Fact]
+    public void ClockHandsShowTheTimeAndTheClockTicksUntilTheLoadingScreenShows()
+    {
+        Transform[] plain = Hands("Clock"), anim = Hands("ClockAnim"), math = Hands("ClockMath");
+        GameObject loading = Make("LoadingScreen");
+        Build(() =>
+        {
+            loading.AddComponent<LoadingScreenHelper>();
+            for (int i = 0; i < 4; i++) Make("Part" + i, loading.transform).SetActive(i != 3);
+            Clock c = plain[0].parent.gameObject.AddComponent<Clock>();
+            c.hoursArm = plain[0].gameObject; c.minutesArm = plain[1].gameObject; c.secondsArm = plain[2].gameObject;
+            ClockAnim a = anim[0].parent.gameObject.AddComponent<ClockAnim>();
+            a.hours = anim[0]; a.minutes = anim[1]; a.seconds = anim[2];
+            ClockMath m = math[0].parent.gameObject.AddComponent<ClockMath>();
+            m.hourArm = math[0].gameObject; m.minuteArm = math[1].gameObject; m.secondArm = math[2].gameObject;
+        });
+
+        DateTime now;
+        do { now = DateTime.Now; Frames(1); } while (DateTime.Now.Second != now.Second);
+        foreach (Transform[] hands in new[] { plain, anim, math })
+        {
+            Shows(hands[1], now.Minute * 6f);
+            Shows(hands[2], now.Second * 6f);
+        }
+        Shows(anim[0], now.Hour * 30f);
+        while (DateTime.Now.Second == now.Second) Frames(1);
+        Frames(1);
+        Assert.True(Sound(S.ART_CLOCK).isPlaying);
+        loading.transform.GetChild(3).gameObject.SetActive(true);
+        Frames(1);
+        Assert.False(Sound(S.ART_CLOCK).isPlaying);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheCoolerSlidesOnItsRailAndBubblesTheWoodpeckerPecksInBurstsAndTheAtlasOpens()
+    {
+        Aparat cooler = null;
+        AudioSource pecks = null;
+        Animator atlas = null;
+        GameObject atlasButton = null, rat = null;
+        BoxCollider2D page = null;
+        AssetBarItem cheese = null;
+        Build(() =>
+        {
+            Transform room = Make("Room", LevelRoot).transform;
+            room.position = new Vector3(0f, 0f, 8f);
+            ObjectClickEvents ev = Prop("Cooler", new Vector3(0.5f, -0.74f, 8f), room);
+            cooler = ev.gameObject.AddComponent<Aparat>();
+            cooler.bubble = Make<ParticleSystem>("Bubbles", room);
+            cooler.timeBubbles = 0.3f;
+            On(ev.onPressedEvent, cooler.Press);
+            On(ev.onDrag, ev.gameObject.AddComponent<DragObject>().Draging);
+            Detlic bird = Make<Animator>("Woodpecker", room).gameObject.AddComponent<Detlic>();
+            bird.DelayFromStart = 0.1f; bird.timesToHit = 3; bird.timeToDelay = 1f;
+            On(bird.OnHitWood, (pecks = Make<AudioSource>("Pecks", room)).Play);
+            atlas = Make<Animator>("Atlas", room);
+            AtlasAnimationCall call = (atlasButton = Clickable("AtlasButton", new Vector3(-1.5f, 2f, 8f), room)).AddComponent<AtlasAnimationCall>();
+            call.atlas = atlas.gameObject;
+            (page = (call.background = Make("AtlasPage", room)).AddComponent<BoxCollider2D>()).enabled = false;
+            page.transform.position = new Vector3(0f, 2f, 9f);
+            page.size = new Vector2(4f, 1f);
+            On(page.gameObject.AddComponent<ObjectClickEvents2D>().onClick, call.Close);
+            rat = Prop("Rat", new Vector3(1.5f, 2f, 8f), room).gameObject;
+            On(rat.GetComponent<ObjectClickEvents>().onClick, rat.AddComponent<MisZvukHelper>().CheckIfSelected);
+            Background();
+            cheese = Asset("Cheese", Clickable("CheeseItem", new Vector3(0f, -3f, 8f), room), 200f);
+        });
+
+        float start = Time.time;
+        Host.Drag(ScreenAt(cooler.transform.position), ScreenAt(new Vector3(2.5f, 1f, 8f)));
+        Near(new Vector3(1.11f, -0.74f, 0f), cooler.transform.localPosition);
+        Assert.Equal(1, Sound(S.MOVING_WATERCOOLER).playCount);
+        Wait(start + 0.8f - Time.time);
+        Assert.True(cooler.bubble.isPlaying);
+        Assert.Equal(3, pecks.playCount);
+        Assert.Equal("Detlic", pecks.transform.parent.Find("Woodpecker").GetComponent<Animator>().currentState);
+        Assert.Equal(1, Sound(S.WOODPECKER_3X).playCount);
+        Wait(1.7f);
+        Assert.Equal(6, pecks.playCount);
+
+        Click(atlasButton);
+        Assert.False(atlasButton.activeSelf);
+        Assert.Equal("OpenAtlas", atlas.currentState);
+        Click(page.gameObject);
+        Assert.True(atlasButton.activeSelf && !page.enabled);
+        Assert.Equal("OpenAtlasBack", atlas.currentState);
+
+        Click(rat);
+        Assert.Equal(1, Sound(S.RAT_SQUEAK).playCount);
+        Click(cheese.gameObject);
+        Assert.False(rat.GetComponent<BoxCollider>().enabled);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheLensMovesTheBackgroundAndTheMeterStripScrollsAndWraps()
+    {
+        GameObject lens = null, meter = null;
+        Transform background = null, strip = null;
+        Build(() =>
+        {
+            ObjectClickEvents ev = Prop("Lens", new Vector3(0f, -2f, 8f));
+            On(ev.onDrag, (lens = ev.gameObject).AddComponent<DragObject>().Draging);
+            BackgroundZoom zoom = Make<BackgroundZoom>("Background", LevelRoot);
+            zoom.lupa = lens;
+            zoom.pomeraj = 2f;
+            background = zoom.transform;
+            ObjectClickEvents m = Prop("Meter", new Vector3(0f, 2f, 8f));
+            Strujomer s = (meter = m.gameObject).AddComponent<Strujomer>();
+            strip = (s.traka = Make("Strip", meter.transform)).transform;
+            s.brzina = 1f; s.obrtY = 1f; s.localUp = 0.9f; s.localDown = -0.9f; s.rotationScale1 = 0.4f;
+            On(m.onPressedEvent, s.Clicked);
+            On(m.onDrag, s.DragingUpDown);
+        });
+
+        Host.Drag(ScreenAt(lens.transform.position), ScreenAt(new Vector3(1f, -1.5f, 8f)));
+        Near(new Vector3(-2f, 3f, 0f), background.position);
+        Host.Drag(ScreenAt(meter.transform.position), ScreenAt(new Vector3(0f, 1.5f, 8f)));
+        Assert.Equal(-0.5f, strip.localPosition.y, 3);
+        Assert.Equal(0.8f, strip.localScale.y, 3);
+        Host.Drag(ScreenAt(meter.transform.position), ScreenAt(new Vector3(0f, 0.5f, 8f)), 10);
+        Assert.True(strip.localPosition.y > 0f);
         NoExceptions();
     }
 }
