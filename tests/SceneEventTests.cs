@@ -204,4 +204,76 @@ public class SceneEventRuleTests : GameTest
         Assert.Equal(new[] { 1, 1 }, Counts(c));
         NoExceptions();
     }
+
+    [Fact]
+    public void AnimationHelpersSetTheirParametersStatesAndParticlesAfterTheirDelays()
+    {
+        Animator door = null, fan = null, key = null, eye = null;
+        BoxCollider handle = null;
+        ParticleSystem sparks = null;
+        GameObject[] pieces = new GameObject[2];
+        Build(() =>
+        {
+            OnStart start = Make<OnStart>("Starter");
+            SetAnimationBool opener = (door = Make<Animator>("Door")).gameObject.AddComponent<SetAnimationBool>();
+            opener.delay = 0.3f;
+            (handle = Make<BoxCollider>("Handle", door.transform)).enabled = false;
+            UnityEventTools.AddStringPersistentListener(start.onStart, opener.setBoolTrueDelay, "Open");
+            AnimatorDisable stopper = (fan = Make<Animator>("Fan")).gameObject.AddComponent<AnimatorDisable>();
+            stopper.delay = 0.3f;
+            UnityEventTools.AddPersistentListener(start.onStart, stopper.EnableAnimatorDelay);
+            Klavir_Script piano = (key = Make<Animator>("C4")).gameObject.AddComponent<Klavir_Script>();
+            piano.delay = 0.3f;
+            UnityEventTools.AddBoolPersistentListener(start.onStart, piano.ResetAnimationDelay, true);
+            AnimationTimerPlay blinker = Make<AnimationTimerPlay>("Blinker");
+            blinker.anim = eye = Make<Animator>("Eye");
+            blinker.boolName = "Blink";
+            blinker.minDelay = blinker.maxDelay = 0.5f;
+            ParticleDelay burst = (sparks = Make<ParticleSystem>("Sparks")).gameObject.AddComponent<ParticleDelay>();
+            burst.minDelay = burst.maxDelay = 0.5f;
+            InformatikaLevel09 blink = start.gameObject.AddComponent<InformatikaLevel09>();
+            for (int i = 0; i < 2; i++)
+                for (int c = 0; c < 3; c++) Make("Part" + c, (pieces[i] = pieces[i] ?? Make("Piece" + i)).transform).AddComponent<SpriteRenderer>();
+            blink.red = pieces[0]; blink.blue = pieces[1];
+            UnityEventTools.AddPersistentListener(start.onStart, blink.StartDelay);
+        });
+
+        Frames(1);
+        Assert.True(handle.enabled && !door.GetBool("Open") && pieces[0].transform.GetChild(2).gameObject.activeSelf);
+        Wait(0.35f);
+        Assert.True(door.GetBool("Open") && !fan.enabled);
+        Assert.Equal("C4", key.currentState);
+        Wait(0.2f);
+        Assert.True(eye.GetBool("Blink") && sparks.isPlaying);
+        Wait(1.5f);
+        Assert.False(eye.GetBool("Blink"));
+        Assert.All(pieces, p => Assert.True(!p.transform.GetChild(2).gameObject.activeSelf && p.transform.GetChild(1).GetComponent<SpriteRenderer>().sortingOrder == -5));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void RenderHelpersSetTheirMaterialsAndSortingLayers()
+    {
+        SpriteRenderer blended = null, painted = null;
+        Renderer text = null, particles = null;
+        Material paint = new Material { name = "Paint" };
+        Build(() =>
+        {
+            (blended = Make<SpriteRenderer>("Blended")).gameObject.AddComponent<BlendModes.BlendModeEffect>();
+            ChangeMaterial change = Make<ChangeMaterial>("Changer");
+            change.sr = painted = Make<SpriteRenderer>("Painted");
+            change.mat = paint;
+            UnityEventTools.AddFloatPersistentListener(Make<OnStart>("Starter").onStart, change.Change, 0.2f);
+            TextLayer layer = (text = Make<MeshRenderer>("Label")).gameObject.AddComponent<TextLayer>();
+            layer.NazivLayera = "UI"; layer.sortingOrder = 7;
+            LayerForParticle particleLayer = (particles = Make<MeshRenderer>("Smoke")).gameObject.AddComponent<LayerForParticle>();
+            particleLayer.layer = "Effects"; particleLayer.red_broj = 3;
+        });
+
+        Wait(0.25f);
+        Assert.Equal("BlendModes/SpriteDefault/Grab/Normal", blended.sharedMaterial.name);
+        Assert.Same(paint, painted.material);
+        Assert.True(text.sortingLayerName == "UI" && text.sortingOrder == 7 && particles.sortingLayerName == "Effects" && particles.sortingOrder == 3);
+        NoExceptions();
+    }
 }
