@@ -56,7 +56,7 @@ public class LevelPropTests : MainSceneTest
             {
                 Background();
                 GameObject game = Make("Differences", LevelRoot);
-                Clickable("Picture", new Vector3(0f, 3f, 8f), game.transform);
+                Clickable("Picture", new Vector3(0f, 3f, 8f), game.transform).AddComponent<FiveDifferencesGameAnimation>().gameObject.AddComponent<Animator>();
                 ClickedDifference checker = game.AddComponent<ClickedDifference>();
                 checker.mainChecker = true;
                 checker.level = Level.instance.gameObject;
@@ -71,11 +71,14 @@ public class LevelPropTests : MainSceneTest
             return diffs;
         };
         ObjectClickEvents[] d = build();
+        Animator picture = d[0].transform.parent.GetChild(0).GetComponent<Animator>();
+        Click(picture.gameObject);
+        Assert.Equal("DifferencesPicturesAnimation", picture.currentState);
         foreach (ObjectClickEvents diff in d) Click(diff.gameObject);
         Assert.False(Level.doorOpened);
         Wait(2.1f);
         Assert.True(Level.doorOpened);
-        Assert.False(d[0].transform.parent.GetChild(0).GetComponent<BoxCollider>().enabled);
+        Assert.False(picture.GetComponent<BoxCollider>().enabled);
 
         // Three found, then the level restarted: the next visit needs all five again.
         Tap("PlayButton");
