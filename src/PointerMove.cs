@@ -71,7 +71,6 @@ public class PointerMove : MonoBehaviour
         // Assumes a child exists; if it does not, this throws. It swaps sr1 to sr2 after 0.4 s, as
         // if pressing, then starts moving after 0.8 s with speed held at zero.
         transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
-        // ReturnSprite is not defined in this class, so this Invoke finds no method to call.
         Invoke("ReturnSprite", 1f);
         Debug.Log("Enabled");
         yield return new WaitForSeconds(0.4f);
@@ -79,6 +78,12 @@ public class PointerMove : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
         speed = rightSpeed;
         currentDestination = Destination;
+    }
+
+    // Returns the pointer to its released sprite after the press.
+    void ReturnSprite()
+    {
+        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
     }
 
     void Update()

@@ -103,6 +103,12 @@ public class PointerMove1 : MonoBehaviour
         currentDestination = Destination;
     }
 
+    // Returns the pointer to its released sprite after the press.
+    void ReturnSprite()
+    {
+        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+    }
+
     // Update is called once per frame
     void Update()
     {

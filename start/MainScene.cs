@@ -190,7 +190,7 @@ public static partial class MainScene
         // Hint button listeners, as HelpScreen switches them: 1 gets more, 2 uses one.
         UnityEventTools.AddIntPersistentListener(lc.useHintBtn.onClick, sounds.PlaySoundID, (int)SoundsController.SOUND_IDS.MAIN_BUTTON_CLICK);
         Listen(lc.useHintBtn, ppc.getHintScreen.SetActive, true);
-        Listen(lc.useHintBtn, lc.UseHint, HelpScreenDialog);
+        Listen(lc.useHintBtn, lc.UseHint, LevelUIDialogs);
         Listen(lc.useHintBtn, LevelUIDialogs.SetActive, false);
         UnityEventTools.AddIntPersistentListener(lc.useSkipBtn.onClick, sounds.PlaySoundID, (int)SoundsController.SOUND_IDS.MAIN_BUTTON_CLICK);
         Listen(lc.useSkipBtn, ppc.getSkipScreen.SetActive, true);
