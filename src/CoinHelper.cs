@@ -57,6 +57,7 @@ public class CoinHelper : MonoBehaviour
                     GetComponent<HorizontalLayoutGroup>().spacing = 105f;
                     
                     transform.parent.parent.GetComponent<ScrollRect>().enabled = false;
+                    transform.GetChild(0).gameObject.SetActive(false);
                     
                     // GetChild(15) depends on a fixed hierarchy: four levels up and the sixteenth
                     // child; moving or adding siblings there changes which object is toggled.

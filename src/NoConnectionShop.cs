@@ -64,10 +64,10 @@ public class NoConnectionShop : MonoBehaviour {
                 screens[3].GetComponent<OnStart>().onDisable.SetPersistentListenerState(5, UnityEventCallState.RuntimeOnly);
                 screens[3].SetActive(true);
                 break;
-            // Only the rate dialog is restored, though delay() also hides the start screen and its
-            // settings button.
             case "rateDialog":
+                screens[0].SetActive(true);
                 screens[4].SetActive(true);
+                screens[7].SetActive(true);
                 break;
             case "settingsRate":
                 screens[5].SetActive(true);

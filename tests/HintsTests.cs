@@ -42,7 +42,7 @@ public class HintsTests : MainSceneTest
         Tap("HelpButton");
         Tap("UseHintButton");
         Tap("BuyHintButton");
-        Assert.True(MainScene.ShopScreen.activeSelf);
+        Assert.True(MainScene.ShopUIScreen.activeSelf);
         Assert.Equal(100, PlayerPrefsX.GetLong("coins"));
         Assert.Equal(0, PlayerPrefs.GetInt("hintsLeft"));
         Assert.False(HintWithAssets.instance.playHint);
