@@ -81,8 +81,7 @@ public class Timer : MonoBehaviour
             // instead of rereading the clock.
             secounds += Time.deltaTime;
             if (secounds > 1f) {
-                // time sums the seconds ticked since the last resume and is added again in
-                // OnApplicationPause on resume.
+                // time sums the seconds ticked since the last resume; they are already in timeStart.
                 time++;
                 secounds -= 1f;
                 timeStart += 1;
@@ -118,7 +117,6 @@ public class Timer : MonoBehaviour
         }
         else
         {
-            timeStart += time;
             time = 0;
             PlayerPrefsX.SetLong("timeStart", timeStart);
 
