@@ -68,18 +68,19 @@ public static partial class MainScene
         Listen(back, SpinScreen.SetActive, false);
         stw.backBtn = back.gameObject;
 
-        // The win dialog: 0 and 4 the big coin prize, 1 hints, 2 skips, 5 and 6 the count, 7 and 9 coins.
-        GameObject win = Panel("SpinWin", SpinScreen.transform);
+        // The win dialog, its prize parts: 0 and 4 the big coin prize, 1 hints, 2 skips, 5 and 6 the count, 7 and 9 coins.
+        GameObject winDialog = Panel("SpinWinDialog", SpinScreen.transform);
+        GameObject win = Panel("SpinWin", winDialog.transform);
         for (int i = 0; i < 10; i++) Panel("SpinWinPart" + i, win.transform);
         stoper.winDialog = win;
         stoper.txt = Text("SpinWinBigCoins", win.transform.GetChild(4), "");
         stoper.txt2 = Text("SpinWinCount", win.transform.GetChild(6), "");
         stoper.txt3 = Text("SpinWinCoins", win.transform.GetChild(9), "");
-        timer.timeLeftYouWin = Text("SpinWinTimeLeft", win.transform, "");
-        UnityEventTools.AddBoolPersistentListener(stoper.onFinished, win.SetActive, true);
+        timer.timeLeftYouWin = Text("SpinWinTimeLeft", winDialog.transform, "");
+        UnityEventTools.AddBoolPersistentListener(stoper.onFinished, winDialog.SetActive, true);
         UnityEventTools.AddBoolPersistentListener(stoper.onFinished, back.gameObject.SetActive, true);
-        Listen(Button("CloseSpinWin", win.transform, null), win.SetActive, false);
-        win.SetActive(false);
+        Listen(Button("CloseSpinWin", winDialog.transform, null), winDialog.SetActive, false);
+        winDialog.SetActive(false);
 
         Listen(freeSpin, SpinScreen.SetActive, true);
         Listen(freeSpin, ppc.CheckIfFirstTimeSpinner);
