@@ -9,6 +9,7 @@ public class ShopTests : MainSceneTest
     [Fact]
     public void AShopBuyReachesTheActivityAndOnlyTheStoresBoughtMessageGrantsTheCoins()
     {
+        Android.UnitySendMessage("Komunikacija", "VideoAdsChecked", "false");
         Tap("ShopButton");
         Assert.Equal(1, PlayerPrefs.GetInt("shop_opened_times"));
         Assert.False(Find("CoinRow").transform.GetChild(0).gameObject.activeSelf);
