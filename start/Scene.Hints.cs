@@ -29,9 +29,9 @@ public static partial class MainScene
         BackgroundController bc = background.AddComponent<BackgroundController>();
 
         GameObject start = Child(root, "HintStart");
-        start.transform.localPosition = new Vector3(-2f, 2f, 8f);
+        start.transform.localPosition = new Vector3(4f, -6f, 8f);
         GameObject target = Child(root, "HintTarget");
-        target.transform.localPosition = new Vector3(2f, -2f, 8f);
+        target.transform.localPosition = new Vector3(4f, -8f, 8f);
         target.AddComponent<BoxCollider>();
 
         GameObject pointerGo = Child(root, "HintPointer");
