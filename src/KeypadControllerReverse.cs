@@ -209,8 +209,8 @@ public class KeypadControllerReverse : MonoBehaviour {
 			foreach (GameObject go in crticeZaSteamPunk) {
 				go.SetActive(true);
 			}
-			// Clears only the text field; realInput keeps its characters.
 			codeTxtField.text = codeTxtField.text.Substring(0, codeTxtField.text.Length - numbersEntered *2);
+			realInput = realInput.Substring(0, realInput.Length - numbersEntered * 2);
 			numbersEntered = 0;
 		}
 	}

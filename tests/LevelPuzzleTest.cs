@@ -1,0 +1,53 @@
+using System;
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Hosting;
+
+// A puzzle inside a level of the main scene: Play is tapped, and the loaded level root (its Level
+// component) gets the hint steps and the touchable background that a level holds.
+public abstract class LevelPuzzleTest : MainSceneTest
+{
+    protected readonly GameObject Root;
+    protected BackgroundController Background;
+
+    protected LevelPuzzleTest()
+    {
+        Tap("PlayButton");
+        Wait(1f);
+        Root = Level.instance.gameObject;
+        Build(() =>
+        {
+            HintWithAssets hint = Root.AddComponent<HintWithAssets>();
+            hint.steps = new UnityEvent[8];
+            hint.stepsHint = new int[8];
+            hint.stepObject = new GameObject[8];
+            GameObject bg = Clickable("Background", new Vector3(0f, 0f, 9f), Root.transform);
+            bg.GetComponent<BoxCollider>().size = new Vector3(20f, 20f, 0.1f);
+            bg.AddComponent<ObjectClickEvents>();
+            Background = bg.AddComponent<BackgroundController>();
+        });
+        Frames(2);
+    }
+
+    // An object the player clicks: a box of the given size, its click event reaching the game through TouchController.
+    protected static ObjectClickEvents Touchable(string name, Transform parent, Vector3 position, float size = 0.5f)
+    {
+        GameObject go = Clickable(name, position, parent);
+        go.GetComponent<BoxCollider>().size = new Vector3(size, size, 0.1f);
+        return go.AddComponent<ObjectClickEvents>();
+    }
+
+    protected static void OnClick(ObjectClickEvents o, UnityAction call) { UnityEventTools.AddPersistentListener(o.onClick, call); }
+    protected static void OnClick(ObjectClickEvents o, UnityAction<string> call, string arg) { UnityEventTools.AddStringPersistentListener(o.onClick, call, arg); }
+
+    protected static void Click(string name) { Host.Tap(Find(name)); }
+    protected static void Clicks(params string[] names) { foreach (string n in names) Click(n); }
+
+    protected static AudioSource Sound(SoundsController.SOUND_IDS id)
+    {
+        return GameObject.Find("SoundsController").transform.Find(id.ToString()).GetComponent<AudioSource>();
+    }
+
+    protected static bool LevelFinished { get { return Level.instance.toNextLvl.activeSelf; } }
+}
