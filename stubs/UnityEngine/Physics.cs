@@ -264,12 +264,16 @@ namespace UnityEngine
                     if (!(a.isTrigger || b.isTrigger || a.attachedRigidbody != null || b.attachedRigidbody != null)) continue;
                     if (Overlap2D(a.bounds, b.bounds)) now.Add(Tuple.Create((Component)a, (Component)b));
                 }
-            foreach (var pair in now) Send(pair, touching.Contains(pair) ? "Stay" : "Enter");
+            // Exits first, so a collider that leaves one and enters another in a step ends inside the second.
             foreach (var pair in new List<Tuple<Component, Component>>(touching))
-                if (!now.Contains(pair) && Usable(pair.Item1) && Usable(pair.Item2)) Send(pair, "Exit");
+                if (!now.Contains(pair) && Usable(pair.Item1) && Usable(pair.Item2) && !Disabled3D(pair.Item1) && !Disabled3D(pair.Item2)) Send(pair, "Exit");
+            foreach (var pair in now) Send(pair, touching.Contains(pair) ? "Stay" : "Enter");
             touching.Clear();
             touching.UnionWith(now);
         }
+
+        // A 3D collider disabled while it touches another sends no exit, as in Unity.
+        static bool Disabled3D(Component c) { Collider col = c as Collider; return col != null && !col.enabled; }
 
         static bool Overlap2D(Bounds a, Bounds b)
         {
