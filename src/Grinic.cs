@@ -139,10 +139,8 @@ public class Grinic : MonoBehaviour
         }
         }
 
-        // counter <= 6 lets a third right spin through, giving counter 7, which Checker still
-        // accepts but Delay ignores.
         if(other.name.Equals(grinic.name)&&rotation==true){
-        if(globus.transform.rotation.z > 0 && counter>=4 && counter <= 6){
+        if(globus.transform.rotation.z > 0 && counter>=4 && counter < 6){
             tracker++;
             rotation = false;
             counter++;
