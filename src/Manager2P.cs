@@ -88,7 +88,6 @@ public class Manager2P : MonoBehaviour
         {
             Stanje[i] = -1;
         }
-        Resetuj(1);
         mat = new int[3][];
         for (int i = 0; i < 3; i++)
             mat[i] = new int[3];
@@ -100,6 +99,7 @@ public class Manager2P : MonoBehaviour
             PrviIgrac = true;
             Igrac1 = true;
         }
+        Resetuj(1);
 
     }
 
@@ -147,6 +147,7 @@ public class Manager2P : MonoBehaviour
         Rezultati[2].text = brojNereseno.ToString();
         SacuvajStatistiku();
         Poruka.SetActive(true);
+        KrajIgre = true;
         yield return new WaitForSeconds(t);
     }
 
@@ -224,6 +225,8 @@ public class Manager2P : MonoBehaviour
     /// </summary>
     private void Unesi(int polje, int igrac)
     {
+        if (KrajIgre)
+            return;
         if (igrac == 0)
         {
             Stanje[polje] = 0;
@@ -275,6 +278,7 @@ public class Manager2P : MonoBehaviour
         }
 
         brojPoteza = 0;
+        KrajIgre = false;
         Rezultati[0].text = brojPobedaX.ToString();
         Rezultati[1].text = brojPobedaO.ToString();
         Rezultati[2].text = brojNereseno.ToString();
@@ -342,8 +346,7 @@ public class Manager2P : MonoBehaviour
                 {
                     if (rez2.Equals("Polje0"))
                     {
-                        // An occupied cell ignores the click. Moves are still accepted after a win
-                        // until OK is pressed.
+                        // An occupied cell ignores the click.
                         if (Stanje[0] == -1)
                         {
 
