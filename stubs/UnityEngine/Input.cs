@@ -30,7 +30,8 @@ namespace UnityEngine
         internal static Touch[] touches;
 
         public static Vector3 mousePosition { get { return mouse; } }
-        public static bool GetMouseButton(int button) { return held[button]; }
+        // As on a phone, a second (third) finger held down counts as mouse button 1 (2).
+        public static bool GetMouseButton(int button) { return held[button] || button > 0 && touches != null && touches.Length > button; }
         public static bool GetMouseButtonDown(int button) { return down[button]; }
         public static bool GetMouseButtonUp(int button) { return up[button]; }
         public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }

@@ -147,7 +147,8 @@ namespace UnityEngine
     {
         internal Collider hitCollider;
         public Collider collider { get { return hitCollider; } }
-        public Transform transform { get { return hitCollider == null ? null : hitCollider.transform; } }
+        // As in Unity: the rigidbody's transform when the collider has one.
+        public Transform transform { get { return rigidbody != null ? rigidbody.transform : hitCollider == null ? null : hitCollider.transform; } }
         public Rigidbody rigidbody { get { return hitCollider == null ? null : hitCollider.attachedRigidbody; } }
         public Vector3 point { get; set; }
         public float distance { get; set; }
@@ -157,7 +158,8 @@ namespace UnityEngine
     {
         internal Collider2D hitCollider;
         public Collider2D collider { get { return hitCollider; } }
-        public Transform transform { get { return hitCollider == null ? null : hitCollider.transform; } }
+        public Rigidbody2D rigidbody { get { return hitCollider == null ? null : hitCollider.attachedRigidbody; } }
+        public Transform transform { get { return rigidbody != null ? rigidbody.transform : hitCollider == null ? null : hitCollider.transform; } }
         public Vector2 point { get; set; }
         public float distance { get; set; }
         public static implicit operator bool(RaycastHit2D hit) { return hit.hitCollider != null; }
@@ -221,7 +223,8 @@ namespace UnityEngine
             float best = float.PositiveInfinity;
             foreach (Collider c in Colliders3D())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                // A collider that holds the ray's origin is not hit, as in Unity.
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || c.bounds.Contains(ray.origin)) continue;
                 float d;
                 if (c.bounds.IntersectRay(ray, out d) && d <= maxDistance && d < best)
                 {
