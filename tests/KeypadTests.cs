@@ -29,6 +29,7 @@ public class KeypadTests : LevelPuzzleTest
             OnClick(p, toFront(pad));
             Fields(pad, code);
         });
+        Click("Keypad");
         return pad;
     }
 
@@ -45,57 +46,42 @@ public class KeypadTests : LevelPuzzleTest
     public void KeypadControllerDigitalCodeFinishesTheLevel()
     {
         Pad<KeypadController>("2580", p => p.ToFront, p => p.addTxt, "{0}", 0);
-        Click("Keypad");
         Clicks("2", "5", "8", "0");
-        Wait(3f);
-        Assert.True(LevelFinished);
-        NoExceptions();
+        AssertLevelFinishes();
     }
 
     [Fact]
     public void KeypadControllerSteamPunkCodeFinishesTheLevel()
     {
         Pad<KeypadController>(" 7 3 0 1", p => p.ToFront, p => p.AddTextSteamPunk, " {0}", 4, p => p.SteamPunkClear);
-        Click("Keypad");
         Clicks("7", "3", "Clear", "7", "3", "0", "1");
-        Wait(3f);
-        Assert.True(LevelFinished);
-        NoExceptions();
+        AssertLevelFinishes();
     }
 
     [Fact]
     public void KeypadControllerReverseHidesDigitsAndTheCodeAfterAClearFinishesTheLevel()
     {
         Pad<KeypadControllerReverse>(" 1 3 5 9", p => p.ToFront, p => p.AddTextSteamPunk, " {0}", 4, p => p.SteamPunkClear);
-        Click("Keypad");
         Clicks("1", "3", "Clear", "1", "3", "5");
         Assert.Equal(" ? 3 5", field.text);
         Click("9");
-        Wait(3f);
-        Assert.True(LevelFinished);
-        NoExceptions();
+        AssertLevelFinishes();
     }
 
     [Fact]
     public void KeypadMorePassTakesAnyOfItsCodes()
     {
         Pad<KeypadMorePass>("1111,4682", p => p.ToFront, p => p.addTxt, "{0}", 0);
-        Click("Keypad");
         Clicks("4", "6", "8", "2");
-        Wait(3f);
-        Assert.True(LevelFinished);
-        NoExceptions();
+        AssertLevelFinishes();
     }
 
     [Fact]
     public void KeyControlCodeFinishesTheLevel()
     {
         Pad<KeyControl>("907", p => p.ToFront, p => p.addTxt, "{0}", 0);
-        Click("Keypad");
         Clicks("9", "0", "7");
-        Wait(3f);
-        Assert.True(LevelFinished);
-        NoExceptions();
+        AssertLevelFinishes();
     }
 
     [Fact]
@@ -113,55 +99,41 @@ public class KeypadTests : LevelPuzzleTest
     public void AWrongCodePlaysTheWrongSoundAndClearsTheInput()
     {
         Pad<KeypadController>("2580", p => p.ToFront, p => p.addTxt, "{0}", 0);
-        Click("Keypad");
         Clicks("2", "5", "8", "1");
         Wait(3f);
         Assert.False(LevelFinished);
         Assert.True(Sound(SoundsController.SOUND_IDS.DIGITAL_KEYPAD_WRONG_CODE).isPlaying);
         Assert.Equal("", field.text);
         Clicks("2", "5", "8", "0");
-        Wait(3f);
-        Assert.True(LevelFinished);
-        NoExceptions();
+        AssertLevelFinishes();
     }
 
-    // The padlock: four pins, each with a kinematic body, bouncing between its pair of points
-    // across the trigger strip; the lock is clicked to stop the pin in the strip.
-    Katanac Padlock(out GameObject box)
+    // The padlock: four pins, each a trigger with a kinematic body, bouncing between its pair of
+    // points across the strip; the lock is clicked to stop the pin in the strip.
+    Katanac Padlock()
     {
         Katanac k = null;
-        GameObject kutija = null;
         Build(() =>
         {
-            Transform padlock = Clickable("Padlock", new Vector3(0f, 0f, 8.6f), Root.transform).transform;
-            Transform lockT = Make("Lock", padlock).transform;
-            GameObject strip = Clickable("Strip", new Vector3(0f, 0.5f, 8f), lockT);
-            strip.GetComponent<BoxCollider>().size = new Vector3(3f, 0.3f, 1f);
-            strip.GetComponent<BoxCollider>().isTrigger = true;
+            Transform lockT = Make("Lock", Clickable("Padlock", new Vector3(0f, 0f, 8.6f), Root.transform).transform).transform;
+            Solid("Strip", lockT, new Vector3(0f, 0.5f, 8f), new Vector2(3f, 0.3f));
             k = Touchable("Katanac", lockT, new Vector3(0f, 2.5f, 7.5f)).gameObject.AddComponent<Katanac>();
             OnClick(k.GetComponent<ObjectClickEvents>(), k.Click);
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(k.onFinish, Level.instance.FinishLevel);
             k.speed = k.defaultSpeed = 2f;
             k.anim = k.gameObject.AddComponent<Animator>();
             k.bc = Background;
-            k.kutija = kutija = Make("Box", Root.transform);
-            kutija.SetActive(false);
+            k.kutija = Make("Box", Root.transform);
+            k.kutija.SetActive(false);
             k.pins = new GameObject[4];
             k.positions = new Transform[8];
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 8; i++)
             {
-                float x = -0.9f + 0.6f * i;
-                k.pins[i] = Clickable("Pin" + i, new Vector3(x, -2.36f, 8f), lockT);
-                k.pins[i].GetComponent<BoxCollider>().size = Vector3.one * 0.2f;
-                k.pins[i].AddComponent<Rigidbody>().isKinematic = true;
-                k.pins[i].AddComponent<OnTriggerEnterEvent>().otherName = "Strip";
-                k.positions[2 * i] = Make("Top" + i, lockT).transform;
-                k.positions[2 * i].position = new Vector3(x, 1f, 8f);
-                k.positions[2 * i + 1] = Make("Bottom" + i, lockT).transform;
-                k.positions[2 * i + 1].position = new Vector3(x, -2.36f, 8f);
+                float x = -0.9f + 0.6f * (i / 2);
+                if (i % 2 == 0) (k.pins[i / 2] = Solid("Pin" + i / 2, lockT, new Vector3(x, -2.36f, 8f), Vector2.one * 0.2f, true)).AddComponent<OnTriggerEnterEvent>().otherName = "Strip";
+                (k.positions[i] = Make("Stop" + i, lockT).transform).position = new Vector3(x, i % 2 == 0 ? 1f : -2.36f, 8f);
             }
-            UnityEditor.Events.UnityEventTools.AddPersistentListener(k.onFinish, Level.instance.FinishLevel);
         });
-        box = kutija;
         return k;
     }
 
@@ -175,28 +147,24 @@ public class KeypadTests : LevelPuzzleTest
     [Fact]
     public void KatanacPinsStoppedInTheStripOpenTheBoxAndFinishTheLevel()
     {
-        GameObject box;
-        Katanac k = Padlock(out box);
+        Katanac k = Padlock();
         for (int i = 0; i < 4; i++) ClickInStrip(k);
-        Wait(3f);
-        Assert.True(box.activeSelf);
+        AssertLevelFinishes();
+        Assert.True(k.kutija.activeSelf);
         Assert.Null(GameObject.Find("Padlock"));
-        Assert.True(LevelFinished);
-        NoExceptions();
     }
 
     [Fact]
     public void KatanacAClickOutsideTheStripPutsThePinsBack()
     {
-        GameObject box;
-        Katanac k = Padlock(out box);
+        Katanac k = Padlock();
         ClickInStrip(k);
         Frames(5);
         Click("Katanac");
         Assert.Equal(0, k.currentPin);
         Assert.Equal(-2.36f, k.pins[0].transform.localPosition.y, 3);
         Wait(1f);
-        Assert.False(box.activeSelf);
+        Assert.False(k.kutija.activeSelf);
         NoExceptions();
     }
 }

@@ -3,6 +3,7 @@ using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Hosting;
+using Xunit;
 
 // A puzzle inside a level of the main scene: Play is tapped, and the loaded level root (its Level
 // component) gets the hint steps and the touchable background that a level holds.
@@ -38,6 +39,17 @@ public abstract class LevelPuzzleTest : MainSceneTest
         return go.AddComponent<ObjectClickEvents>();
     }
 
+    // A collider box of the given size; a trigger carries a kinematic body, as a moved trigger does.
+    protected static GameObject Solid(string name, Transform parent, Vector3 position, Vector2 size, bool trigger = false)
+    {
+        GameObject go = Clickable(name, position, parent);
+        BoxCollider b = go.GetComponent<BoxCollider>();
+        b.size = new Vector3(size.x, size.y, 0.2f);
+        b.isTrigger = trigger;
+        if (trigger) go.AddComponent<Rigidbody>().isKinematic = true;
+        return go;
+    }
+
     protected static void OnClick(ObjectClickEvents o, UnityAction call) { UnityEventTools.AddPersistentListener(o.onClick, call); }
     protected static void OnClick(ObjectClickEvents o, UnityAction<string> call, string arg) { UnityEventTools.AddStringPersistentListener(o.onClick, call, arg); }
 
@@ -50,4 +62,12 @@ public abstract class LevelPuzzleTest : MainSceneTest
     }
 
     protected static bool LevelFinished { get { return Level.instance.toNextLvl.activeSelf; } }
+
+    // Waits for the level's door to open and the way on to show.
+    protected static void AssertLevelFinishes()
+    {
+        Wait(3f);
+        Assert.True(LevelFinished);
+        NoExceptions();
+    }
 }

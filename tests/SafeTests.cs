@@ -37,15 +37,6 @@ public class SafeTests : LevelPuzzleTest
         Frames(1);
     }
 
-    static BoxCollider Box(GameObject go, float size, bool trigger = false)
-    {
-        BoxCollider b = go.GetComponent<BoxCollider>();
-        b.size = new Vector3(size, size, size < 1f ? size : 0.1f);
-        b.isTrigger = trigger;
-        if (trigger) go.AddComponent<Rigidbody>().isKinematic = true;
-        return b;
-    }
-
     // A safe as a level holds it: the dial (a 2D circle turned by its drag event) with the gem check
     // trigger at its rim, the gems round it from 0 degrees in steps of 45 with their masks, the paper.
     T Dial<T>(Func<T, UnityAction> drag, Func<T, UnityEvent> onFinish) where T : MonoBehaviour
@@ -53,24 +44,22 @@ public class SafeTests : LevelPuzzleTest
         T dial = null;
         Build(() =>
         {
-            GameObject safe = Clickable("Safe", new Vector3(0f, 0f, 8.5f), Root.transform);
-            Box(safe, 4f);
+            GameObject safe = Solid("Safe", Root.transform, new Vector3(0f, 0f, 8.5f), Vector2.one * 4f);
             GameObject d = Make("Dial", safe.transform);
             d.transform.position = Centre;
             d.AddComponent<CircleCollider2D>().radius = 1f;
             dial = d.AddComponent<T>();
             UnityEventTools.AddPersistentListener(d.AddComponent<ObjectClickEvents>().onDrag, drag(dial));
             UnityEventTools.AddPersistentListener(onFinish(dial), Level.instance.FinishLevel);
-            GameObject check = Clickable("RotateCheck", new Vector3(1.5f, 0f, 8f), d.transform);
-            Box(check, 0.3f, true);
+            GameObject check = Solid("RotateCheck", d.transform, new Vector3(1.5f, 0f, 8f), Vector2.one * 0.3f, true);
             check.AddComponent<OnTriggerEnterEvent>().otherName = "Gem";
             string[] gems = { "Red", "Pink", "Blue", "Green", "Orange", "Purple", "Yellow", "Cyan" };
             masks = new SpriteMask[8];
             BoxCollider[] colliders = new BoxCollider[8];
             for (int i = 0; i < 8; i++)
             {
-                GameObject gem = Clickable("Gem", Centre + Quaternion.Euler(0f, 0f, 45f * i) * Vector3.right * 1.5f, safe.transform);
-                colliders[i] = Box(gem, 0.5f);
+                GameObject gem = Solid("Gem", safe.transform, Centre + Quaternion.Euler(0f, 0f, 45f * i) * Vector3.right * 1.5f, Vector2.one * 0.5f);
+                colliders[i] = gem.GetComponent<BoxCollider>();
                 masks[i] = Make<SpriteMask>(gems[i], gem.transform);
                 masks[i].enabled = false;
             }
@@ -99,10 +88,8 @@ public class SafeTests : LevelPuzzleTest
     {
         SefRotate dial = Dial<SefRotate>(d => d.OnDrag, d => d.onFinish);
         DialGems(0f, -90f, 45f, 90f, -45f, 135f, -135f, -180f);
-        Wait(2f);
+        AssertLevelFinishes();
         Assert.True(dial.OpenSef.activeSelf);
-        Assert.True(LevelFinished);
-        NoExceptions();
     }
 
     [Fact]
@@ -110,10 +97,8 @@ public class SafeTests : LevelPuzzleTest
     {
         SefRotateLikovno dial = Dial<SefRotateLikovno>(d => d.OnDrag, d => d.onFinishSafe);
         DialGems(0f, 180f, 225f, 135f, 315f, 90f, 270f, 405f);
-        Wait(2f);
+        AssertLevelFinishes();
         Assert.True(dial.OpenSef.activeSelf);
-        Assert.True(LevelFinished);
-        NoExceptions();
     }
 
     [Fact]
@@ -137,18 +122,15 @@ public class SafeTests : LevelPuzzleTest
         {
             GameObject game = Make("GlobeGame", Root.transform);
             game.AddComponent<Animator>();
-            GameObject scene = Clickable("GlobeScene", new Vector3(0f, 0f, 8.6f), game.transform);
-            Box(scene, 4f);
+            GameObject scene = Solid("GlobeScene", game.transform, new Vector3(0f, 0f, 8.6f), Vector2.one * 4f);
             ObjectClickEvents globe = Touchable("Globe", Make("Stand", scene.transform).transform, Centre, 2f);
             GlobusRotaton rot = globe.gameObject.AddComponent<GlobusRotaton>();
             UnityEventTools.AddPersistentListener(globe.onPressedEvent, rot.Clicked);
             UnityEventTools.AddPersistentListener(globe.onDrag, rot.Presed);
             UnityEventTools.AddPersistentListener(globe.onRelesedEvent, rot.RotationBackToFirstPosition);
-            GameObject tooth = Clickable("Tooth", new Vector3(0f, 1.2f, 8f), globe.transform);
-            Box(tooth, 0.2f, true);
-            g = tooth.AddComponent<Grinic>();
-            Box(g.marker = Clickable("Marker", new Vector3(-1.2f, 0f, 8f), scene.transform), 0.4f);
-            Box(g.grinic = Clickable("Grinic", new Vector3(0f, -1.2f, 8f), scene.transform), 0.4f);
+            g = Solid("Tooth", globe.transform, new Vector3(0f, 1.2f, 8f), Vector2.one * 0.2f, true).AddComponent<Grinic>();
+            g.marker = Solid("Marker", scene.transform, new Vector3(-1.2f, 0f, 8f), Vector2.one * 0.4f);
+            g.grinic = Solid("Grinic", scene.transform, new Vector3(0f, -1.2f, 8f), Vector2.one * 0.4f);
             g.globus = globe.gameObject;
             g.globusScene = scene;
             g.background = Background.gameObject;
@@ -169,10 +151,8 @@ public class SafeTests : LevelPuzzleTest
     {
         Grinic g = GlobeTurnedRightOnceLeftThrice();
         Turn(0.5f, 0f, 535f);
-        Wait(3f);
+        AssertLevelFinishes();
         Assert.All(g.lines, l => Assert.True(l.activeSelf));
-        Assert.True(LevelFinished);
-        NoExceptions();
     }
 
     [Fact]
@@ -230,10 +210,8 @@ public class SafeTests : LevelPuzzleTest
         Assert.Equal(90f, pieces.GetChild(0).eulerAngles.z, 1);
         for (int i = 0; i < 4; i++)
             Host.Drag(Host.ScreenPointOf(pieces.GetChild(i).gameObject), Host.ScreenPointOf(Root.transform.Find("P" + i).gameObject));
-        Wait(1.5f);
+        AssertLevelFinishes();
         Assert.False(box.activeSelf);
-        Assert.True(LevelFinished);
-        NoExceptions();
     }
 
     // The safe with its style plates, each turning the pointer and checking its style on a click,
@@ -274,9 +252,7 @@ public class SafeTests : LevelPuzzleTest
         Frames(1);
         Assert.Same(safeOpen, safeSprite.sprite);
         Click("Key");
-        Wait(2f);
-        Assert.True(LevelFinished);
-        NoExceptions();
+        AssertLevelFinishes();
     }
 
     [Fact]
