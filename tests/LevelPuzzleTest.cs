@@ -19,7 +19,8 @@ public abstract class LevelPuzzleTest : MainSceneTest
         Root = Level.instance.gameObject;
         Build(() =>
         {
-            HintWithAssets hint = Root.AddComponent<HintWithAssets>();
+            HintWithAssets hint = Root.GetComponent<HintWithAssets>() ?? Root.AddComponent<HintWithAssets>();
+            hint.stepsDone = new bool[8];
             hint.steps = new UnityEvent[8];
             hint.stepsHint = new int[8];
             hint.stepObject = new GameObject[8];
