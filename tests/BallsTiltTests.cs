@@ -70,4 +70,110 @@ public class BallsTiltTests : MainSceneTest
         Assert.Equal(filled - 0.5f, zone.progressBarMask.transform.localPosition.y, 2);
         Assert.False(Level.doorOpened);
     }
+
+    // Lifts that the shake lowers: onShaked switches them off.
+    GameObject Lifts()
+    {
+        GameObject lifts = null;
+        Build(() =>
+        {
+            lifts = Make("Lifts", level.transform);
+            AccelerometerShake shake = Make<AccelerometerShake>("Shake", level.transform);
+            UnityEventTools.AddBoolPersistentListener(shake.onShaked, lifts.SetActive, false);
+        });
+        return lifts;
+    }
+
+    static void Tilt(float x, float seconds) { Host.Acceleration(new Vector3(x, 0f, 0f)); Wait(seconds); }
+
+    [Fact]
+    public void ShakingLeftAndRightLowersTheLifts()
+    {
+        GameObject lifts = Lifts();
+        Tilt(-3f, 0.1f);
+        Tilt(0f, 0.5f);
+        Tilt(3f, 0.1f);
+        Assert.False(lifts.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ALongPauseBetweenShakesCountsAgain()
+    {
+        GameObject lifts = Lifts();
+        Tilt(-3f, 0.1f);
+        Tilt(0f, 1.6f);
+        Tilt(3f, 0.1f);
+        Assert.True(lifts.activeSelf);
+    }
+
+    // A level with two balls to throw into the basket; PointCounter7_5 sits on the level root.
+    PointCounter7_5 Court()
+    {
+        PointCounter7_5 counter = null;
+        Build(() =>
+        {
+            HintWithAssets hint = level.gameObject.AddComponent<HintWithAssets>();
+            hint.steps = new UnityEngine.Events.UnityEvent[1]; hint.stepsHint = new int[1]; hint.stepObject = new GameObject[1];
+            GameObject net = Make("Net", level.transform);
+            net.tag = "mrezica";
+            net.AddComponent<Animator>();
+            Clickable("Kos", new Vector3(1.5f, 1.5f, 8f), level.transform).GetComponent<Collider>().isTrigger = true;
+            GameObject balls = Make("Balls", level.transform);
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject ball = Make("Ball" + i, balls.transform);
+                ball.transform.position = new Vector3(-2f + i, -2f, 8f);
+                ball.AddComponent<SpriteRenderer>();
+                ball.AddComponent<SphereCollider>();
+                Ball7_5 throwing = ball.AddComponent<Ball7_5>();
+                throwing.localYGround = -2f;
+                throwing.senka = Make("Shadow", ball.transform);
+                ObjectClickEvents click = ball.AddComponent<ObjectClickEvents>();
+                UnityEventTools.AddPersistentListener(click.onPressedEvent, throwing.Pressed);
+                UnityEventTools.AddPersistentListener(click.onDrag, throwing.OnMove);
+                callParentBall inner = Make<callParentBall>("Inner", ball.transform);
+                inner.gameObject.AddComponent<SphereCollider>().radius = 0.3f;
+                inner.pointer = Make("Pointer", level.transform);
+            }
+            balls.SetActive(false);
+            counter = level.gameObject.AddComponent<PointCounter7_5>();
+            counter.points = 2;
+            counter.balls = balls;
+            counter.displayNumber = Make<DisplayNumber8Segments>("Timer", level.transform).gameObject;
+        });
+        Frames(1);
+        return counter;
+    }
+
+    static void Throw(GameObject ball)
+    {
+        Host.Drag(Host.ScreenPointOf(ball), Camera.main.WorldToScreenPoint(new Vector3(1.5f, 1.5f, 8f)));
+        Frames(2);
+    }
+
+    [Fact]
+    public void BasketsScoredBeforeTheTimerRunsOutWinTheRound()
+    {
+        PointCounter7_5 counter = Court();
+        Transform balls = counter.firstBall.transform.parent;
+        Throw(balls.GetChild(0).gameObject);
+        Assert.Equal(1, PointCounter7_5.currentPoints);
+        Throw(balls.GetChild(1).gameObject);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheTimerRunningOutBringsNewBallsAndClearsThePoints()
+    {
+        PointCounter7_5 counter = Court();
+        GameObject first = counter.firstBall;
+        Throw(first.transform.parent.GetChild(0).gameObject);
+        Wait(6f);
+        Assert.Equal(0, PointCounter7_5.currentPoints);
+        Assert.NotSame(first, counter.firstBall);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
 }
