@@ -176,4 +176,87 @@ public class BallsTiltTests : MainSceneTest
         Assert.False(Level.doorOpened);
         NoExceptions();
     }
+
+    // A spawner dropping a wanted and an unwanted ball by turns every 2 s over a box the player drags.
+    BoxController Catch()
+    {
+        BoxController box = null;
+        Build(() =>
+        {
+            BallsSpown spawner = Make<BallsSpown>("Spawner", level.transform);
+            spawner.transform.position = new Vector3(0f, 3f, 8f);
+            spawner.ballsPrefabs = new[] { FallingBall(true), FallingBall(false) };
+            spawner.numOfWantedBall = 2;
+            spawner.ballEverySec = 2f;
+            spawner.displayNumber = Make<DisplayNumber8Segments>("Count", level.transform).gameObject;
+            GameObject floor = Clickable("Pod", new Vector3(0f, -1.5f, 8f), level.transform);
+            floor.GetComponent<BoxCollider>().size = new Vector3(12f, 0.5f, 1f);
+            floor.GetComponent<BoxCollider>().isTrigger = true;
+            GameObject crate = Clickable("wooden-box", new Vector3(0f, 0f, 8f), level.transform);
+            crate.tag = "box7.4";
+            crate.GetComponent<BoxCollider>().isTrigger = true;
+            box = crate.AddComponent<BoxController>();
+            box.ballSpowner = spawner.gameObject;
+            box.minX = -3.5f; box.maxX = 3f;
+            box.ballsInside = new[] { Make("Inside0", crate.transform), Make("Inside1", crate.transform) };
+            ObjectClickEvents click = crate.AddComponent<ObjectClickEvents>();
+            UnityEventTools.AddPersistentListener(click.onClick, box.StartBalls);
+            UnityEventTools.AddPersistentListener(click.onDrag, box.OnMove);
+        });
+        return box;
+    }
+
+    static GameObject FallingBall(bool wanted)
+    {
+        return Host.Prefab(() =>
+        {
+            GameObject ball = new GameObject(wanted ? "Basketball" : "Ball");
+            ball.AddComponent<SpriteRenderer>();
+            ball.AddComponent<SphereCollider>().radius = 0.3f;
+            ball.AddComponent<Rigidbody>();
+            ball.AddComponent<BallFalling>().wantedBall = wanted;
+            ball.AddComponent<BallFallingBox>();
+            return ball;
+        });
+    }
+
+    // Starts the balls, then drags the box under each new ball that is to be caught and away from the others.
+    static void Play(BoxController box, int balls, bool catchUnwanted)
+    {
+        Click(box.gameObject);
+        Transform spawner = box.ballSpowner.transform;
+        for (int i = 0; i < balls; i++)
+        {
+            Transform ball = spawner.GetChild(spawner.childCount - 1);
+            float x = ball.position.x;
+            if (!ball.GetComponent<BallFalling>().wantedBall && !catchUnwanted) x = x > 0f ? -3f : 2.5f;
+            Host.Drag(Host.ScreenPointOf(box.gameObject), Camera.main.WorldToScreenPoint(new Vector3(x, 0f, 8f)));
+            Frames(95);
+        }
+    }
+
+    [Fact]
+    public void WantedFallingBallsCaughtInTheBoxFinishTheLevel()
+    {
+        BoxController box = Catch();
+        Play(box, 3, false);
+        Assert.True(Level.doorOpened);
+        Assert.True(box.ballsInside[1].activeSelf);
+        Assert.False(box.ballSpowner.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AnUnwantedBallInTheBoxRestartsTheRound()
+    {
+        BoxController box = Catch();
+        Vector3 start = box.transform.position;
+        Play(box, 2, true);
+        Assert.Contains(Host.Log, l => l.Contains("upala kosarkaska"));
+        Assert.Equal(0, BallsSpown.collected);
+        Assert.False(box.ballsInside[0].activeSelf);
+        Assert.Equal(start, box.transform.position);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
 }
