@@ -259,4 +259,58 @@ public class BallsTiltTests : MainSceneTest
         Assert.False(Level.doorOpened);
         NoExceptions();
     }
+
+    // The tilt maze: its board, three levels under the level root, drops a ball a second after it opens.
+    TerenController Maze()
+    {
+        TerenController board = null;
+        Build(() =>
+        {
+            GameObject window = Make("Window", Make("MiniGame", level.transform).transform);
+            window.AddComponent<Animator>();
+            board = Make<TerenController>("mini igrica", window.transform);
+            board.transform.position = new Vector3(0f, 0f, 8f);
+            board.ballPrefab = Host.Prefab(() =>
+            {
+                GameObject ball = new GameObject("Loptica", typeof(SphereCollider), typeof(Rigidbody), typeof(BallAccelerometer));
+                ball.transform.localPosition = new Vector3(0f, 1f, 0f);
+                return ball;
+            });
+            OnTriggerEnterEvent goal = Clickable("Goal", new Vector3(2f, 1f, 8f), board.transform).AddComponent<OnTriggerEnterEvent>();
+            goal.GetComponent<Collider>().isTrigger = true;
+            goal.otherName = "LopticaClone";
+            UnityEventTools.AddPersistentListener(goal.onOtherEnter, board.Gol);
+        });
+        Wait(1.1f);
+        return board;
+    }
+
+    [Fact]
+    public void MazeBallTiltedIntoTheGoalFinishesTheLevel()
+    {
+        TerenController board = Maze();
+        GameObject ball = GameObject.Find("LopticaClone");
+        Host.Acceleration(new Vector3(0.5f, -0.25f, 0f));
+        Frames(1);
+        Assert.Equal(new Vector3(1f, -0.5f, 0f), ball.GetComponent<Rigidbody>().addedForce);
+        ball.transform.position = new Vector3(2f, 1f, 8f);
+        Wait(1.5f);
+        Assert.True(Level.doorOpened);
+        Assert.False(board.transform.parent.GetComponent<Animator>().GetBool("Front"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AMazeBallOffTheBoardIsReplaced()
+    {
+        Maze();
+        GameObject ball = GameObject.Find("LopticaClone");
+        ball.transform.localPosition = new Vector3(0f, -1f, 0f);
+        Frames(2);
+        GameObject next = GameObject.Find("LopticaClone");
+        Assert.True(ball == null);
+        Assert.Equal(1f, next.transform.localPosition.y);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
 }
