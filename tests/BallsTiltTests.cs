@@ -1,20 +1,27 @@
 using UnityEditor.Events;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.Hosting;
 using Xunit;
 
 // Job 26: balls, throwing and tilt, built under the level that the main scene plays. The stand-in
-// does not simulate motion: the tests check the force the tilt adds and place the ball where it
+// does not simulate motion: the tests check the force that a tilt adds and place the ball where it
 // would roll, while the game's own code moves the thrown and the falling balls.
 public class BallsTiltTests : MainSceneTest
 {
     readonly Level level;
 
-    public BallsTiltTests()
+    public BallsTiltTests() { Tap("PlayButton"); level = Level.instance; }
+
+    GameObject Trigger(string name, Vector3 at, Transform parent)
     {
-        Tap("PlayButton");
-        level = Level.instance;
+        GameObject go = Clickable(name, at, parent);
+        go.GetComponent<Collider>().isTrigger = true;
+        return go;
     }
+
+    static Vector2 Screen(float x, float y) { return Camera.main.WorldToScreenPoint(new Vector3(x, y, 8f)); }
+    static void Tilt(float x, float seconds) { Host.Acceleration(new Vector3(x, 0f, 0f)); Wait(seconds); }
 
     // A board with a ball steered by tilt and the zone that fills the bar while the ball is in it.
     PointBallEnter TiltBoard()
@@ -22,17 +29,13 @@ public class BallsTiltTests : MainSceneTest
         PointBallEnter zone = null;
         Build(() =>
         {
-            GameObject board = Make("Board", level.transform);
-            board.transform.localPosition = new Vector3(0f, 0f, 8f);
-            GameObject ball = Make("Ball", board.transform);
-            ball.transform.localPosition = new Vector3(-3f, 0f, 0f);
-            ball.AddComponent<Rigidbody2D>();
-            Accelerometer tilt = ball.AddComponent<Accelerometer>();
-            tilt.speed = 10f;
-            tilt.rotationSpeed = 10f;
-            zone = board.AddComponent<PointBallEnter>();
-            zone.ball = ball;
-            zone.progressBarMask = Make("ProgressMask", board.transform);
+            zone = Make<PointBallEnter>("Board", level.transform);
+            zone.ball = Make("Ball", zone.transform);
+            zone.ball.transform.localPosition = new Vector3(-3f, 0f, 0f);
+            zone.ball.AddComponent<Rigidbody2D>();
+            Accelerometer tilt = zone.ball.AddComponent<Accelerometer>();
+            tilt.speed = tilt.rotationSpeed = 10f;
+            zone.progressBarMask = Make("ProgressMask", zone.transform);
             zone.progressFullPosition = zone.progressFullTime = 1f;
             zone.leftLocalX = -1f; zone.rightLocalX = 1f; zone.leftRedLocalX = -2f; zone.rightRedLocalX = 2f;
             UnityEventTools.AddPersistentListener(zone.onFullProgress, level.FinishLevel);
@@ -44,8 +47,7 @@ public class BallsTiltTests : MainSceneTest
     public void TiltedBallHeldInTheZoneFillsTheBarAndFinishesTheLevel()
     {
         PointBallEnter zone = TiltBoard();
-        Host.Acceleration(new Vector3(0.5f, 0f, 0f));
-        Frames(1);
+        Tilt(0.5f, Host.FrameTime);
         Rigidbody2D body = zone.ball.GetComponent<Rigidbody2D>();
         Assert.Equal(5f, body.addedForce.x, 3);
         Assert.Equal(330f, zone.ball.transform.eulerAngles.z, 1);
@@ -71,6 +73,30 @@ public class BallsTiltTests : MainSceneTest
         Assert.False(Level.doorOpened);
     }
 
+    [Fact]
+    public void TiltedDeskRollsOnItsWheelsOnceStarted()
+    {
+        AccelerometerDesk desk = null;
+        Build(() =>
+        {
+            desk = Clickable("Desk", new Vector3(0f, -1f, 8f), level.transform).AddComponent<AccelerometerDesk>();
+            desk.gameObject.AddComponent<Rigidbody>();
+            desk.speed = 10f;
+            desk.leftWheel = Make("LeftWheel", desk.transform);
+            desk.rightWheel = Make("RightWheel", desk.transform);
+            UnityEventTools.AddBoolPersistentListener(desk.gameObject.AddComponent<ObjectClickEvents>().onClick, desk.SetAcitve, true);
+        });
+        Tilt(0.5f, 0.1f);
+        Rigidbody body = desk.GetComponent<Rigidbody>();
+        Assert.Equal(Vector3.zero, body.addedForce);
+        Click(desk.gameObject);
+        desk.transform.position += new Vector3(0.5f, 0f, 0f);
+        Frames(1);
+        Assert.True(body.addedForce.x >= 5f);
+        Assert.Equal(315f, desk.rightWheel.transform.eulerAngles.z, 1);
+        NoExceptions();
+    }
+
     // Lifts that the shake lowers: onShaked switches them off.
     GameObject Lifts()
     {
@@ -78,21 +104,16 @@ public class BallsTiltTests : MainSceneTest
         Build(() =>
         {
             lifts = Make("Lifts", level.transform);
-            AccelerometerShake shake = Make<AccelerometerShake>("Shake", level.transform);
-            UnityEventTools.AddBoolPersistentListener(shake.onShaked, lifts.SetActive, false);
+            UnityEventTools.AddBoolPersistentListener(Make<AccelerometerShake>("Shake", level.transform).onShaked, lifts.SetActive, false);
         });
         return lifts;
     }
-
-    static void Tilt(float x, float seconds) { Host.Acceleration(new Vector3(x, 0f, 0f)); Wait(seconds); }
 
     [Fact]
     public void ShakingLeftAndRightLowersTheLifts()
     {
         GameObject lifts = Lifts();
-        Tilt(-3f, 0.1f);
-        Tilt(0f, 0.5f);
-        Tilt(3f, 0.1f);
+        Tilt(-3f, 0.1f); Tilt(0f, 0.5f); Tilt(3f, 0.1f);
         Assert.False(lifts.activeSelf);
         NoExceptions();
     }
@@ -101,29 +122,25 @@ public class BallsTiltTests : MainSceneTest
     public void ALongPauseBetweenShakesCountsAgain()
     {
         GameObject lifts = Lifts();
-        Tilt(-3f, 0.1f);
-        Tilt(0f, 1.6f);
-        Tilt(3f, 0.1f);
+        Tilt(-3f, 0.1f); Tilt(0f, 1.6f); Tilt(3f, 0.1f);
         Assert.True(lifts.activeSelf);
     }
 
-    // A level with two balls to throw into the basket; PointCounter7_5 sits on the level root.
+    // Two balls to throw into the basket; PointCounter7_5 sits on the level root and copies the balls.
     PointCounter7_5 Court()
     {
         PointCounter7_5 counter = null;
         Build(() =>
         {
             HintWithAssets hint = level.gameObject.AddComponent<HintWithAssets>();
-            hint.steps = new UnityEngine.Events.UnityEvent[1]; hint.stepsHint = new int[1]; hint.stepObject = new GameObject[1];
-            GameObject net = Make("Net", level.transform);
-            net.tag = "mrezica";
-            net.AddComponent<Animator>();
-            Clickable("Kos", new Vector3(1.5f, 1.5f, 8f), level.transform).GetComponent<Collider>().isTrigger = true;
+            hint.steps = new UnityEvent[1]; hint.stepsHint = new int[1]; hint.stepObject = new GameObject[1];
+            Make<Animator>("Net", level.transform).tag = "mrezica";
+            Trigger("Kos", new Vector3(1.5f, 1.5f, 8f), level.transform);
             GameObject balls = Make("Balls", level.transform);
             for (int i = 0; i < 2; i++)
             {
                 GameObject ball = Make("Ball" + i, balls.transform);
-                ball.transform.position = new Vector3(-2f + i, -2f, 8f);
+                ball.transform.position = new Vector3(i - 2f, -2f, 8f);
                 ball.AddComponent<SpriteRenderer>();
                 ball.AddComponent<SphereCollider>();
                 Ball7_5 throwing = ball.AddComponent<Ball7_5>();
@@ -146,9 +163,9 @@ public class BallsTiltTests : MainSceneTest
         return counter;
     }
 
-    static void Throw(GameObject ball)
+    static void Throw(PointCounter7_5 counter, int ball)
     {
-        Host.Drag(Host.ScreenPointOf(ball), Camera.main.WorldToScreenPoint(new Vector3(1.5f, 1.5f, 8f)));
+        Host.Drag(Host.ScreenPointOf(counter.firstBall.transform.parent.GetChild(ball).gameObject), Screen(1.5f, 1.5f));
         Frames(2);
     }
 
@@ -156,10 +173,9 @@ public class BallsTiltTests : MainSceneTest
     public void BasketsScoredBeforeTheTimerRunsOutWinTheRound()
     {
         PointCounter7_5 counter = Court();
-        Transform balls = counter.firstBall.transform.parent;
-        Throw(balls.GetChild(0).gameObject);
+        Throw(counter, 0);
         Assert.Equal(1, PointCounter7_5.currentPoints);
-        Throw(balls.GetChild(1).gameObject);
+        Throw(counter, 1);
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
@@ -169,7 +185,7 @@ public class BallsTiltTests : MainSceneTest
     {
         PointCounter7_5 counter = Court();
         GameObject first = counter.firstBall;
-        Throw(first.transform.parent.GetChild(0).gameObject);
+        Throw(counter, 0);
         Wait(6f);
         Assert.Equal(0, PointCounter7_5.currentPoints);
         Assert.NotSame(first, counter.firstBall);
@@ -177,7 +193,7 @@ public class BallsTiltTests : MainSceneTest
         NoExceptions();
     }
 
-    // A spawner dropping a wanted and an unwanted ball by turns every 2 s over a box the player drags.
+    // A spawner that drops a wanted and an unwanted ball by turns every 2 s over a box the player drags.
     BoxController Catch()
     {
         BoxController box = null;
@@ -189,12 +205,9 @@ public class BallsTiltTests : MainSceneTest
             spawner.numOfWantedBall = 2;
             spawner.ballEverySec = 2f;
             spawner.displayNumber = Make<DisplayNumber8Segments>("Count", level.transform).gameObject;
-            GameObject floor = Clickable("Pod", new Vector3(0f, -1.5f, 8f), level.transform);
-            floor.GetComponent<BoxCollider>().size = new Vector3(12f, 0.5f, 1f);
-            floor.GetComponent<BoxCollider>().isTrigger = true;
-            GameObject crate = Clickable("wooden-box", new Vector3(0f, 0f, 8f), level.transform);
+            Trigger("Pod", new Vector3(0f, -1.5f, 8f), level.transform).GetComponent<BoxCollider>().size = new Vector3(12f, 0.5f, 1f);
+            GameObject crate = Trigger("wooden-box", new Vector3(0f, 0f, 8f), level.transform);
             crate.tag = "box7.4";
-            crate.GetComponent<BoxCollider>().isTrigger = true;
             box = crate.AddComponent<BoxController>();
             box.ballSpowner = spawner.gameObject;
             box.minX = -3.5f; box.maxX = 3f;
@@ -210,17 +223,14 @@ public class BallsTiltTests : MainSceneTest
     {
         return Host.Prefab(() =>
         {
-            GameObject ball = new GameObject(wanted ? "Basketball" : "Ball");
-            ball.AddComponent<SpriteRenderer>();
+            GameObject ball = new GameObject(wanted ? "Basketball" : "Ball", typeof(SpriteRenderer), typeof(Rigidbody), typeof(BallFallingBox));
             ball.AddComponent<SphereCollider>().radius = 0.3f;
-            ball.AddComponent<Rigidbody>();
             ball.AddComponent<BallFalling>().wantedBall = wanted;
-            ball.AddComponent<BallFallingBox>();
             return ball;
         });
     }
 
-    // Starts the balls, then drags the box under each new ball that is to be caught and away from the others.
+    // Starts the balls, then drags the box under each new ball to be caught and away from the others.
     static void Play(BoxController box, int balls, bool catchUnwanted)
     {
         Click(box.gameObject);
@@ -230,7 +240,7 @@ public class BallsTiltTests : MainSceneTest
             Transform ball = spawner.GetChild(spawner.childCount - 1);
             float x = ball.position.x;
             if (!ball.GetComponent<BallFalling>().wantedBall && !catchUnwanted) x = x > 0f ? -3f : 2.5f;
-            Host.Drag(Host.ScreenPointOf(box.gameObject), Camera.main.WorldToScreenPoint(new Vector3(x, 0f, 8f)));
+            Host.Drag(Host.ScreenPointOf(box.gameObject), Screen(x, 0f));
             Frames(95);
         }
     }
@@ -276,8 +286,7 @@ public class BallsTiltTests : MainSceneTest
                 ball.transform.localPosition = new Vector3(0f, 1f, 0f);
                 return ball;
             });
-            OnTriggerEnterEvent goal = Clickable("Goal", new Vector3(2f, 1f, 8f), board.transform).AddComponent<OnTriggerEnterEvent>();
-            goal.GetComponent<Collider>().isTrigger = true;
+            OnTriggerEnterEvent goal = Trigger("Goal", new Vector3(2f, 1f, 8f), board.transform).AddComponent<OnTriggerEnterEvent>();
             goal.otherName = "LopticaClone";
             UnityEventTools.AddPersistentListener(goal.onOtherEnter, board.Gol);
         });
@@ -307,9 +316,8 @@ public class BallsTiltTests : MainSceneTest
         GameObject ball = GameObject.Find("LopticaClone");
         ball.transform.localPosition = new Vector3(0f, -1f, 0f);
         Frames(2);
-        GameObject next = GameObject.Find("LopticaClone");
         Assert.True(ball == null);
-        Assert.Equal(1f, next.transform.localPosition.y);
+        Assert.Equal(1f, GameObject.Find("LopticaClone").transform.localPosition.y);
         Assert.False(Level.doorOpened);
         NoExceptions();
     }
