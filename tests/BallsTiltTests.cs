@@ -51,7 +51,6 @@ public class BallsTiltTests : MainSceneTest
         Rigidbody2D body = zone.ball.GetComponent<Rigidbody2D>();
         Assert.Equal(5f, body.addedForce.x, 3);
         Assert.Equal(330f, zone.ball.transform.eulerAngles.z, 1);
-
         zone.ball.transform.localPosition = new Vector3(0.5f, 0f, 0f);
         Wait(1.1f);
         Assert.True(Level.doorOpened);
