@@ -8,10 +8,15 @@ public class Clicked : MonoBehaviour
 {
 
     /// <summary>
-    /// The counter is static, so it is shared by both buttons and survives reloading the level. A
-    /// wrong press is ignored rather than resetting it.
+    /// The counter is static, so it is shared by both buttons; each Start resets it. A wrong press
+    /// is ignored rather than resetting it.
     /// </summary>
     private static int counter = 0;
+
+    void Start()
+    {
+        counter = 0;
+    }
 
     public void ClickGame()
     {
@@ -51,8 +56,7 @@ public class Clicked : MonoBehaviour
             Debug.Log(6);
         }
 
-        // Reaching 9 calls FinishLevel on every later click too, because nothing resets the
-        // counter.
+        // Reaching 9 calls FinishLevel on every later click of this level too.
         if (counter == 9)
         {
             gameObject.transform.parent.GetComponent<Level>().FinishLevel();

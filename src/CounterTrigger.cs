@@ -115,13 +115,12 @@ public class CounterTrigger : MonoBehaviour//koji se brojac trenutno koristi
         }
         else
         {
+            onMistake.Invoke();
             if (resetOnMistake)
             {
                 counter = 0;
             }
         }
-        // This runs on every call, right or wrong.
-        onMistake.Invoke();
     }
 
     IEnumerator Finish()

@@ -66,36 +66,36 @@ public class MemoryZvuk : MonoBehaviour {
 	/// </summary>
 	public void PlayGolub () {
 		SoundsController.soundsController.GameSounds [100].Clip.Play ();
-		SoundsController.soundsController.GameSounds [108].Clip.Stop ();
 		SoundsController.soundsController.GameSounds [107].Clip.Stop ();
+		SoundsController.soundsController.GameSounds [106].Clip.Stop ();
 		SoundsController.soundsController.GameSounds [97].Clip.Stop ();
 	}
 
 	public void PlayVrana () {
 		SoundsController.soundsController.GameSounds [100].Clip.Stop ();
-		SoundsController.soundsController.GameSounds [108].Clip.Stop ();
 		SoundsController.soundsController.GameSounds [107].Clip.Stop ();
+		SoundsController.soundsController.GameSounds [106].Clip.Stop ();
 		SoundsController.soundsController.GameSounds [97].Clip.Play ();
 	}
 
 	public void PlaySova () {
 		SoundsController.soundsController.GameSounds [100].Clip.Stop ();
-		SoundsController.soundsController.GameSounds [108].Clip.Stop ();
-		SoundsController.soundsController.GameSounds [107].Clip.Play ();
+		SoundsController.soundsController.GameSounds [107].Clip.Stop ();
+		SoundsController.soundsController.GameSounds [106].Clip.Play ();
 		SoundsController.soundsController.GameSounds [97].Clip.Stop ();
 	}
 
 	public void PlayPapagaj () {
 		SoundsController.soundsController.GameSounds [100].Clip.Stop ();
-		SoundsController.soundsController.GameSounds [108].Clip.Play ();
-		SoundsController.soundsController.GameSounds [107].Clip.Stop ();
+		SoundsController.soundsController.GameSounds [107].Clip.Play ();
+		SoundsController.soundsController.GameSounds [106].Clip.Stop ();
 		SoundsController.soundsController.GameSounds [97].Clip.Stop ();
 	}
 
 	void StopAllSounds () {
 		SoundsController.soundsController.GameSounds [100].Clip.Stop ();
-		SoundsController.soundsController.GameSounds [108].Clip.Stop ();
 		SoundsController.soundsController.GameSounds [107].Clip.Stop ();
+		SoundsController.soundsController.GameSounds [106].Clip.Stop ();
 		SoundsController.soundsController.GameSounds [97].Clip.Stop ();
 	}
 }

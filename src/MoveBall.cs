@@ -162,10 +162,9 @@ public class MoveBall : MonoBehaviour
 
             Vector3 targetPosition = Camera.main.ScreenToWorldPoint(mousePosition);
 
-            // Axis distances are measured from the ball's position, while the swipe direction is
-            // taken from where the press started.
-            float horizontalAxis =  Mathf.Abs(targetPosition.x - startPosition.x); 
-            float verticleAxis = Mathf.Abs(targetPosition.y - startPosition.y);
+            // Axis distances and the swipe direction are both taken from where the press started.
+            float horizontalAxis =  Mathf.Abs(targetPosition.x - startMousePosition.x); 
+            float verticleAxis = Mathf.Abs(targetPosition.y - startMousePosition.y);
             float sumaDijagonala = Mathf.Abs(verticleAxis - horizontalAxis);
 
             // Nothing happens until the drag is more than 0.25 on either axis.

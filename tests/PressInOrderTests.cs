@@ -1,0 +1,200 @@
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Hosting;
+using Xunit;
+
+// Job 21: press in order, in the loaded level of the main scene; the main camera's touch
+// routes the clicks to each piece's ObjectClickEvents.
+public class PressInOrderTests : MainSceneTest
+{
+    static GameObject Piece(string name, float x, float y, UnityAction onClick = null)
+    {
+        GameObject go = Clickable(name, new Vector3(x, y, 8f), Level.instance.transform);
+        ObjectClickEvents e = go.AddComponent<ObjectClickEvents>();
+        if (onClick != null) UnityEventTools.AddPersistentListener(e.onClick, onClick);
+        return go;
+    }
+
+    static int Played(SoundsController.SOUND_IDS id) { return SoundsController.soundsController.GameSounds[(int)id].Clip.playCount; }
+
+    void ClickedButtons(out GameObject left, out GameObject right)
+    {
+        GameObject l = null, r = null;
+        Build(() =>
+        {
+            l = Piece("ButtonLeft", -2f, 0f);
+            r = Piece("ButtonRight", 2f, 0f);
+            UnityEventTools.AddPersistentListener(l.GetComponent<ObjectClickEvents>().onClick, l.AddComponent<Clicked>().ClickGame);
+            UnityEventTools.AddPersistentListener(r.GetComponent<ObjectClickEvents>().onClick, r.AddComponent<Clicked>().ClickGame);
+        });
+        left = l; right = r;
+    }
+
+    void Press(GameObject left, GameObject right, string order)
+    {
+        foreach (char c in order) Click(c == 'L' ? left : right);
+    }
+
+    [Fact]
+    public void ClickedButtonsInOrderFinishTheLevelAgainAfterARestart()
+    {
+        Tap("PlayButton");
+        GameObject left, right;
+        ClickedButtons(out left, out right);
+        Press(left, right, "LRRRLRLLR");
+        Assert.True(Level.doorOpened);
+        Tap("RestartButton");
+        Frames(2);
+        ClickedButtons(out left, out right);
+        Press(left, right, "LRRRLRLL");
+        Assert.False(Level.doorOpened);
+        Press(left, right, "R");
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    CounterTrigger Counter(bool resetOnMistake, GameObject wrong)
+    {
+        CounterTrigger ct = null;
+        Build(() =>
+        {
+            ct = Make<CounterTrigger>("Counter", Level.instance.transform);
+            ct.maxCounter = 3;
+            ct.ordered = true;
+            ct.resetOnMistake = resetOnMistake;
+            ct.orderedObject = new[] { 3, 1, 2 };
+            ct.delay = 0.5f;
+            UnityEventTools.AddPersistentListener(ct.onCounterEnd, Level.instance.FinishLevel);
+            UnityEventTools.AddBoolPersistentListener(ct.onMistake, wrong.SetActive, true);
+            for (int id = 1; id <= 3; id++)
+                UnityEventTools.AddIntPersistentListener(Piece("Element" + id, id * 1.5f - 3f, 0f).GetComponent<ObjectClickEvents>().onClick, ct.TriggerCounterWithObject, id);
+        });
+        return ct;
+    }
+
+    [Fact]
+    public void CounterTriggerElementsInOrderFinishTheLevelWithNoMistake()
+    {
+        GameObject wrong = Make("Wrong");
+        wrong.SetActive(false);
+        Counter(false, wrong);
+        foreach (string e in new[] { "Element3", "Element1", "Element2" }) Tap(e);
+        Wait(0.6f);
+        Assert.True(Level.doorOpened);
+        Assert.Equal(1, Played(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        Assert.False(wrong.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ACounterTriggerElementOutOfOrderIsAMistakeAndStartsTheCountAgain()
+    {
+        GameObject wrong = Make("Wrong");
+        wrong.SetActive(false);
+        Counter(true, wrong);
+        foreach (string e in new[] { "Element3", "Element2", "Element1", "Element2" }) Tap(e);
+        Frames(2);
+        Assert.True(wrong.activeSelf);
+        Assert.False(Level.doorOpened);
+        foreach (string e in new[] { "Element3", "Element1", "Element2" }) Tap(e);
+        Frames(2);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void MemoryZvukPlaysTheFourBirdsInItsOrderThenFreesThem()
+    {
+        BoxCollider[] birds = new BoxCollider[4];
+        GameObject particle = null;
+        Build(() =>
+        {
+            GameObject go = Piece("Play", 0f, -2f);
+            MemoryZvuk mz = go.AddComponent<MemoryZvuk>();
+            mz.delay = 0.5f;
+            for (int i = 0; i < 4; i++) birds[i] = Piece("Bird" + i, i * 1.5f - 2f, 1f).GetComponent<BoxCollider>();
+            mz.birds = birds;
+            mz.Particle = particle = Make("Particle", go.transform);
+            UnityEventTools.AddPersistentListener(go.GetComponent<ObjectClickEvents>().onClick, mz.Play);
+        });
+        Tap("Play");
+        Assert.False(birds[0].enabled);
+        Wait(0.3f + 8 * 0.5f + 3.6f);
+        Assert.Equal(3, Played(SoundsController.SOUND_IDS.DOVE));
+        Assert.Equal(2, Played(SoundsController.SOUND_IDS.CROW));
+        Assert.Equal(2, Played(SoundsController.SOUND_IDS.OWL));
+        Assert.Equal(2, Played(SoundsController.SOUND_IDS.PARROT));
+        Assert.Equal(0, Played(SoundsController.SOUND_IDS.PETROLEUM_INTO_LANTERN));
+        Assert.True(birds[0].enabled);
+        Assert.False(particle.activeSelf);
+        NoExceptions();
+    }
+
+    // The ball path: the sphere and 15 points zig-zagging up and down; each point leads on to the next.
+    GameObject BallPath()
+    {
+        GameObject sphere = null;
+        Build(() =>
+        {
+            GameObject front = Make("Front", Make("Board", Level.instance.transform).transform);
+            front.AddComponent<Animator>();
+            Transform path = Make("Path", front.transform).transform;
+            sphere = Clickable("Sphere", new Vector3(0f, 1.2f, 8f), path);
+            sphere.AddComponent<SphereCollider>();
+            Object.DestroyImmediate(sphere.GetComponent<BoxCollider>());
+            MoveBall ball = sphere.AddComponent<MoveBall>();
+            ObjectClickEvents e = sphere.AddComponent<ObjectClickEvents>();
+            UnityEventTools.AddPersistentListener(e.onPressedEvent, ball.Pressed);
+            UnityEventTools.AddPersistentListener(e.onDrag, ball.Draging);
+            GameObject[] points = new GameObject[15];
+            for (int i = 0; i < 15; i++)
+            {
+                points[i] = Make("Point" + i, path);
+                points[i].transform.position = new Vector3(0f, i % 2 * 1.2f, 8f);
+                points[i].AddComponent<SphereCollider>().enabled = false;
+            }
+            for (int i = 0; i < 15; i++)
+            {
+                MoveSphere1 m = points[i].AddComponent<MoveSphere1>();
+                m.sphere = sphere;
+                m.startPoint = points[0];
+                m.points = points;
+                m.speed = 60f;
+                m.pointsMistake = new GameObject[8];
+                if (i < 14) m.pointsMistake[i % 2 == 0 ? 0 : 4] = points[i + 1];
+            }
+            ball.dole = points[0];
+        });
+        return sphere;
+    }
+
+    // A straight swipe pressed near the ball's right edge.
+    static void Swipe(GameObject ball, float dx, float dy)
+    {
+        Vector3 p = ball.transform.position + new Vector3(0.4f, 0f, 0f);
+        Host.Drag(Camera.main.WorldToScreenPoint(p), Camera.main.WorldToScreenPoint(p + new Vector3(dx, dy, 0f)));
+        Wait(0.2f);
+    }
+
+    [Fact]
+    public void MoveBallSwipedAlongThePathFinishesTheLevel()
+    {
+        GameObject ball = BallPath();
+        for (int i = 0; i < 14; i++) Swipe(ball, 0f, i % 2 == 0 ? -0.6f : 0.6f);
+        Wait(1.4f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AMoveBallSwipeWithNoPointThatWayLeavesTheBall()
+    {
+        GameObject ball = BallPath();
+        Swipe(ball, 0.6f, 0f);
+        Assert.Equal(1.2f, ball.transform.position.y, 3);
+        Swipe(ball, 0f, -0.6f);
+        Assert.Equal(0f, ball.transform.position.y, 3);
+        NoExceptions();
+    }
+}
