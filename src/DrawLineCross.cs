@@ -188,9 +188,8 @@ public class DrawLineCross : MonoBehaviour
                     }
                     else if (hit.collider.name.Contains("dot_") && startedLineRenderer == false)
                     {
-                        // The && binds tighter than ||, so a path of exactly two dots advances the
-                        // hint step whatever dot was hit.
-                        if (hit.collider.name.Contains("dot_12") && HintWithAssets.instance.playHint == true && currentDots.Count == 1 || currentDots.Count == 2)
+                        // In hint mode, touching dot_12 with one or two dots already in the path advances the hint step.
+                        if (hit.collider.name.Contains("dot_12") && HintWithAssets.instance.playHint == true && (currentDots.Count == 1 || currentDots.Count == 2))
                         {
                             HintWithAssets.instance.SetNextStepDone();
                         }

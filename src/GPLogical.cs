@@ -68,17 +68,17 @@ public class CheckPoint : MonoBehaviour
                 else if (DrawShape.lastAdded.Equals(line2))
                 {
                     DrawShape.disabledLines = disabled2;
-                    disabled = disabledCheckPoint1;
+                    disabled = disabledCheckPoint2;
                 }
                 else if (DrawShape.lastAdded.Equals(line3))
                 {
                     DrawShape.disabledLines = disabled3;
-                    disabled = disabledCheckPoint1;
+                    disabled = disabledCheckPoint3;
                 }
                 else if (DrawShape.lastAdded.Equals(line4))
                 {
                     DrawShape.disabledLines = disabled4;
-                    disabled = disabledCheckPoint1;
+                    disabled = disabledCheckPoint4;
                 }
                 // Resetting lastAdded means the next checkpoint only reacts after a new segment
                 // has been drawn.

@@ -123,8 +123,6 @@ public class Kreda : MonoBehaviour {
             // wrong choices.
             if (GetComponent<OnTriggerEnterEvent>().otherObj.transform.childCount > 0)
             {
-                // onCross fires twice on a correct cross, once here and once after the chalk is
-                // returned, so every listener runs twice per cross.
                 onCross.Invoke();
                 Debug.Log("OVDE IDE ZVUK ZA PRECRTAVANJE");
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.CHALK_ON_BOARD);
@@ -146,7 +144,6 @@ public class Kreda : MonoBehaviour {
                 Quaternion rot = new Quaternion(0, 0, 0, 0);
                 transform.rotation = rot;
 
-                onCross.Invoke();
                 clickedObj = gameObject;
                 GetComponent<Animator>().SetBool("play", true);
 
