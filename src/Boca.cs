@@ -7,6 +7,9 @@ using UnityEngine;
 public class Boca : MonoBehaviour
 {
     public GameObject bocaController;
+    // The controller under the bottle while it is dragged; bocaController stays the one that made
+    // a mixed bottle.
+    private GameObject enteredController;
     private Vector3 startPos;
     public bool entered;
     private Vector3 oldPosition;
@@ -35,9 +38,9 @@ public class Boca : MonoBehaviour
     public void Relese()
     {
         
-        if(entered && bocaController != null)
+        if(entered && enteredController != null)
         {
-            bocaController.GetComponent<BocaController>().SetBoca(idBoce);
+            enteredController.GetComponent<BocaController>().SetBoca(idBoce);
             // The entered state is cleared before the bottle resets, so one drop reports at most
             // once.
             SetEntered(false, null);
@@ -77,7 +80,7 @@ public class Boca : MonoBehaviour
     public void SetEntered(bool b, GameObject controller)
     {
         entered = b;
-        bocaController = controller;
+        enteredController = controller;
     }
     
     /// <summary>

@@ -71,8 +71,7 @@ public class ClickedColor : MonoBehaviour
             GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
             instance.name = "Orange";
             instance.transform.localPosition = new Vector3(-3.716f, (float)(-0.506), -1f);
-            // Orange is drawn with Color.cyan, while the id added is 2.
-            instance.GetComponent<Renderer>().material.SetColor("_Color", Color.cyan);
+            instance.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));
             counter += 1;
             position += 0.7f;
             colors.Add(2);

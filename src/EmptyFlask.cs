@@ -64,12 +64,10 @@ public class EmptyFlask : MonoBehaviour
             targets[counter].transform.GetChild(0).gameObject.SetActive(true);
             counter++;
             ResetFlask();
-            // The next target is revealed and expected. Once the last target is filled, the level
-            // ends.
+            // The next target is revealed. Once the last target is filled, the level ends.
             if (counter < targets.Length)
             {
                 targets[counter].SetActive(true);
-                GetComponent<OnTriggerEnterEvent>().otherName = targets[counter].name;
             }
             else
             {
@@ -83,6 +81,7 @@ public class EmptyFlask : MonoBehaviour
         // The mixer counter goes back to 0, so the next pair of taps starts a new mix.
         colorsMixer.GetComponent<ColorsMixer>().counter = 0;
         currentColor = null;
+        interactionEnabled = false;
         GetComponent<OnTriggerEnterEvent>().otherName = string.Empty;
         for (int i = 0; i < transform.childCount; i++)
         {

@@ -180,7 +180,7 @@ public class Lvl1ArtRoom : MonoBehaviour
             GameObject instance = Instantiate(prefabVial, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
             instance.name = "Orange";
             instance.transform.localPosition = new Vector3(-4.24f, (float)(-0.83), (float)(-0.01));
-            instance.GetComponent<Renderer>().material.SetColor("_Color", Color.cyan);
+            instance.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));
             activator = false;
             red = false;
             yellow = false;

@@ -1,0 +1,167 @@
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Hosting;
+using Xunit;
+
+// Job 23: colours and painting, in the loaded level of the main scene (pieces at z = 8).
+public class ColoursTests : MainSceneTest
+{
+    static GameObject Piece(string name, float x, float y, Transform parent = null)
+    {
+        return Clickable(name, new Vector3(x, y, 8f), parent ?? Level.instance.transform);
+    }
+
+    static ObjectClickEvents Events(GameObject go, UnityAction press, UnityAction drag, UnityAction release, UnityAction click = null)
+    {
+        ObjectClickEvents e = go.AddComponent<ObjectClickEvents>();
+        if (press != null) UnityEventTools.AddPersistentListener(e.onPressedEvent, press);
+        if (drag != null) UnityEventTools.AddPersistentListener(e.onDrag, drag);
+        if (release != null) UnityEventTools.AddPersistentListener(e.onRelesedEvent, release);
+        if (click != null) UnityEventTools.AddPersistentListener(e.onClick, click);
+        return e;
+    }
+
+    static Vector2 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
+
+    // Three colour pieces; each made colour comes out as a vial to drag onto its slot.
+    GameObject slot;
+
+    ClickedColor ColourPieces(out GameObject vial)
+    {
+        ClickedColor made = null;
+        GameObject v = null;
+        Build(() =>
+        {
+            string[] names = { "ColorBlue", "ColorRed", "ColorYellow" };
+            for (int i = 0; i < 3; i++) Piece(names[i], i * 1.5f - 1.5f, -3f).AddComponent<MoveColors>();
+            made = Make<ClickedColor>("Mixer", Level.instance.transform);
+            made.parent = Make("Vials", Level.instance.transform);
+            made.parent.transform.position = new Vector3(3.716f, 0.506f, 9f);
+            made.vial = v = Make("Vial", Level.instance.transform);
+            made.prifab = Host.Prefab(() =>
+            {
+                GameObject p = new GameObject("vial");
+                p.AddComponent<SpriteRenderer>();
+                p.AddComponent<BoxCollider2D>();
+                p.AddComponent<VialMove>().posZ = 8f;
+                return p;
+            });
+            slot = Piece("Green", 0f, 2.5f);
+            slot.AddComponent<BoxCollider2D>().isTrigger = true;
+        });
+        vial = v;
+        return made;
+    }
+
+    static void Mix(string a, string b) { Host.Tap(GameObject.Find(a)); Host.Tap(GameObject.Find(b)); Frames(1); }
+
+    [Fact]
+    public void ClickedColorMixesGreenOrangeAndPurpleInOrderAndFinishesTheLevel()
+    {
+        GameObject vial;
+        ClickedColor made = ColourPieces(out vial);
+        Mix("ColorBlue", "ColorYellow");
+        GameObject green = made.parent.transform.Find("Green").gameObject;
+        Assert.Equal(Color.green, green.GetComponent<Renderer>().material.GetColor("_Color"));
+        Assert.False(vial.activeSelf);
+        Host.Drag(Screen(green.transform.position), Screen(slot.transform.position));
+        Assert.True(vial.activeSelf);
+        Mix("ColorRed", "ColorYellow");
+        Assert.Equal(new Color(1f, 0.5f, 0f), made.parent.transform.Find("Orange").GetComponent<Renderer>().material.GetColor("_Color"));
+        Mix("ColorBlue", "ColorRed");
+        Assert.Equal(Color.magenta, made.parent.transform.Find("Purple").GetComponent<Renderer>().material.GetColor("_Color"));
+        Frames(1);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ClickedColorsMadeOutOfOrderDoNotFinishTheLevel()
+    {
+        GameObject vial;
+        ColourPieces(out vial);
+        Mix("ColorBlue", "ColorRed");
+        Mix("ColorBlue", "ColorYellow");
+        Mix("ColorRed", "ColorYellow");
+        Frames(2);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
+
+    // Flasks 1 (blue), 2 (yellow) and 3 (red) under the mixer, the empty vial with a child for each
+    // colour and mix, and targets "12" (green) and "23" (orange), each with its filled child.
+    GameObject emptyFlask;
+    GameObject[] flasks = new GameObject[4];
+
+    GameObject[] Flasks()
+    {
+        GameObject[] targets = new GameObject[2];
+        Build(() =>
+        {
+            ColorsMixer mixer = Make<ColorsMixer>("ColorsMixer", Level.instance.transform);
+            GameObject v = emptyFlask = Piece("EmptyFlask", 0f, -1f);
+            EmptyFlask flask = v.AddComponent<EmptyFlask>();
+            v.AddComponent<OnTriggerEnterEvent>();
+            Events(v, null, flask.Drag, flask.Relese);
+            flask.colorsMixer = mixer.gameObject;
+            mixer.vial = v;
+            foreach (string child in new[] { "1", "2", "3", "12", "13", "23" }) Make(child, v.transform).SetActive(false);
+            for (int id = 1; id <= 3; id++)
+            {
+                ColorFlask cf = Piece(id.ToString(), id * 1.5f - 3f, -3f, mixer.transform).AddComponent<ColorFlask>();
+                cf.colorID = id.ToString();
+                flasks[id] = cf.gameObject;
+                Events(cf.gameObject, null, cf.Drag, cf.Relese);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                targets[i] = Piece(i == 0 ? "12" : "23", i * 3f - 1.5f, 2f);
+                Make("Filled", targets[i].transform).SetActive(false);
+            }
+            targets[1].SetActive(false);
+            flask.targets = targets;
+        });
+        return targets;
+    }
+
+    void Pour(int a, int b, GameObject target)
+    {
+        if (a > 0) { Host.Tap(flasks[a]); Host.Tap(flasks[b]); }
+        Host.Tap(emptyFlask);
+        Host.Tap(target);
+    }
+
+    [Fact]
+    public void EmptyFlaskFilledWithEachTargetsMixFinishesTheLevel()
+    {
+        GameObject[] targets = Flasks();
+        Pour(1, 2, targets[0]);
+        Assert.True(targets[0].transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(targets[1].activeSelf);
+        Pour(2, 3, targets[1]);
+        Assert.True(targets[1].transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWrongMixFillsNoTarget()
+    {
+        GameObject[] targets = Flasks();
+        Pour(1, 3, targets[0]);
+        Assert.False(targets[0].transform.GetChild(0).gameObject.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AnEmptyFlaskFillsNoFurtherTarget()
+    {
+        GameObject[] targets = Flasks();
+        Pour(1, 2, targets[0]);
+        Pour(0, 0, targets[1]);
+        Assert.False(targets[1].transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
+}
