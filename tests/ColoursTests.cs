@@ -164,4 +164,90 @@ public class ColoursTests : MainSceneTest
         Assert.False(Level.doorOpened);
         NoExceptions();
     }
+
+    // Two bottle controllers, primary bottles 1 (blue) and 2 (yellow), the green bottle that
+    // controller 1 makes, the cauldron that washes it and the green target.
+    BocaController[] controllers = new BocaController[2];
+    GameObject[] bottles = new GameObject[3];
+    GameObject cauldron, target, filled;
+
+    static Boca Bottle(string name, float x, float y, int id)
+    {
+        Boca b = Piece(name, x, y).AddComponent<Boca>();
+        b.idBoce = id;
+        Events(b.gameObject, b.Pressed, b.OnDraging, b.Relese, b.Click);
+        return b;
+    }
+
+    void Bottles()
+    {
+        Build(() =>
+        {
+            cauldron = Piece("Kazan", 2.2f, 3f);
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject c = Piece("Controller" + i, i * 3f - 1.5f, 1f);
+                c.GetComponent<BoxCollider>().isTrigger = true;
+                c.AddComponent<SpriteRenderer>();
+                Make<SpriteRenderer>("Mouth", c.transform);
+                BocaController bc = controllers[i] = c.AddComponent<BocaController>();
+                bc.prvaBojaObj = Make<SpriteRenderer>("First", c.transform).gameObject;
+                bc.kazan = cauldron;
+                bc.zelena = Make("Green" + i); bc.ljubicanstvena = Make("Purple" + i); bc.narandzasta = Make("Orange" + i);
+            }
+            Boca green = Bottle("pomesana1", 0f, 3f, 0);
+            green.bocaController = controllers[0].gameObject;
+            controllers[0].zelena = bottles[0] = green.gameObject;
+            foreach (BocaController bc in controllers) { bc.zelena.SetActive(false); bc.ljubicanstvena.SetActive(false); bc.narandzasta.SetActive(false); }
+            bottles[1] = Bottle("boca", -1.5f, -2f, 1).gameObject;
+            bottles[2] = Bottle("boca", 0f, -2f, 2).gameObject;
+            UnityEventTools.AddPersistentListener(cauldron.AddComponent<ObjectClickEvents>().onClick, controllers[0].ResetOnClick);
+            target = Piece("GreenTarget", -2.2f, 3f);
+            filled = Make("Filled", target.transform);
+            filled.SetActive(false);
+            OnTriggerEnterObj place = target.AddComponent<OnTriggerEnterObj>();
+            place.otherObjEnter = green.gameObject;
+            UnityEventTools.AddBoolPersistentListener(place.onOtherEnter, filled.SetActive, true);
+            UnityEventTools.AddObjectPersistentListener<GameObject>(target.AddComponent<ObjectClickEvents>().onClick, controllers[0].FinalPlaseClick, target);
+        });
+    }
+
+    void DragOnto(GameObject bottle, params Vector3[] through)
+    {
+        Host.Pointer(Screen(bottle.transform.position));
+        Host.PointerDown();
+        Frames(1);
+        foreach (Vector3 p in through)
+            for (int s = 0; s < 5; s++) { Host.Pointer(Vector2.Lerp(Host.ScreenPointOf(bottle), Screen(p), 0.5f)); Frames(1); }
+        Host.PointerUp();
+        Frames(1);
+    }
+
+    [Fact]
+    public void BocaBlueAndYellowPouredIntoAControllerMakeGreenThatFillsItsTarget()
+    {
+        Bottles();
+        DragOnto(bottles[1], controllers[0].transform.position);
+        DragOnto(bottles[2], controllers[0].transform.position);
+        Assert.False(controllers[0].gameObject.activeSelf);
+        Assert.True(bottles[0].activeSelf);
+        Click(bottles[0]);
+        Click(target);
+        Assert.True(filled.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AMixedBocaDraggedOverAnotherControllerIsWashedByItsOwn()
+    {
+        Bottles();
+        DragOnto(bottles[1], controllers[0].transform.position);
+        DragOnto(bottles[2], controllers[0].transform.position);
+        DragOnto(bottles[0], controllers[1].transform.position, new Vector3(2.5f, -1f, 8f));
+        Click(bottles[0]);
+        Click(cauldron);
+        Assert.True(controllers[0].gameObject.activeSelf);
+        Assert.False(bottles[0].activeSelf);
+        NoExceptions();
+    }
 }
