@@ -499,6 +499,8 @@ public class AnimalBox : MonoBehaviour {
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.COMBINE_ITEMS);
                 if (selected.GetComponent<AnimalBox>().senka != null)
                     selected.GetComponent<AnimalBox>().senka.GetComponent<SpriteRenderer>().enabled = false;
+                // The shadow stays hidden: the delayed show that Relesed started is stopped.
+                selected.GetComponent<AnimalBox>().StopAllCoroutines();
                 // The collider is turned off so a sorted animal cannot be picked up again until a
                 // wrong drop resets it.
                 selected.GetComponent<Collider>().enabled = false;

@@ -13,9 +13,8 @@ public class Fish : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // && binds tighter than ||, so the selected check applies only to ribica14; the other
-        // sprites enter this branch even while selected.
-        if (sr.sprite.name == "ribica7" || sr.sprite.name == "ribica8" || sr.sprite.name == "ribica9" || sr.sprite.name == "ribica10" ||sr.sprite.name == "ribica11" || sr.sprite.name == "ribica12" || sr.sprite.name == "ribica13" || sr.sprite.name == "ribica14" && AnimalBox.selected != this.gameObject)
+        // A selected fish is left alone, whatever its sprite.
+        if ((sr.sprite.name == "ribica7" || sr.sprite.name == "ribica8" || sr.sprite.name == "ribica9" || sr.sprite.name == "ribica10" ||sr.sprite.name == "ribica11" || sr.sprite.name == "ribica12" || sr.sprite.name == "ribica13" || sr.sprite.name == "ribica14") && AnimalBox.selected != this.gameObject)
         {
             if (GetComponent<animatBio>() && GetComponent<animatBio>().hold)
             {

@@ -223,8 +223,7 @@ public class Slovo1 : MonoBehaviour {
     }
     public void KutijaClick(int id){
         if(selected != null){
-            // The box id is compared with the kutija field of Slovo, not of this class.
-            if(selected.GetComponent<Slovo>().kutija == id){
+            if(selected.GetComponent<Slovo1>().kutija == id){
                 // The collider is turned off so a placed piece can't be picked up or trigger
                 // again.
                 selected.GetComponent<Collider>().enabled = false;
