@@ -167,4 +167,126 @@ public class SortingTests : MainSceneTest
         Assert.Equal(7, fish.GetComponent<SpriteRenderer>().sortingOrder);
         NoExceptions();
     }
+
+    // Three shelves; the main one holds books 1 to 5 from the bottom, book 6 lies on shelf 2.
+    Book5_3[] Books()
+    {
+        Book5_3[] books = new Book5_3[7];
+        Build(() =>
+        {
+            Transform bookcase = Make("Bookcase", Make("Front", Level.instance.transform).transform).transform;
+            bookcase.position = new Vector3(0f, 1f, 8f);
+            Plocice5_3[] shelves = new Plocice5_3[3];
+            for (int i = 0; i < 3; i++)
+            {
+                shelves[i] = Make<Plocice5_3>("Shelf" + i, bookcase);
+                shelves[i].positionXForLocalBooks = i * 2f - 2f;
+            }
+            shelves[0].glavnaPloca = true;
+            UnityEventTools.AddPersistentListener(shelves[0].onFinish, Level.instance.FinishLevel);
+            for (int v = 1; v <= 6; v++)
+            {
+                Plocice5_3 shelf = shelves[v < 6 ? 0 : 1];
+                int slot = v < 6 ? v - 1 : 0;
+                GameObject go = Make("Book" + v, bookcase);
+                go.transform.localPosition = new Vector3(shelf.positionXForLocalBooks, Plocice5_3.positionsY[slot], 0f);
+                go.AddComponent<BoxCollider>().size = new Vector3(1.2f, 0.3f, 0.3f);
+                go.AddComponent<SpriteRenderer>();
+                Book5_3 b = books[v] = go.AddComponent<Book5_3>();
+                b.velicina = v;
+                b.ploca1 = shelves[0].gameObject; b.ploca2 = shelves[1].gameObject; b.ploca3 = shelves[2].gameObject;
+                b.currnetPloca = shelf.gameObject;
+                shelf.positionsTaken[slot] = go;
+                Events(go, b.Press, b.Drag, b.MouseUp, b.Press);
+            }
+        });
+        return books;
+    }
+
+    static void DragToShelf(Book5_3 book, int shelf)
+    {
+        Vector3 to = book.transform.parent.TransformPoint(new Vector3(shelf * 2f - 2f, 0f, 0f));
+        Host.Drag(Host.ScreenPointOf(book.gameObject), Camera.main.WorldToScreenPoint(to), 10);
+    }
+
+    [Fact]
+    public void Book5_3TheLastBookOnTheMainShelfFinishesTheLevel()
+    {
+        Book5_3[] books = Books();
+        DragToShelf(books[6], 0);
+        Assert.Equal(Plocice5_3.positionsY[5], books[6].transform.localPosition.y, 3);
+        Assert.Equal(books[1].ploca1, books[6].currnetPloca);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ABook5_3OntoAShelfWithABookThatMayNotCarryItGoesBack()
+    {
+        Book5_3[] books = Books();
+        Vector3 from = books[5].transform.localPosition;
+        DragToShelf(books[5], 1);
+        Assert.Equal(1, SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.POZICIONIRANJE_KNJIGE].Clip.playCount);
+        Assert.Equal(from.x, books[5].transform.localPosition.x, 3);
+        Assert.Equal(books[1].ploca1, books[5].currnetPloca);
+        NoExceptions();
+    }
+
+    // Three sign pieces (minus, plus, jednako) and the three slots that must read plus, jednako, minus.
+    GameObject[] Signs()
+    {
+        GameObject[] all = new GameObject[6];
+        Build(() =>
+        {
+            Level.instance.gameObject.AddComponent<Animator>();
+            CombinationMini comb = Make<CombinationMini>("Combination", Level.instance.transform);
+            comb.lvl = Level.instance;
+            comb.tabla = Piece("Tabla", 3f, 3f);
+            comb.places = new GameObject[3];
+            comb.colliders = new BoxCollider[3];
+            string[] signs = { "minus", "plus", "jednako" };
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject piece = all[i] = Piece("Znak" + i, i * 1.5f - 1.5f, -2f);
+                piece.AddComponent<Animator>();
+                piece.AddComponent<OnTriggerEnterEvent>();
+                Make(signs[i], piece.transform);
+                Znakovi z = piece.AddComponent<Znakovi>();
+                z.comb = comb;
+                z.oldPlace = Make("Old" + i, Level.instance.transform).transform;
+                z.oldPlace.position = piece.transform.position;
+                UnityEventTools.AddPersistentListener(piece.AddComponent<ObjectClickEvents>().onClick, z.Click);
+                comb.colliders[i] = piece.GetComponent<BoxCollider>();
+                GameObject place = all[3 + i] = comb.places[i] = Piece("Place" + i, i * 1.5f - 1.5f, 1f, true);
+                place.AddComponent<TriggerEvent>();
+                Znakovi slot = place.AddComponent<Znakovi>();
+                slot.comb = comb;
+                UnityEventTools.AddPersistentListener(place.AddComponent<ObjectClickEvents>().onClick, slot.placeClicked);
+            }
+        });
+        return all;
+    }
+
+    [Fact]
+    public void ZnakoviSignsPlacedInTheCheckedOrderFinishTheLevel()
+    {
+        GameObject[] all = Signs();
+        foreach (int i in new[] { 1, 2, 0 }) { Click(all[i]); Click(all[3 + (i + 2) % 3]); }
+        Assert.Equal(all[5].transform.position, all[0].transform.position);
+        Wait(1.4f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ZnakoviSignsInAnotherOrderGoBackToTheirPlaces()
+    {
+        GameObject[] all = Signs();
+        for (int i = 0; i < 3; i++) { Click(all[i]); Click(all[3 + i]); }
+        Wait(0.9f);
+        Assert.Equal(-2f, all[0].transform.position.y, 3);
+        Assert.Null(all[3].GetComponent<TriggerEvent>().otherObj);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
 }
