@@ -250,4 +250,57 @@ public class ColoursTests : MainSceneTest
         Assert.False(bottles[0].activeSelf);
         NoExceptions();
     }
+
+    // Lvl1ArtRoom: the three colour pieces make a vial on the shelf, which is dragged onto its slot.
+    GameObject[] ArtRoom()
+    {
+        GameObject[] slots = new GameObject[3];
+        Build(() =>
+        {
+            Transform level = Level.instance.transform;
+            GameObject empty = Make<SpriteRenderer>("EmptyVial", level).gameObject;
+            GameObject bucket = Piece("Backet", 3f, 3f);
+            GameObject shelf = Make("Shelf", level);
+            shelf.transform.position = new Vector3(4.24f, 0.83f, 8.01f);
+            string[] names = { "ColorBlue", "ColorRed", "ColorYellow", "Green", "Orange", "Purple" };
+            GameObject[] pieces = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                pieces[i] = Piece(names[i], i * 1.5f - 1.5f, -3f);
+                slots[i] = Piece(names[3 + i], i * 1.5f - 1.5f, 2.5f);
+                slots[i].GetComponent<BoxCollider>().isTrigger = true;
+            }
+            GameObject vial = null;
+            GameObject prefab = Host.Prefab(() => { vial = new GameObject("vial"); vial.AddComponent<SpriteRenderer>(); vial.AddComponent<BoxCollider>(); return vial; });
+            foreach (GameObject go in new[] { pieces[0], pieces[1], pieces[2], vial })
+            {
+                Lvl1ArtRoom a = go.AddComponent<Lvl1ArtRoom>();
+                a.prefabVial = prefab; a.parent = shelf; a.emptyVial = empty; a.backet = bucket;
+                a.colorBlue = pieces[0]; a.colorRed = pieces[1]; a.colorYellow = pieces[2];
+                Events(go, a.ColorPresed, a.ColorDrag, go == vial ? null : (UnityAction)a.ColorRealised);
+            }
+        });
+        return slots;
+    }
+
+    static void MakeAndPlace(string a, string b, GameObject slot)
+    {
+        Host.Tap(GameObject.Find(a));
+        Host.Tap(GameObject.Find(b));
+        GameObject vial = GameObject.Find("Shelf").transform.Find(slot.name).gameObject;
+        Host.Drag(Host.ScreenPointOf(vial), Screen(slot.transform.position), 10);
+    }
+
+    [Fact]
+    public void Lvl1ArtRoomVialsOfAllThreeMixesOnTheirSlotsFinishTheLevel()
+    {
+        GameObject[] slots = ArtRoom();
+        MakeAndPlace("ColorBlue", "ColorYellow", slots[0]);
+        MakeAndPlace("ColorRed", "ColorYellow", slots[1]);
+        Assert.Equal(new Color(1f, 0.5f, 0f), GameObject.Find("ColorLockedOrange").GetComponent<Renderer>().material.GetColor("_Color"));
+        MakeAndPlace("ColorBlue", "ColorRed", slots[2]);
+        Frames(1);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
 }
