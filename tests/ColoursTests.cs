@@ -303,4 +303,61 @@ public class ColoursTests : MainSceneTest
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
+
+    // Cetkica: a red (0) and a blue (1) pot, and two fields that must be blue and red.
+    SpriteRenderer[] Colouring()
+    {
+        SpriteRenderer[] fields = new SpriteRenderer[2];
+        Build(() =>
+        {
+            HintWithAssets hint = Level.instance.gameObject.AddComponent<HintWithAssets>();
+            hint.steps = new UnityEvent[22];
+            for (int i = 0; i < 22; i++) hint.steps[i] = new UnityEvent();
+            hint.stepsHint = new int[22];
+            hint.stepObject = new GameObject[22];
+            Cetkica brush = Piece("Cetkica", 2f, -3f).AddComponent<Cetkica>();
+            brush.vrh = Make<SpriteRenderer>("Vrh", brush.transform);
+            brush.vrhovi = new[] { MainScene.Blank("red"), MainScene.Blank("blue") };
+            brush.bojeVrhova = new[] { Color.red, Color.blue };
+            brush.ispravneBojeZaPolja = new[] { Color.blue, Color.red };
+            brush.stepIDzaPolja = new[] { 2, 3 };
+            brush.stepZaOdabirBoja = new[] { 6, 11 };
+            brush.bojanka = Piece("Bojanka", 0f, 0f).AddComponent<MiniGameContrloller>();
+            brush.bojanka.transform.position = new Vector3(0f, 0f, 12f);
+            brush.Leptir = Make("Leptir", Level.instance.transform);
+            for (int i = 0; i < 2; i++)
+            {
+                UnityEventTools.AddIntPersistentListener(Piece("Pot" + i, i * 1.5f - 1.5f, -3f).AddComponent<ObjectClickEvents>().onClick, brush.ClickOnPalleteColor, i);
+                fields[i] = Piece("Field" + i, i * 2f - 1f, 1f).AddComponent<SpriteRenderer>();
+                UnityEventTools.AddObjectPersistentListener<GameObject>(fields[i].gameObject.AddComponent<ObjectClickEvents>().onClick, brush.ClickOnField, fields[i].gameObject);
+            }
+            brush.poljaZaBojenje = fields;
+        });
+        return fields;
+    }
+
+    void Paint(int pot, SpriteRenderer field) { Host.Tap(GameObject.Find("Pot" + pot)); Host.Tap(field.gameObject); Wait(0.1f); }
+
+    [Fact]
+    public void CetkicaPaintingEachFieldItsColourFinishesTheLevel()
+    {
+        SpriteRenderer[] fields = Colouring();
+        Paint(1, fields[0]);
+        Assert.Equal(Color.blue, fields[0].color);
+        Assert.False(Level.doorOpened);
+        Paint(0, fields[1]);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ACetkicaFieldInTheWrongColourDoesNotFinishTheLevel()
+    {
+        SpriteRenderer[] fields = Colouring();
+        Paint(0, fields[0]);
+        Paint(0, fields[1]);
+        Assert.Equal(Color.red, fields[0].color);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
 }
