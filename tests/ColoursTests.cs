@@ -3,27 +3,11 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Hosting;
 using Xunit;
+using static PuzzleParts;
 
 // Job 23: colours and painting, in the loaded level of the main scene (pieces at z = 8).
 public class ColoursTests : MainSceneTest
 {
-    static GameObject Piece(string name, float x, float y, Transform parent = null)
-    {
-        return Clickable(name, new Vector3(x, y, 8f), parent ?? Level.instance.transform);
-    }
-
-    static ObjectClickEvents Events(GameObject go, UnityAction press, UnityAction drag, UnityAction release, UnityAction click = null)
-    {
-        ObjectClickEvents e = go.AddComponent<ObjectClickEvents>();
-        if (press != null) UnityEventTools.AddPersistentListener(e.onPressedEvent, press);
-        if (drag != null) UnityEventTools.AddPersistentListener(e.onDrag, drag);
-        if (release != null) UnityEventTools.AddPersistentListener(e.onRelesedEvent, release);
-        if (click != null) UnityEventTools.AddPersistentListener(e.onClick, click);
-        return e;
-    }
-
-    static Vector2 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
-
     // Three colour pieces; each made colour comes out as a vial to drag onto its slot.
     GameObject slot;
 

@@ -3,33 +3,11 @@ using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
+using static PuzzleParts;
 
 // Job 22: drawing and tracing, in the loaded level of the main scene (pieces at z = 8).
 public class DrawingTests : MainSceneTest
 {
-    static GameObject Piece(string name, float x, float y, Transform parent, float size = 0.3f)
-    {
-        GameObject go = Clickable(name, new Vector3(x, y, 8f), parent);
-        go.GetComponent<BoxCollider>().size = Vector3.one * size;
-        return go;
-    }
-
-    static Vector2 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
-
-    // Presses on the first point and moves the pointer through the others in steps of 0.1.
-    static void Stroke(bool release, params Vector3[] points)
-    {
-        Host.Pointer(Screen(points[0]));
-        Host.PointerDown();
-        Frames(1);
-        for (int i = 1; i < points.Length; i++)
-        {
-            int n = Mathf.CeilToInt(Vector3.Distance(points[i - 1], points[i]) / 0.1f);
-            for (int s = 1; s <= n; s++) { Host.Pointer(Screen(Vector3.Lerp(points[i - 1], points[i], (float)s / n))); Frames(1); }
-        }
-        if (release) { Host.PointerUp(); Frames(1); }
-    }
-
     // A row of 11 segments; checkpoint 1 sits after line_2, checkpoint 2 after line_4.
     List<GameObject> ShapeBoard(out CheckPoint cp1)
     {
@@ -47,8 +25,8 @@ public class DrawingTests : MainSceneTest
             int line = 1;
             for (int k = 0; k < 13; k++)
             {
-                if (k == 2 || k == 5) { cps[k / 5] = Piece("CheckPoint" + k, -2.4f + 0.4f * k, 0f, front.transform).AddComponent<CheckPoint>(); continue; }
-                GameObject l = Piece("line_" + line++, -2.4f + 0.4f * k, 0f, table.transform);
+                if (k == 2 || k == 5) { cps[k / 5] = Piece("CheckPoint" + k, -2.4f + 0.4f * k, 0f, front.transform, 0.3f).AddComponent<CheckPoint>(); continue; }
+                GameObject l = Piece("line_" + line++, -2.4f + 0.4f * k, 0f, table.transform, 0.3f);
                 l.AddComponent<SpriteRenderer>().enabled = false;
                 lines.Add(l);
             }
@@ -121,7 +99,7 @@ public class DrawingTests : MainSceneTest
                 return dot;
             });
             UnityEventTools.AddBoolPersistentListener(cross.onMistake, wrong.SetActive, true);
-            UnityEventTools.AddPersistentListener(board.AddComponent<ObjectClickEvents>().onClick, cross.ShowDrawingTable);
+            Events(board, null, null, null, cross.ShowDrawingTable);
         });
         Tap("Board");
         Wait(1.1f);
@@ -181,10 +159,7 @@ public class DrawingTests : MainSceneTest
             chalk.background = Piece("Background", -3f, 3f, level, 0.1f).GetComponent<BoxCollider>();
             chalk.lvl = Level.instance;
             chalk.anim = go.GetComponent<Animator>();
-            ObjectClickEvents e = go.AddComponent<ObjectClickEvents>();
-            UnityEventTools.AddPersistentListener(e.onPressedEvent, chalk.OnPress);
-            UnityEventTools.AddPersistentListener(e.onDrag, chalk.OnDrag);
-            UnityEventTools.AddPersistentListener(e.onRelesedEvent, chalk.Release);
+            Events(go, chalk.OnPress, chalk.OnDrag, chalk.Release);
             UnityEventTools.AddIntPersistentListener(chalk.onCross, SoundsController.soundsController.PlaySoundID, (int)SoundsController.SOUND_IDS.COBRA);
             UnityEventTools.AddBoolPersistentListener(chalk.onReset, reset.SetActive, true);
             Vector2[] at = { new Vector2(-1.5f, 1f), new Vector2(1.5f, 1f), new Vector2(0f, 2.5f) };
@@ -214,7 +189,7 @@ public class DrawingTests : MainSceneTest
         CrossOut(chalk.colliders[1]);
         Assert.False(chalk.colliders[1].enabled);
         Assert.True(chalk.colliders[1].GetComponent<SpriteRenderer>().enabled);
-        Assert.Equal(2, SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.COBRA].Clip.playCount);
+        Assert.Equal(2, Played(SoundsController.SOUND_IDS.COBRA));
         Wait(2.4f);
         Assert.True(Level.doorOpened);
         NoExceptions();

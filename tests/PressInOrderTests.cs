@@ -3,35 +3,28 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Hosting;
 using Xunit;
+using static PuzzleParts;
 
 // Job 21: press in order, in the loaded level of the main scene; the main camera's touch
 // routes the clicks to each piece's ObjectClickEvents.
 public class PressInOrderTests : MainSceneTest
 {
-    static GameObject Piece(string name, float x, float y, UnityAction onClick = null)
-    {
-        GameObject go = Clickable(name, new Vector3(x, y, 8f), Level.instance.transform);
-        ObjectClickEvents e = go.AddComponent<ObjectClickEvents>();
-        if (onClick != null) UnityEventTools.AddPersistentListener(e.onClick, onClick);
-        return go;
-    }
-
-    static int Played(SoundsController.SOUND_IDS id) { return SoundsController.soundsController.GameSounds[(int)id].Clip.playCount; }
-
+    // Both buttons carry Clicked, each wired to its own click.
     void ClickedButtons(out GameObject left, out GameObject right)
     {
-        GameObject l = null, r = null;
+        GameObject[] b = new GameObject[2];
         Build(() =>
         {
-            l = Piece("ButtonLeft", -2f, 0f);
-            r = Piece("ButtonRight", 2f, 0f);
-            UnityEventTools.AddPersistentListener(l.GetComponent<ObjectClickEvents>().onClick, l.AddComponent<Clicked>().ClickGame);
-            UnityEventTools.AddPersistentListener(r.GetComponent<ObjectClickEvents>().onClick, r.AddComponent<Clicked>().ClickGame);
+            for (int i = 0; i < 2; i++)
+            {
+                b[i] = Piece(i == 0 ? "ButtonLeft" : "ButtonRight", i * 4f - 2f, 0f);
+                Events(b[i], null, null, null, b[i].AddComponent<Clicked>().ClickGame);
+            }
         });
-        left = l; right = r;
+        left = b[0]; right = b[1];
     }
 
-    void Press(GameObject left, GameObject right, string order)
+    static void Press(GameObject left, GameObject right, string order)
     {
         foreach (char c in order) Click(c == 'L' ? left : right);
     }
@@ -68,7 +61,7 @@ public class PressInOrderTests : MainSceneTest
             UnityEventTools.AddPersistentListener(ct.onCounterEnd, Level.instance.FinishLevel);
             UnityEventTools.AddBoolPersistentListener(ct.onMistake, wrong.SetActive, true);
             for (int id = 1; id <= 3; id++)
-                UnityEventTools.AddIntPersistentListener(Piece("Element" + id, id * 1.5f - 3f, 0f).GetComponent<ObjectClickEvents>().onClick, ct.TriggerCounterWithObject, id);
+                UnityEventTools.AddIntPersistentListener(Events(Piece("Element" + id, id * 1.5f - 3f, 0f), null, null, null).onClick, ct.TriggerCounterWithObject, id);
         });
         return ct;
     }
@@ -116,7 +109,7 @@ public class PressInOrderTests : MainSceneTest
             for (int i = 0; i < 4; i++) birds[i] = Piece("Bird" + i, i * 1.5f - 2f, 1f).GetComponent<BoxCollider>();
             mz.birds = birds;
             mz.Particle = particle = Make("Particle", go.transform);
-            UnityEventTools.AddPersistentListener(go.GetComponent<ObjectClickEvents>().onClick, mz.Play);
+            Events(go, null, null, null, mz.Play);
         });
         Tap("Play");
         Assert.False(birds[0].enabled);
@@ -140,13 +133,11 @@ public class PressInOrderTests : MainSceneTest
             GameObject front = Make("Front", Make("Board", Level.instance.transform).transform);
             front.AddComponent<Animator>();
             Transform path = Make("Path", front.transform).transform;
-            sphere = Clickable("Sphere", new Vector3(0f, 1.2f, 8f), path);
+            sphere = Make("Sphere", path);
+            sphere.transform.position = new Vector3(0f, 1.2f, 8f);
             sphere.AddComponent<SphereCollider>();
-            Object.DestroyImmediate(sphere.GetComponent<BoxCollider>());
             MoveBall ball = sphere.AddComponent<MoveBall>();
-            ObjectClickEvents e = sphere.AddComponent<ObjectClickEvents>();
-            UnityEventTools.AddPersistentListener(e.onPressedEvent, ball.Pressed);
-            UnityEventTools.AddPersistentListener(e.onDrag, ball.Draging);
+            Events(sphere, ball.Pressed, ball.Draging, null);
             GameObject[] points = new GameObject[15];
             for (int i = 0; i < 15; i++)
             {
@@ -173,7 +164,7 @@ public class PressInOrderTests : MainSceneTest
     static void Swipe(GameObject ball, float dx, float dy)
     {
         Vector3 p = ball.transform.position + new Vector3(0.4f, 0f, 0f);
-        Host.Drag(Camera.main.WorldToScreenPoint(p), Camera.main.WorldToScreenPoint(p + new Vector3(dx, dy, 0f)));
+        Host.Drag(Screen(p), Screen(p + new Vector3(dx, dy, 0f)));
         Wait(0.2f);
     }
 

@@ -3,29 +3,21 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Hosting;
 using Xunit;
+using static PuzzleParts;
 
 // Job 24: drag onto a slot and sorting, in the loaded level of the main scene (pieces at z = 8).
 public class SortingTests : MainSceneTest
 {
-    static GameObject Piece(string name, float x, float y, bool trigger = false)
+    static GameObject Trigger(string name, float x, float y)
     {
-        GameObject go = Clickable(name, new Vector3(x, y, 8f), Level.instance.transform);
-        go.GetComponent<BoxCollider>().isTrigger = trigger;
+        GameObject go = Piece(name, x, y);
+        go.GetComponent<BoxCollider>().isTrigger = true;
         return go;
-    }
-
-    static void Events(GameObject go, UnityAction press, UnityAction drag, UnityAction release, UnityAction click)
-    {
-        ObjectClickEvents e = go.AddComponent<ObjectClickEvents>();
-        UnityEventTools.AddPersistentListener(e.onPressedEvent, press);
-        UnityEventTools.AddPersistentListener(e.onDrag, drag);
-        UnityEventTools.AddPersistentListener(e.onRelesedEvent, release);
-        UnityEventTools.AddPersistentListener(e.onClick, click);
     }
 
     static void DragOnto(GameObject piece, GameObject box)
     {
-        Host.Drag(Host.ScreenPointOf(piece), Camera.main.WorldToScreenPoint(box.transform.position), 10);
+        Host.Drag(Host.ScreenPointOf(piece), Screen(box.transform.position), 10);
     }
 
     // A counter that finishes the level when it reaches two.
@@ -44,8 +36,8 @@ public class SortingTests : MainSceneTest
         Build(() =>
         {
             GameObject counter = LevelCounter<Counter>();
-            all[2] = Piece("kutijaGrcka", -1.5f, 2f, true);
-            all[3] = Piece("kutijaRim", 1.5f, 2f, true);
+            all[2] = Trigger("kutijaGrcka", -1.5f, 2f);
+            all[3] = Trigger("kutijaRim", 1.5f, 2f);
             for (int i = 0; i < 2; i++)
             {
                 GameObject w = all[i] = Piece("Word" + i, i * 3f - 1.5f, -2f);
@@ -94,7 +86,7 @@ public class SortingTests : MainSceneTest
         Build(() =>
         {
             GameObject counter = LevelCounter<CounterBio>();
-            GameObject box = Piece("Kutu", 0f, 2f, true);
+            GameObject box = Trigger("Kutu", 0f, 2f);
             string[] names = { "zaba", "Pacov", "ptica" };
             for (int i = 0; i < 3; i++)
             {
@@ -206,7 +198,7 @@ public class SortingTests : MainSceneTest
     static void DragToShelf(Book5_3 book, int shelf)
     {
         Vector3 to = book.transform.parent.TransformPoint(new Vector3(shelf * 2f - 2f, 0f, 0f));
-        Host.Drag(Host.ScreenPointOf(book.gameObject), Camera.main.WorldToScreenPoint(to), 10);
+        Host.Drag(Host.ScreenPointOf(book.gameObject), Screen(to), 10);
     }
 
     [Fact]
@@ -226,7 +218,7 @@ public class SortingTests : MainSceneTest
         Book5_3[] books = Books();
         Vector3 from = books[5].transform.localPosition;
         DragToShelf(books[5], 1);
-        Assert.Equal(1, SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.POZICIONIRANJE_KNJIGE].Clip.playCount);
+        Assert.Equal(1, Played(SoundsController.SOUND_IDS.POZICIONIRANJE_KNJIGE));
         Assert.Equal(from.x, books[5].transform.localPosition.x, 3);
         Assert.Equal(books[1].ploca1, books[5].currnetPloca);
         NoExceptions();
@@ -257,7 +249,7 @@ public class SortingTests : MainSceneTest
                 z.oldPlace.position = piece.transform.position;
                 UnityEventTools.AddPersistentListener(piece.AddComponent<ObjectClickEvents>().onClick, z.Click);
                 comb.colliders[i] = piece.GetComponent<BoxCollider>();
-                GameObject place = all[3 + i] = comb.places[i] = Piece("Place" + i, i * 1.5f - 1.5f, 1f, true);
+                GameObject place = all[3 + i] = comb.places[i] = Trigger("Place" + i, i * 1.5f - 1.5f, 1f);
                 place.AddComponent<TriggerEvent>();
                 Znakovi slot = place.AddComponent<Znakovi>();
                 slot.comb = comb;
