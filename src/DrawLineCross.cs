@@ -188,7 +188,8 @@ public class DrawLineCross : MonoBehaviour
                     }
                     else if (hit.collider.name.Contains("dot_") && startedLineRenderer == false)
                     {
-                        // In hint mode, touching dot_12 with one or two dots already in the path advances the hint step.
+                        // In hint mode, touching dot_12 with one or two dots already in the path
+                        // advances the hint step.
                         if (hit.collider.name.Contains("dot_12") && HintWithAssets.instance.playHint == true && (currentDots.Count == 1 || currentDots.Count == 2))
                         {
                             HintWithAssets.instance.SetNextStepDone();
