@@ -47,7 +47,9 @@ public class PressInOrderTests : MainSceneTest
         NoExceptions();
     }
 
-    CounterTrigger Counter(bool resetOnMistake, GameObject wrong)
+    // Elements 3, 1, 2 in that order; each calls the counter with its id, or, as CounterElement,
+    // with its place in the order.
+    CounterTrigger Counter(bool resetOnMistake, GameObject wrong, bool elements = false)
     {
         CounterTrigger ct = null;
         Build(() =>
@@ -61,7 +63,14 @@ public class PressInOrderTests : MainSceneTest
             UnityEventTools.AddPersistentListener(ct.onCounterEnd, Level.instance.FinishLevel);
             UnityEventTools.AddBoolPersistentListener(ct.onMistake, wrong.SetActive, true);
             for (int id = 1; id <= 3; id++)
-                UnityEventTools.AddIntPersistentListener(Events(Piece("Element" + id, id * 1.5f - 3f, 0f), null, null, null).onClick, ct.TriggerCounterWithObject, id);
+            {
+                GameObject e = Piece("Element" + id, id * 1.5f - 3f, 0f);
+                if (!elements) { UnityEventTools.AddIntPersistentListener(Events(e, null, null, null).onClick, ct.TriggerCounterWithObject, id); continue; }
+                CounterElement ce = e.AddComponent<CounterElement>();
+                ce.counter = ct.gameObject;
+                ce.order = new[] { id % 3 };
+                Events(e, null, null, null, ce.Click);
+            }
         });
         return ct;
     }
@@ -90,6 +99,31 @@ public class PressInOrderTests : MainSceneTest
         Frames(2);
         Assert.True(wrong.activeSelf);
         Assert.False(Level.doorOpened);
+        foreach (string e in new[] { "Element3", "Element1", "Element2" }) Tap(e);
+        Frames(2);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void CounterElementsPressedInOrderFinishTheLevel()
+    {
+        Counter(false, Make("Wrong"), true);
+        foreach (string e in new[] { "Element3", "Element1", "Element2" }) Tap(e);
+        Frames(2);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWrongCounterElementResetsTheCountWithTheErrorSound()
+    {
+        GameObject wrong = Make("Wrong");
+        wrong.SetActive(false);
+        Counter(false, wrong, true);
+        foreach (string e in new[] { "Element3", "Element2" }) Tap(e);
+        Assert.True(wrong.activeSelf);
+        Assert.Equal(1, Played(SoundsController.SOUND_IDS.ERROR));
         foreach (string e in new[] { "Element3", "Element1", "Element2" }) Tap(e);
         Frames(2);
         Assert.True(Level.doorOpened);
