@@ -294,11 +294,7 @@ public class ColoursTests : MainSceneTest
         SpriteRenderer[] fields = new SpriteRenderer[2];
         Build(() =>
         {
-            HintWithAssets hint = Level.instance.gameObject.AddComponent<HintWithAssets>();
-            hint.steps = new UnityEvent[22];
-            for (int i = 0; i < 22; i++) hint.steps[i] = new UnityEvent();
-            hint.stepsHint = new int[22];
-            hint.stepObject = new GameObject[22];
+            Hints(22);
             Cetkica brush = Piece("Cetkica", 2f, -3f).AddComponent<Cetkica>();
             brush.vrh = Make<SpriteRenderer>("Vrh", brush.transform);
             brush.vrhovi = new[] { MainScene.Blank("red"), MainScene.Blank("blue") };

@@ -73,10 +73,7 @@ public class DrawingTests : MainSceneTest
         DrawLineCross cross = null;
         Build(() =>
         {
-            HintWithAssets hint = Level.instance.gameObject.AddComponent<HintWithAssets>();
-            hint.steps = new[] { new UnityEngine.Events.UnityEvent(), new UnityEngine.Events.UnityEvent() };
-            hint.stepsHint = new[] { 0, 1 };
-            hint.stepObject = new GameObject[2];
+            Hints(2);
             GameObject board = Piece("Board", 0f, 0f, Level.instance.transform, 5f);
             board.transform.position = new Vector3(0f, 0f, 11f);
             GameObject front = Make("Front", board.transform);

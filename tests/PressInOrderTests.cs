@@ -130,6 +130,39 @@ public class PressInOrderTests : MainSceneTest
         NoExceptions();
     }
 
+    // Tasteri on the level: keys 1 and 2 must be pressed 2, 1, 2.
+    void Keys()
+    {
+        Build(() =>
+        {
+            Hints(6);
+            Tasteri keys = Level.instance.gameObject.AddComponent<Tasteri>();
+            keys.redosled = new[] { 2, 1, 2 };
+            keys.pointer = Make("Pointer", Level.instance.transform);
+            for (int i = 1; i <= 2; i++) UnityEventTools.AddIntPersistentListener(Events(Piece("Key" + i, i * 2f - 3f, 0f), null, null, null).onClick, keys.TasterPressed, i);
+        });
+    }
+
+    [Fact]
+    public void TasteriKeysInOrderFinishTheLevel()
+    {
+        Keys();
+        foreach (string k in new[] { "Key2", "Key1", "Key2" }) Tap(k);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWrongTasteriKeyStartsTheOrderAgain()
+    {
+        Keys();
+        foreach (string k in new[] { "Key2", "Key1", "Key1", "Key2" }) Tap(k);
+        Assert.False(Level.doorOpened);
+        foreach (string k in new[] { "Key1", "Key2" }) Tap(k);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
     [Fact]
     public void MemoryZvukPlaysTheFourBirdsInItsOrderThenFreesThem()
     {

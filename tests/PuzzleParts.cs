@@ -43,5 +43,16 @@ static class PuzzleParts
         if (release) { Host.PointerUp(); Host.Frame(); }
     }
 
+    // The level's hint steps, as a level that uses HintWithAssets holds them (one hint each).
+    public static HintWithAssets Hints(int steps)
+    {
+        HintWithAssets hint = Level.instance.gameObject.AddComponent<HintWithAssets>();
+        hint.steps = new UnityEvent[steps];
+        for (int i = 0; i < steps; i++) hint.steps[i] = new UnityEvent();
+        hint.stepsHint = new int[steps];
+        hint.stepObject = new GameObject[steps];
+        return hint;
+    }
+
     public static int Played(SoundsController.SOUND_IDS id) { return SoundsController.soundsController.GameSounds[(int)id].Clip.playCount; }
 }
