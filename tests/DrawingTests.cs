@@ -206,4 +206,32 @@ public class DrawingTests : MainSceneTest
         Assert.False(Level.doorOpened);
         NoExceptions();
     }
+
+    [Fact]
+    public void PenMoveHeldOverTheCanvasShadesItAndFiresItsEvent()
+    {
+        GameObject canvas = null, done = Make("Done");
+        done.SetActive(false);
+        Build(() =>
+        {
+            canvas = Piece("WhiteBackground", 0f, 1f, null, 2f);
+            canvas.AddComponent<SpriteRenderer>();
+            GameObject p = Piece("Pen", 0f, -3f, null, 0.5f);
+            p.GetComponent<BoxCollider>().isTrigger = true;
+            PenMove pen = p.AddComponent<PenMove>();
+            pen.endOnAlphaPercent = 10;
+            UnityEventTools.AddBoolPersistentListener(pen.onAlphaPercent, done.SetActive, true);
+            Line mover = p.AddComponent<Line>();
+            Events(p, mover.OnPress, mover.OnMove, mover.OnRelese);
+        });
+        Stroke(false, new Vector3(0f, -3f, 8f), new Vector3(0f, 1f, 8f));
+        Frames(30);
+        Assert.False(done.activeSelf);
+        Frames(30);
+        Host.PointerUp();
+        Frames(1);
+        Assert.True(canvas.GetComponent<SpriteRenderer>().color.a > 0.1f);
+        Assert.True(done.activeSelf);
+        NoExceptions();
+    }
 }
