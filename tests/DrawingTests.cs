@@ -15,6 +15,7 @@ public class DrawingTests : MainSceneTest
         CheckPoint first = null;
         Build(() =>
         {
+            Hints(2);
             GameObject front = Make("Front", Level.instance.transform);
             GameObject table = Make("Table", front.transform);
             DrawShape shape = Make<DrawShape>("Shape", Level.instance.transform);
