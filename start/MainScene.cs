@@ -257,7 +257,7 @@ public static partial class MainScene
         lc.LevelUIDialogs = LevelUIDialogs;
         lc.MainCanvas = MainCanvas.gameObject;
         lc.TouchCamera = cam;
-        lc.SelectStatePrefab = Host.Prefab(() => new GameObject("SelectState"));
+        lc.SelectStatePrefab = Host.Prefab(() => new GameObject("SelectState", typeof(Image)));
         lc.musicFadeInDelay = 1f;
 
         // The communication controller, as Manager2P finds it by name.

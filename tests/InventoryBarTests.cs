@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.Hosting;
+using UnityEngine.UI;
+using Xunit;
+
+// A level from the main scene with the inventory bar on its level canvas: found objects fly into
+// bar slots, and a slot's button puts its item into the scene.
+public abstract class InventoryTest : MainSceneTest
+{
+    protected Transform root, bar;
+    protected Level level;
+    protected AssetBar assetBar;
+    readonly List<GameObject> slots = new List<GameObject>(), founds = new List<GameObject>();
+
+    // The level root, its background, and the bar of four empty slots on the right of the screen.
+    protected void BuildLevel(Action parts)
+    {
+        Build(() =>
+        {
+            root = Make("InventoryLevel").transform;
+            level = root.gameObject.AddComponent<Level>();
+            level.door = Make("Door", root);
+            level.door.AddComponent<Animator>();
+            level.toNextLvl = Make("ToNext", root);
+            level.toNextLvl.SetActive(false);
+            root.gameObject.AddComponent<HintWithAssets>();
+            GameObject background = Clickable("Background", new Vector3(0f, 0f, 9f), root);
+            background.transform.localScale = new Vector3(30f, 30f, 1f);
+            background.AddComponent<ObjectClickEvents>();
+            background.AddComponent<BackgroundController>();
+
+            GameObject canvas = new GameObject("LevelCanvas", typeof(RectTransform));
+            canvas.transform.SetParent(root, false);
+            canvas.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.AddComponent<LevelCanvas>();
+            canvas.AddComponent<AssetBarHelper>().x = Vector3.one;
+            bar = Rect("AssetBar", canvas.transform, new Vector3(2.36f, 0f, 8f), new Vector2(0.5f, 9f)).transform;
+            bar.gameObject.AddComponent<Image>();
+            bar.gameObject.AddComponent<VerticalLayoutGroup>();
+            assetBar = bar.gameObject.AddComponent<AssetBar>();
+            for (int i = 0; i < 4; i++) Rect("Empty" + i, bar, SlotPosition(), new Vector2(0.4f, 0.4f)).AddComponent<Image>();
+            parts();
+            assetBar.assets = slots.ToArray();
+            assetBar.assetsOnScene = founds.ToArray();
+        });
+        Frames(2);
+    }
+
+    Vector3 SlotPosition() { return new Vector3(2.36f, 2.2f - 0.5f * bar.childCount, 8f); }
+
+    static GameObject Rect(string name, Transform parent, Vector3 position, Vector2 size)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent, false);
+        go.transform.position = position;
+        ((RectTransform)go.transform).sizeDelta = size;
+        return go;
+    }
+
+    // A bar slot whose button stands for the item; the button shows once its found object lands.
+    protected AssetBarItem Slot(string name, GameObject item)
+    {
+        GameObject slot = Rect(name + "Slot", bar, SlotPosition(), new Vector2(0.4f, 0.4f));
+        slot.AddComponent<Image>();
+        GameObject button = Rect(name, slot.transform, slot.transform.position, new Vector2(0.4f, 0.4f));
+        button.AddComponent<Image>();
+        button.AddComponent<FadeInImage>();
+        button.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.1f);
+        button.AddComponent<Rigidbody>().isKinematic = true;
+        AssetBarItem abi = button.AddComponent<AssetBarItem>();
+        abi.item = item;
+        if (item != null) item.GetComponent<AssetItemMouseController>().asset = button;
+        UIObjectClickEvents ui = button.AddComponent<UIObjectClickEvents>();
+        UnityEventTools.AddPersistentListener(ui.onPointerDown, abi.Pressed);
+        UnityEventTools.AddPersistentListener(ui.onPointerUp, abi.Relesed);
+        UnityEventTools.AddPersistentListener(ui.onPointerClick, abi.Select);
+        UnityEventTools.AddPersistentListener(ui.onPointerDrag, abi.DragOnScene);
+        button.SetActive(false);
+        slots.Add(slot);
+        return abi;
+    }
+
+    // The object the bar item puts into the scene, aimed at its destination.
+    protected GameObject Item(string name, GameObject destination)
+    {
+        GameObject item = Clickable(name + "Move", new Vector3(0f, 0f, 8f), root);
+        item.AddComponent<SpriteRenderer>();
+        BoxCollider box = item.GetComponent<BoxCollider>();
+        box.size = new Vector3(0.4f, 0.4f, 0.4f);
+        box.isTrigger = true;
+        item.AddComponent<Rigidbody>().isKinematic = true;
+        item.AddComponent<AssetItemMouseController>().destination = destination;
+        item.SetActive(false);
+        return item;
+    }
+
+    // A found object: tapping it flies it into the slot of the bar item.
+    protected GameObject Found(string name, Vector3 position, AssetBarItem inBar)
+    {
+        GameObject found = Clickable(name + "Found", position, root);
+        found.AddComponent<SpriteRenderer>();
+        AssetToAssetbar fly = found.AddComponent<AssetToAssetbar>();
+        fly.objInAssets = inBar.transform.parent.gameObject;
+        fly.sceneScale = Vector3.one;
+        fly.startScaleForAssetBarOut = new Vector3(0.3f, 0.3f, 0.3f);
+        UnityEventTools.AddIntPersistentListener(found.AddComponent<ObjectClickEvents>().onClick, assetBar.AcitvateAsset, founds.Count);
+        founds.Add(found);
+        return found;
+    }
+
+    // A found object taken into the bar.
+    protected void Pick(GameObject found)
+    {
+        Click(found);
+        Wait(2f);
+    }
+
+    // An object whose tap calls the action, as ObjectClickEvents wires it.
+    protected GameObject Tappable(string name, Vector3 position, UnityEngine.Events.UnityAction onClick)
+    {
+        GameObject go = Clickable(name, position, root);
+        UnityEventTools.AddPersistentListener(go.AddComponent<ObjectClickEvents>().onClick, onClick);
+        return go;
+    }
+
+    // Drags a bar item out onto a scene object and holds it there a moment before letting go.
+    protected void DragOnto(AssetBarItem from, GameObject to)
+    {
+        Host.Drag(Host.ScreenPointOf(from.gameObject), Host.ScreenPointOf(to), 60);
+        Frames(2);
+    }
+}
+
+// Job 25: the inventory bar.
+public class InventoryBarTests : InventoryTest
+{
+    [Fact]
+    public void FoundItemsFlyIntoTheBarAndOpenTheirDestinationsByTapOrDrag()
+    {
+        GameObject lockGo = null, panel = null, keyFound = null, screwFound = null, opened = null, unscrewed = null;
+        AssetBarItem key = null, screw = null;
+        BuildLevel(() =>
+        {
+            opened = Make("Opened", root);
+            unscrewed = Make("Unscrewed", root);
+            opened.SetActive(false);
+            unscrewed.SetActive(false);
+            lockGo = Clickable("Lock", new Vector3(0f, 1f, 8f), root);
+            panel = Clickable("Panel", new Vector3(0f, -1f, 8f), root);
+            GameObject keyItem = Item("Key", lockGo), screwItem = Item("Screwdriver", panel);
+            key = Slot("Key", keyItem);
+            screw = Slot("Screwdriver", screwItem);
+            keyFound = Found("Key", new Vector3(-1f, 1f, 8f), key);
+            screwFound = Found("Screwdriver", new Vector3(-1f, -1f, 8f), screw);
+            AssetBarClickDestination dest = lockGo.AddComponent<AssetBarClickDestination>();
+            dest.items = new[] { keyItem };
+            UnityEventTools.AddPersistentListener(lockGo.AddComponent<ObjectClickEvents>().onClick, dest.Click);
+            UnityEventTools.AddBoolPersistentListener(dest.onCorrectClick, opened.SetActive, true);
+            AssetItemMouseController keyMove = keyItem.GetComponent<AssetItemMouseController>();
+            UnityEventTools.AddObjectPersistentListener(keyMove.onDestinationRelesed, assetBar.RemoveFromAssets, key.transform.parent.gameObject);
+            AssetItemMouseController screwMove = screwItem.GetComponent<AssetItemMouseController>();
+            screwMove.orderForDestination = 1;
+            UnityEventTools.AddBoolPersistentListener(screwMove.onDestinationRelesed, unscrewed.SetActive, true);
+        });
+
+        Pick(keyFound);
+        Assert.False(keyFound.activeSelf);
+        Assert.True(key.gameObject.activeInHierarchy);
+        Assert.Equal(0, key.transform.parent.GetSiblingIndex());
+        Click(key.gameObject);
+        Assert.True(AssetBar.selected == key.gameObject);
+        Click(lockGo);
+        Assert.True(opened.activeSelf);
+        Assert.True(AssetBar.selected == null);
+        Assert.False(key.gameObject.activeSelf);
+
+        Pick(screwFound);
+        Assert.Equal(0, screw.transform.parent.GetSiblingIndex());
+        DragOnto(screw, panel);
+        Assert.True(unscrewed.activeSelf);
+        Assert.False(screw.item.activeSelf);
+        NoExceptions();
+    }
+}
