@@ -181,7 +181,7 @@ public class AssetBarItem : MonoBehaviour {
 							if (connectWithOtherAsset [i] == AssetBar.selected) {
 									SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.COMBINE_ITEMS);
 									Debug.Log("spaja se sa drugim assetom");
-									
+									MergeAssets.Invoke();
 									// The result is connectWithOtherAsset[i+1], following the
 									// pairing rule on the field.
 									AssetBar.MergeAssets(this.transform.gameObject,connectWithOtherAsset[i].transform.gameObject,connectWithOtherAsset[i+1]);

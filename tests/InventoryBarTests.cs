@@ -37,11 +37,11 @@ public abstract class InventoryTest : MainSceneTest
             canvas.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
             canvas.AddComponent<LevelCanvas>();
             canvas.AddComponent<AssetBarHelper>().x = Vector3.one;
-            bar = Rect("AssetBar", canvas.transform, new Vector3(2.36f, 0f, 8f), new Vector2(0.5f, 9f)).transform;
+            bar = Rect("AssetBar", canvas.transform, Camera.main.ViewportToWorldPoint(new Vector3(0.95f, 0.5f, 8f)), new Vector2(1.5f, 46f)).transform;
             bar.gameObject.AddComponent<Image>();
             bar.gameObject.AddComponent<VerticalLayoutGroup>();
             assetBar = bar.gameObject.AddComponent<AssetBar>();
-            for (int i = 0; i < 4; i++) Rect("Empty" + i, bar, SlotPosition(), new Vector2(0.4f, 0.4f)).AddComponent<Image>();
+            for (int i = 0; i < 4; i++) Rect("Empty" + i, bar, SlotPosition(), new Vector2(1.2f, 1.2f)).AddComponent<Image>();
             parts();
             assetBar.assets = slots.ToArray();
             assetBar.assetsOnScene = founds.ToArray();
@@ -49,7 +49,8 @@ public abstract class InventoryTest : MainSceneTest
         Frames(2);
     }
 
-    Vector3 SlotPosition() { return new Vector3(2.36f, 2.2f - 0.5f * bar.childCount, 8f); }
+    // Slots stack down the bar, to the right of where the scene ends (AssetBarItem.maxRight).
+    Vector3 SlotPosition() { return Camera.main.ViewportToWorldPoint(new Vector3(0.95f, 0.9f - 0.07f * bar.childCount, 8f)); }
 
     static GameObject Rect(string name, Transform parent, Vector3 position, Vector2 size)
     {
@@ -63,12 +64,14 @@ public abstract class InventoryTest : MainSceneTest
     // A bar slot whose button stands for the item; the button shows once its found object lands.
     protected AssetBarItem Slot(string name, GameObject item)
     {
-        GameObject slot = Rect(name + "Slot", bar, SlotPosition(), new Vector2(0.4f, 0.4f));
+        GameObject slot = Rect(name + "Slot", bar, SlotPosition(), new Vector2(1.2f, 1.2f));
         slot.AddComponent<Image>();
-        GameObject button = Rect(name, slot.transform, slot.transform.position, new Vector2(0.4f, 0.4f));
+        GameObject button = Rect(name, slot.transform, slot.transform.position, new Vector2(1.2f, 1.2f));
         button.AddComponent<Image>();
         button.AddComponent<FadeInImage>();
-        button.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.1f);
+        BoxCollider box = button.AddComponent<BoxCollider>();
+        box.size = new Vector3(1.2f, 1.2f, 0.1f);
+        box.isTrigger = true;
         button.AddComponent<Rigidbody>().isKinematic = true;
         AssetBarItem abi = button.AddComponent<AssetBarItem>();
         abi.item = item;
@@ -79,7 +82,6 @@ public abstract class InventoryTest : MainSceneTest
         UnityEventTools.AddPersistentListener(ui.onPointerClick, abi.Select);
         UnityEventTools.AddPersistentListener(ui.onPointerDrag, abi.DragOnScene);
         button.SetActive(false);
-        slots.Add(slot);
         return abi;
     }
 
@@ -104,6 +106,7 @@ public abstract class InventoryTest : MainSceneTest
         found.AddComponent<SpriteRenderer>();
         AssetToAssetbar fly = found.AddComponent<AssetToAssetbar>();
         fly.objInAssets = inBar.transform.parent.gameObject;
+        slots.Add(fly.objInAssets);
         fly.sceneScale = Vector3.one;
         fly.startScaleForAssetBarOut = new Vector3(0.3f, 0.3f, 0.3f);
         UnityEventTools.AddIntPersistentListener(found.AddComponent<ObjectClickEvents>().onClick, assetBar.AcitvateAsset, founds.Count);
@@ -137,11 +140,12 @@ public abstract class InventoryTest : MainSceneTest
 // Job 25: the inventory bar.
 public class InventoryBarTests : InventoryTest
 {
-    [Fact]
-    public void FoundItemsFlyIntoTheBarAndOpenTheirDestinationsByTapOrDrag()
+    GameObject lockGo, panel, keyFound, screwFound, opened, unscrewed;
+    AssetBarItem key, screw;
+
+    // A lock opened by tapping the key on it, and a panel that the screwdriver opens second.
+    void BuildLockAndPanel()
     {
-        GameObject lockGo = null, panel = null, keyFound = null, screwFound = null, opened = null, unscrewed = null;
-        AssetBarItem key = null, screw = null;
         BuildLevel(() =>
         {
             opened = Make("Opened", root);
@@ -155,17 +159,28 @@ public class InventoryBarTests : InventoryTest
             screw = Slot("Screwdriver", screwItem);
             keyFound = Found("Key", new Vector3(-1f, 1f, 8f), key);
             screwFound = Found("Screwdriver", new Vector3(-1f, -1f, 8f), screw);
-            AssetBarClickDestination dest = lockGo.AddComponent<AssetBarClickDestination>();
-            dest.items = new[] { keyItem };
-            UnityEventTools.AddPersistentListener(lockGo.AddComponent<ObjectClickEvents>().onClick, dest.Click);
-            UnityEventTools.AddBoolPersistentListener(dest.onCorrectClick, opened.SetActive, true);
+            Destination(lockGo, keyItem, opened);
+            Destination(panel, screwItem, null);
             AssetItemMouseController keyMove = keyItem.GetComponent<AssetItemMouseController>();
             UnityEventTools.AddObjectPersistentListener(keyMove.onDestinationRelesed, assetBar.RemoveFromAssets, key.transform.parent.gameObject);
             AssetItemMouseController screwMove = screwItem.GetComponent<AssetItemMouseController>();
             screwMove.orderForDestination = 1;
             UnityEventTools.AddBoolPersistentListener(screwMove.onDestinationRelesed, unscrewed.SetActive, true);
         });
+    }
 
+    void Destination(GameObject target, GameObject item, GameObject shows)
+    {
+        AssetBarClickDestination dest = target.AddComponent<AssetBarClickDestination>();
+        dest.items = new[] { item };
+        UnityEventTools.AddPersistentListener(target.AddComponent<ObjectClickEvents>().onClick, dest.Click);
+        if (shows != null) UnityEventTools.AddBoolPersistentListener(dest.onCorrectClick, shows.SetActive, true);
+    }
+
+    [Fact]
+    public void FoundItemsFlyIntoTheBarAndOpenTheirDestinationsByTapOrDrag()
+    {
+        BuildLockAndPanel();
         Pick(keyFound);
         Assert.False(keyFound.activeSelf);
         Assert.True(key.gameObject.activeInHierarchy);
@@ -182,6 +197,74 @@ public class InventoryBarTests : InventoryTest
         DragOnto(screw, panel);
         Assert.True(unscrewed.activeSelf);
         Assert.False(screw.item.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWrongItemOrAnItemOutOfTurnGoesBackUnused()
+    {
+        BuildLockAndPanel();
+        Pick(keyFound);
+        Click(key.gameObject);
+        Pick(screwFound);
+        Assert.True(screwFound.activeSelf);
+        Assert.True(AssetBar.selected == null);
+
+        Pick(screwFound);
+        Click(screw.gameObject);
+        Click(lockGo);
+        Assert.False(opened.activeSelf);
+        Assert.True(AssetBar.selected == null);
+        Click(screw.gameObject);
+        Click(panel);
+        Assert.False(unscrewed.activeSelf);
+        Assert.True(AssetBar.selected == null);
+        Assert.True(screw.gameObject.activeInHierarchy);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TwoItemsMergeIntoOneByTapOrByDraggingOneOntoTheOther()
+    {
+        AssetBarItem battery = null, torch = null, rope = null, hook = null, lit = null, grapple = null;
+        GameObject[] found = new GameObject[4];
+        GameObject torchMerged = null, hookMerged = null;
+        BuildLevel(() =>
+        {
+            string[] names = { "Battery", "Torch", "Rope", "Hook", "LitTorch", "Grapple" };
+            AssetBarItem[] items = new AssetBarItem[6];
+            for (int i = 0; i < 6; i++) items[i] = Slot(names[i], Item(names[i], null));
+            for (int i = 0; i < 4; i++) found[i] = Found(names[i], new Vector3(-1f, 1.5f - i, 8f), items[i]);
+            battery = items[0]; torch = items[1]; rope = items[2]; hook = items[3]; lit = items[4]; grapple = items[5];
+            foreach (AssetBarItem result in new[] { lit, grapple })
+            {
+                result.gameObject.SetActive(true);
+                result.transform.parent.gameObject.SetActive(false);
+            }
+            torch.connectWithOtherAsset = new[] { battery.gameObject, lit.transform.parent.gameObject };
+            hook.connectWithOtherAsset = new[] { rope.gameObject, grapple.transform.parent.gameObject };
+            torchMerged = Make("TorchMerged", root);
+            hookMerged = Make("HookMerged", root);
+            torchMerged.SetActive(false);
+            hookMerged.SetActive(false);
+            UnityEventTools.AddBoolPersistentListener(torch.MergeAssets, torchMerged.SetActive, true);
+            UnityEventTools.AddBoolPersistentListener(hook.MergeAssets, hookMerged.SetActive, true);
+        });
+        foreach (GameObject f in found) Pick(f);
+
+        Click(battery.gameObject);
+        Click(torch.gameObject);
+        Assert.True(lit.gameObject.activeInHierarchy);
+        Assert.Equal(1, lit.transform.parent.GetSiblingIndex());
+        Assert.False(torch.transform.parent.gameObject.activeSelf);
+        Assert.False(battery.gameObject.activeSelf);
+        Assert.True(torchMerged.activeSelf);
+
+        Host.Drag(Host.ScreenPointOf(hook.gameObject), Host.ScreenPointOf(rope.gameObject), 20);
+        Assert.True(grapple.gameObject.activeInHierarchy);
+        Assert.Equal(2, grapple.transform.parent.GetSiblingIndex());
+        Assert.False(hook.gameObject.activeSelf);
+        Assert.True(hookMerged.activeSelf);
         NoExceptions();
     }
 }
