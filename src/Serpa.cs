@@ -48,9 +48,8 @@ public class Serpa : MonoBehaviour
             // At 0.035 per frame the alpha goes from 1 to 0 in about 29 frames.
             c.a -= 0.035f;
             GetComponent<SpriteRenderer>().color = c;
-            // Color alpha is at most 1, so this test passes on the first faded frame and the key
-            // starts moving together with the fade.
-            if(c.a <= 20f)
+            // The key starts moving once the lid is nearly clear (alpha 20 of 255).
+            if(c.a <= 20f / 255f)
             {
                 lerp = true;
             }

@@ -86,13 +86,13 @@ public abstract class InventoryTest : MainSceneTest
     }
 
     // The object the bar item puts into the scene, aimed at its destination.
-    protected GameObject Item(string name, GameObject destination)
+    protected GameObject Item(string name, GameObject destination, bool capsule = false)
     {
-        GameObject item = Clickable(name + "Move", new Vector3(0f, 0f, 8f), root);
+        GameObject item = Make(name + "Move", root);
+        item.transform.position = new Vector3(0f, 0f, 8f);
         item.AddComponent<SpriteRenderer>();
-        BoxCollider box = item.GetComponent<BoxCollider>();
-        box.size = new Vector3(0.4f, 0.4f, 0.4f);
-        box.isTrigger = true;
+        Collider c = capsule ? (Collider)item.AddComponent<CapsuleCollider>() : item.AddComponent<BoxCollider>();
+        c.isTrigger = true;
         item.AddComponent<Rigidbody>().isKinematic = true;
         item.AddComponent<AssetItemMouseController>().destination = destination;
         item.SetActive(false);
@@ -265,6 +265,187 @@ public class InventoryBarTests : InventoryTest
         Assert.Equal(2, grapple.transform.parent.GetSiblingIndex());
         Assert.False(hook.gameObject.activeSelf);
         Assert.True(hookMerged.activeSelf);
+        NoExceptions();
+    }
+
+    // Item props of the level: a pot lid, a cat bowl, a scale, two lanterns and a swept floor.
+    GameObject lid, kljuc, keyPos, bowl, food, scale, dirt, dustpanFull;
+    GameObject[] found = new GameObject[6], lanterns = new GameObject[2], wicks = new GameObject[2], lamps = new GameObject[2], lights = new GameObject[2];
+    AssetBarItem[] inBar = new AssetBarItem[6];
+    const int Glove = 0, CanFood = 1, Chip = 2, Petroleum = 3, Match = 4, Broom = 5;
+
+    void BuildProps()
+    {
+        BuildLevel(() =>
+        {
+            string[] names = { "Rukavica", "CanFoodAsset", "CrvenaCinija", "Petrolej", "Sibica", "Metla" };
+            scale = Clickable("Vaga", new Vector3(0f, 8f, 8f), root);
+            dirt = Clickable("Dirt", new Vector3(4f, -8f, 8f), root);
+            GameObject[] items = new GameObject[6];
+            for (int i = 0; i < 6; i++)
+            {
+                items[i] = Item(names[i], i == Chip ? scale : null, i == Chip);
+                inBar[i] = Slot(names[i], items[i]);
+                found[i] = Found(names[i], new Vector3(-11f, 12f - 3f * i, 8f), inBar[i]);
+            }
+
+            GameObject stove = Make("Stove", root);
+            Make("SteamHolder", stove.transform);
+            lid = Clickable("Serpa", new Vector3(-8f, 8f, 8f), stove.transform);
+            lid.AddComponent<SpriteRenderer>();
+            kljuc = Clickable("Kljuc", new Vector3(-8f, 8f, 8.5f), root);
+            kljuc.GetComponent<BoxCollider>().enabled = false;
+            keyPos = Make("KljucPos", root);
+            keyPos.transform.position = new Vector3(-8f, 4f, 8f);
+            Serpa serpa = lid.AddComponent<Serpa>();
+            serpa.steamParticle = Host.Prefab(() => new GameObject("Steam"));
+            serpa.speed = 0.2f;
+            serpa.Kljuc = kljuc;
+            serpa.KljucPos = keyPos.transform;
+            serpa.SerpaCol = Clickable("Pot", new Vector3(-8f, 6f, 8f), stove.transform).GetComponent<BoxCollider>();
+            serpa.rukavicaUAssetBaru = inBar[Glove].gameObject;
+
+            food = Make("Food", root);
+            food.SetActive(false);
+            bowl = Clickable("Bowl", new Vector3(-4f, 8f, 8f), root);
+            CinijaCheck cat = bowl.AddComponent<CinijaCheck>();
+            UnityEventTools.AddPersistentListener(bowl.AddComponent<ObjectClickEvents>().onClick, cat.Click);
+            cat.aimc = items[CanFood].GetComponent<AssetItemMouseController>();
+            UnityEventTools.AddBoolPersistentListener(cat.aimc.onDestinationRelesed, food.SetActive, true);
+
+            Vaga vaga = scale.AddComponent<Vaga>();
+            for (int i = 0; i < 3; i++) Make("Weight" + i, scale.transform).SetActive(false);
+            UnityEventTools.AddPersistentListener(items[Chip].GetComponent<AssetItemMouseController>().onDestinationRelesed, vaga.Check);
+            UnityEventTools.AddBoolPersistentListener(items[Chip].GetComponent<AssetItemMouseController>().onDestinationRelesed, scale.transform.GetChild(0).gameObject.SetActive, true);
+
+            SvetloCheck light = Make<SvetloCheck>("Lights", root);
+            light.PetrolejAsset = inBar[Petroleum].gameObject;
+            light.PetrolejMove = items[Petroleum];
+            light.SibicaAsset = inBar[Match].gameObject;
+            light.SibicaMove = items[Match];
+            for (int i = 0; i < 2; i++)
+            {
+                lamps[i] = Make("EmptyLamp" + i, root);
+                lights[i] = Make("Light" + i, root);
+                lights[i].SetActive(false);
+                lanterns[i] = LightDestination("Fenjer" + i, new Vector3(-8f + 3f * i, -4f, 8f), items[Petroleum], light.Check, lamps[i], false);
+                wicks[i] = LightDestination("Fitilj" + i, new Vector3(-8f + 3f * i, -7f, 8f), items[Match], light.Sibica, lights[i], true);
+            }
+            light.lampe = lamps;
+            light.objsToTurnOn = lights;
+            UnityEventTools.AddObjectPersistentListener(items[Petroleum].GetComponent<AssetItemMouseController>().onDestinationRelesed, assetBar.RemoveFromAssets, inBar[Petroleum].transform.parent.gameObject);
+
+            Djubre sweep = dirt.AddComponent<Djubre>();
+            dirt.AddComponent<SpriteRenderer>();
+            dirt.GetComponent<BoxCollider>().isTrigger = true;
+            sweep.lopatica = Make("Dustpan", root);
+            dustpanFull = Make("DustpanFull", root);
+            dustpanFull.AddComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
+            sweep.lopaticaSaHranom = dustpanFull;
+            sweep.metla = items[Broom];
+            sweep.metlaAsset = inBar[Broom].gameObject;
+            sweep.speed = 0.5f;
+            sweep.lvl = level;
+            DjubreTriggerEnter enter = dirt.AddComponent<DjubreTriggerEnter>();
+            enter.otherName = "MetlaMove";
+            UnityEventTools.AddPersistentListener(enter.OnOtherEnter, sweep.CleanExit);
+        });
+        foreach (GameObject f in found) Pick(f);
+    }
+
+    // A spot that takes the selected item on a tap, then shows or hides a part and tells the check.
+    GameObject LightDestination(string name, Vector3 position, GameObject item, UnityEngine.Events.UnityAction check, GameObject part, bool show)
+    {
+        GameObject go = Clickable(name, position, root);
+        go.AddComponent<OnTriggerEnterEvent>();
+        AssetBarClickDestination dest = go.AddComponent<AssetBarClickDestination>();
+        dest.items = new[] { item };
+        UnityEventTools.AddPersistentListener(go.AddComponent<ObjectClickEvents>().onClick, dest.ClickSelfTrigerEvents);
+        UnityEventTools.AddBoolPersistentListener(dest.onCorrectClick, part.SetActive, show);
+        UnityEventTools.AddPersistentListener(dest.onCorrectClick, check);
+        return go;
+    }
+
+    [Fact]
+    public void TheGloveLiftsTheLidAndTheKeySlidesOutOnceItHasFaded()
+    {
+        BuildProps();
+        Vector3 start = kljuc.transform.position;
+        Click(inBar[Glove].gameObject);
+        Click(lid);
+        Frames(5);
+        Assert.Equal(start.y, kljuc.transform.position.y);
+        Wait(2f);
+        Assert.True(Vector3.Distance(keyPos.transform.position, kljuc.transform.position) < 0.01f);
+        Assert.True(kljuc.GetComponent<BoxCollider>().enabled);
+        Assert.True(lid.GetComponent<SpriteRenderer>().color.a <= 0f);
+        Assert.True(AssetBar.selected == inBar[Glove].gameObject);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void CanFoodFeedsTheCatAndOtherItemsDoNot()
+    {
+        BuildProps();
+        Click(inBar[Glove].gameObject);
+        Click(bowl);
+        Assert.False(food.activeSelf);
+        Click(inBar[CanFood].gameObject);
+        Click(bowl);
+        Assert.True(food.activeSelf);
+        Assert.False(bowl.GetComponent<BoxCollider>().enabled);
+    }
+
+    [Fact]
+    public void AChipWeighedOnTheScaleComesBackToTheBar()
+    {
+        BuildProps();
+        DragOnto(inBar[Chip], scale);
+        Assert.True(scale.transform.GetChild(0).gameObject.activeSelf);
+        Assert.Equal(1, AssetItemMouseController.counter);
+        Wait(1.5f);
+        Assert.False(scale.transform.GetChild(0).gameObject.activeSelf);
+        Assert.Equal(0, AssetItemMouseController.counter);
+        DragOnto(inBar[Chip], scale);
+        Assert.True(scale.transform.GetChild(0).gameObject.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void PetroleumInBothLanternsAndTwoStrikesOfTheMatchLightThem()
+    {
+        BuildProps();
+        Click(inBar[Petroleum].gameObject);
+        Click(lanterns[0]);
+        Assert.True(AssetBar.selected == inBar[Petroleum].gameObject);
+        Click(lanterns[1]);
+        Assert.False(inBar[Petroleum].gameObject.activeSelf);
+        Click(inBar[Match].gameObject);
+        Click(wicks[0]);
+        Assert.True(AssetBar.selected == inBar[Match].gameObject);
+        Click(wicks[1]);
+        Assert.True(lights[0].activeSelf && lights[1].activeSelf);
+        Assert.False(inBar[Match].gameObject.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void SweepingTheFloorWithTheBroomFinishesTheLevel()
+    {
+        BuildProps();
+        Vector2 on = Host.ScreenPointOf(dirt), off = on + new Vector2(0f, 200f);
+        Host.Pointer(Host.ScreenPointOf(inBar[Broom].gameObject));
+        Host.PointerDown();
+        Frames(1);
+        for (int i = 0; i <= 60; i++) { Host.Pointer(on + new Vector2(0f, i % 2)); Frames(1); }
+        Host.Pointer(off);
+        Frames(2);
+        Host.Pointer(on);
+        Frames(2);
+        Host.PointerUp();
+        Wait(2f);
+        Assert.Equal(1f, dustpanFull.GetComponent<SpriteRenderer>().color.a, 3);
+        Assert.True(Level.doorOpened);
         NoExceptions();
     }
 }
