@@ -200,8 +200,8 @@ public class Glinerica : MonoBehaviour
 
 	public void BackGroundColorYellow()
     {
-		glinericaAsset.backgroundColor.GetComponent<UnityEngine.UI.Image>().color = new Color(251, 255, 0, 0);
-		osiguracAsset.backgroundColor.GetComponent<UnityEngine.UI.Image>().color = new Color(251, 255, 0, 0);
+		glinericaAsset.backgroundColor.GetComponent<UnityEngine.UI.Image>().color = new Color(251, 255, 0, 255);
+		osiguracAsset.backgroundColor.GetComponent<UnityEngine.UI.Image>().color = new Color(251, 255, 0, 255);
 
 
 	}

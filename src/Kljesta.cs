@@ -68,18 +68,17 @@ public class Kljesta : MonoBehaviour
     {
         if (GetComponent<OnTriggerEnterEvent>().otherObj != null)
         {
-			// Cutting the whole blue wire calls RedCut, and the whole red wire calls BlueCut. Both
-			// end in a restart after one second.
+			// Cutting a whole wire (blue or red) shows it cut and ends in a restart after one second.
 			if (GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<SpriteRenderer>().sprite.name == "zica plava cela")
 			{
-				RedCut();
+				BlueCut();
 
 
 			}
         
 			else if (GetComponent<OnTriggerEnterEvent>().otherObj.GetComponent<SpriteRenderer>().sprite.name == "zica crvena cela")
 			{
-				BlueCut();
+				RedCut();
 			}
 
 			else if (gameObject.GetComponent<OnTriggerEnterEvent>().otherObj != null && firstWire == null)

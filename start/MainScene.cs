@@ -123,6 +123,7 @@ public static partial class MainScene
         PlayerPrefsController ppc = camGo.AddComponent<PlayerPrefsController>();
         TouchController touch = camGo.AddComponent<TouchController>();
         touch.touchCamera = cam;
+        camGo.AddComponent<SetCameraFieldOfView>().touchCamera = cam;
 
         new GameObject("RasporedNivoa").AddComponent<RasporedNivoa>();
         new GameObject("SaveLoad").AddComponent<SaveLoadControll>();
