@@ -13,10 +13,12 @@ public abstract class InventoryTest : MainSceneTest
     protected Transform root, bar;
     protected Level level;
     protected AssetBar assetBar;
-    readonly List<GameObject> slots = new List<GameObject>(), founds = new List<GameObject>();
+    protected AssetBarMuzickoLvl1 musicBar;
+    protected readonly List<GameObject> slots = new List<GameObject>(), founds = new List<GameObject>();
 
-    // The level root, its background, and the bar of four empty slots on the right of the screen.
-    protected void BuildLevel(Action parts)
+    // The level root, its background, and the bar of four empty slots on the right of the screen
+    // (the music room's own bar and background with musicRoom).
+    protected void BuildLevel(Action parts, bool musicRoom = false)
     {
         Build(() =>
         {
@@ -30,7 +32,8 @@ public abstract class InventoryTest : MainSceneTest
             GameObject background = Clickable("Background", new Vector3(0f, 0f, 9f), root);
             background.transform.localScale = new Vector3(30f, 30f, 1f);
             background.AddComponent<ObjectClickEvents>();
-            background.AddComponent<BackgroundController>();
+            if (musicRoom) background.AddComponent<BackgroundControllerMuzickoLvl1>();
+            else background.AddComponent<BackgroundController>();
 
             GameObject canvas = new GameObject("LevelCanvas", typeof(RectTransform));
             canvas.transform.SetParent(root, false);
@@ -40,19 +43,20 @@ public abstract class InventoryTest : MainSceneTest
             bar = Rect("AssetBar", canvas.transform, Camera.main.ViewportToWorldPoint(new Vector3(0.95f, 0.5f, 8f)), new Vector2(1.5f, 46f)).transform;
             bar.gameObject.AddComponent<Image>();
             bar.gameObject.AddComponent<VerticalLayoutGroup>();
-            assetBar = bar.gameObject.AddComponent<AssetBar>();
+            if (musicRoom) musicBar = bar.gameObject.AddComponent<AssetBarMuzickoLvl1>();
+            else assetBar = bar.gameObject.AddComponent<AssetBar>();
             for (int i = 0; i < 4; i++) Rect("Empty" + i, bar, SlotPosition(), new Vector2(1.2f, 1.2f)).AddComponent<Image>();
             parts();
-            assetBar.assets = slots.ToArray();
-            assetBar.assetsOnScene = founds.ToArray();
+            if (musicRoom) { musicBar.assets = slots.ToArray(); musicBar.assetsOnScene = founds.ToArray(); }
+            else { assetBar.assets = slots.ToArray(); assetBar.assetsOnScene = founds.ToArray(); }
         });
         Frames(2);
     }
 
     // Slots stack down the bar, to the right of where the scene ends (AssetBarItem.maxRight).
-    Vector3 SlotPosition() { return Camera.main.ViewportToWorldPoint(new Vector3(0.95f, 0.9f - 0.07f * bar.childCount, 8f)); }
+    protected Vector3 SlotPosition() { return Camera.main.ViewportToWorldPoint(new Vector3(0.95f, 0.9f - 0.07f * bar.childCount, 8f)); }
 
-    static GameObject Rect(string name, Transform parent, Vector3 position, Vector2 size)
+    protected static GameObject Rect(string name, Transform parent, Vector3 position, Vector2 size)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent, false);
@@ -130,7 +134,7 @@ public abstract class InventoryTest : MainSceneTest
     }
 
     // Drags a bar item out onto a scene object and holds it there a moment before letting go.
-    protected void DragOnto(AssetBarItem from, GameObject to)
+    protected void DragOnto(Component from, GameObject to)
     {
         Host.Drag(Host.ScreenPointOf(from.gameObject), Host.ScreenPointOf(to), 60);
         Frames(2);
