@@ -125,14 +125,6 @@ public abstract class InventoryTest : MainSceneTest
         Wait(2f);
     }
 
-    // An object whose tap calls the action, as ObjectClickEvents wires it.
-    protected GameObject Tappable(string name, Vector3 position, UnityEngine.Events.UnityAction onClick)
-    {
-        GameObject go = Clickable(name, position, root);
-        UnityEventTools.AddPersistentListener(go.AddComponent<ObjectClickEvents>().onClick, onClick);
-        return go;
-    }
-
     // Drags a bar item out onto a scene object and holds it there a moment before letting go.
     protected void DragOnto(Component from, GameObject to)
     {
@@ -269,6 +261,39 @@ public class InventoryBarTests : InventoryTest
         Assert.Equal(2, grapple.transform.parent.GetSiblingIndex());
         Assert.False(hook.gameObject.activeSelf);
         Assert.True(hookMerged.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AnItemDraggedOutStaysInItsFieldAndShowsTheSpotWhileLeftOfIt()
+    {
+        GameObject vaseFound = null, spot = null;
+        AssetBarItem vase = null;
+        BuildLevel(() =>
+        {
+            GameObject item = Item("Vase", null);
+            FieldOfMove field = item.AddComponent<FieldOfMove>();
+            field.minX = field.minY = -5f;
+            field.maxX = field.maxY = 5f;
+            vase = Slot("Vase", item);
+            vaseFound = Found("Vase", new Vector3(-6f, 6f, 8f), vase);
+            spot = Make("Spot", root);
+            spot.SetActive(false);
+            AssetPositionEnable table = Make<AssetPositionEnable>("Table", root);
+            table.assetsOnScene = new[] { item };
+            table.fieldToTurnON = spot;
+        });
+        Pick(vaseFound);
+        Vector2 from = Host.ScreenPointOf(vase.gameObject), to = Camera.main.WorldToScreenPoint(new Vector3(-8f, 0f, 8f));
+        Host.Pointer(from);
+        Host.PointerDown();
+        for (int i = 1; i <= 60; i++) { Frames(1); Host.Pointer(Vector2.Lerp(from, to, i / 60f)); }
+        Host.PointerUp();
+        Frames(2);
+        Assert.InRange(vase.item.transform.position.x, -5f, -4f);
+        Assert.True(spot.activeSelf);
+        Click(vase.gameObject);
+        Assert.False(spot.activeSelf);
         NoExceptions();
     }
 
