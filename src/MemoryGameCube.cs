@@ -219,6 +219,7 @@ public class MemoryGameCube : MonoBehaviour
     IEnumerator DelayAll()
     {
         Debug.Log(openedObject.Count);
+        correct = 0;
 
         yield return new WaitForSeconds(1f);
 

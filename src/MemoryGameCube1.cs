@@ -30,8 +30,9 @@ public class MemoryGameCube1 : MonoBehaviour//logika za memory gejm mini igricu 
         // The collider stays off until something enables it, so a card cannot be flipped before
         // then.
         GetComponent<BoxCollider>().enabled = false;//ukljucuje se nakon ukljucivanja prvog poleta
-        // Every card's Start resets the shared activator.
+        // Every card's Start resets the shared activator and pair count.
         activator = 0;
+        correct = 0;
     }
 
     public void Enable()
@@ -123,7 +124,7 @@ public class MemoryGameCube1 : MonoBehaviour//logika za memory gejm mini igricu 
 
     public void Locked()
     {
-        if (locked == null)
+        if (string.IsNullOrEmpty(locked))
         {
             locked = "locked";
         }

@@ -1,0 +1,149 @@
+using System;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+// Job 17: memory cards and pairs, on a board of 16 cards (two in a row make a pair) under the
+// level's root: Level / Game / Board / Row / card, as the cards' lookups expect.
+public class MemoryCardsTests : LevelPieceTest
+{
+    GameObject board;
+
+    GameObject[] Cards<T>(Action<GameObject, T, int> setup) where T : Component
+    {
+        GameObject[] cards = new GameObject[16];
+        Build(() =>
+        {
+            board = Make("Board", Make("Game", LevelRoot).transform);
+            board.AddComponent<Animator>();
+            Transform row = Make("Row", board.transform).transform;
+            for (int i = 0; i < 16; i++)
+            {
+                cards[i] = Piece("Card" + i / 2, row, -1.5f + i % 4, 1.5f - i / 4);
+                cards[i].tag = "MemoryGameCube";
+                cards[i].AddComponent<Animator>();
+                setup(cards[i], cards[i].AddComponent<T>(), i);
+            }
+        });
+        return cards;
+    }
+
+    GameObject[] Cubes(bool resetAllOnMistake)
+    {
+        Build(() =>
+        {
+            GameObject bg = Piece("Background", LevelRoot, 0f, 0f, 10f);
+            bg.transform.position = new Vector3(0f, 0f, 9f);
+            bg.tag = "Background";
+            bg.AddComponent<ObjectClickEvents>();
+            bg.AddComponent<BackgroundController>();
+        });
+        GameObject[] cards = Cards<MemoryGameCube>((go, c, i) => { c.mainPiece = i == 0; c.resetAllOnMistake = resetAllOnMistake; OnClick(go, c.MemoryGame); });
+        Build(() => { ZoomAnimation z = board.AddComponent<ZoomAnimation>(); z.objectForFade = Make("Fade", board.transform); z.isActive = true; });
+        Frames(2);
+        return cards;
+    }
+
+    static string State(GameObject card) { return card.GetComponent<Animator>().currentState; }
+
+    static void Pairs(GameObject[] cards, int from)
+    {
+        for (int i = from * 2; i < 16; i++) Click(cards[i]);
+    }
+
+    [Fact]
+    public void MatchingAllEightPairsFinishesTheLevel()
+    {
+        GameObject[] cards = Cubes(false);
+        Pairs(cards, 0);
+        Assert.Equal("MemoryGameCube", State(cards[15]));
+        Assert.False(Level.doorOpened);
+        Wait(2.5f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ANonMatchingPairFlipsBack()
+    {
+        GameObject[] cards = Cubes(false);
+        Tap(cards[0], cards[1], cards[3], cards[4]);
+        Wait(2.1f);
+        Assert.Equal("MemoryGameCube", State(cards[0]));
+        Assert.Equal("MemoryGameCubeBack", State(cards[3]));
+        Assert.Equal("MemoryGameCubeBack", State(cards[4]));
+        Assert.True(cards[4].GetComponent<BoxCollider>().enabled);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AMistakeThatResetsAllStartsTheCountAgain()
+    {
+        GameObject[] cards = Cubes(true);
+        Tap(cards[0], cards[1], cards[3], cards[4]);
+        Wait(2.1f);
+        Assert.Equal("MemoryGameCubeBack", State(cards[0]));
+        Pairs(cards, 1);
+        Wait(2.5f);
+        Assert.False(Level.doorOpened);
+        Tap(cards[0], cards[1]);
+        Wait(2.5f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    // MemoryGameCube1: the board's tap turns the cards on (Blocks), a third tap turns a wrong pair back.
+    GameObject[] CardsOne()
+    {
+        GameObject[] cards = Cards<MemoryGameCube1>((go, c, i) => { c.match1 = go.name; OnClick(go, c.MemoryGame); });
+        Build(() =>
+        {
+            BoxCollider bc = board.AddComponent<BoxCollider>();
+            bc.center = new Vector3(0f, -3f, 1f);
+            OnClick(board, board.AddComponent<Blocks>().EnableButtons);
+        });
+        Frames(2);
+        Click(board);
+        return cards;
+    }
+
+    [Fact]
+    public void BoardCardsMatchedByNameFinishTheLevel()
+    {
+        GameObject[] cards = CardsOne();
+        Pairs(cards, 0);
+        Assert.Equal("toBack", board.GetComponent<Animator>().currentState);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWrongPairTurnsBackAndAMatchedPairCountsOnce()
+    {
+        GameObject[] cards = CardsOne();
+        Tap(cards[0], cards[3], cards[4]);
+        Assert.Equal("MemoryGameCubeBack", State(cards[0]));
+        Assert.Equal("MemoryGameCubeBack", State(cards[3]));
+        Tap(cards[5]);
+        for (int i = 0; i < 7; i++) Tap(cards[4], cards[5]);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
+
+    // Blocks shows the unmatched cubes for two seconds and turns them back.
+    [Fact]
+    public void ShowAndHideShowsTheUnmatchedCardsAndTurnsThemBack()
+    {
+        GameObject[] cards = Cubes(false);
+        Tap(cards[0], cards[1]);
+        GameObject show = null;
+        Build(() => { show = Piece("Show", LevelRoot, 0f, -3f); OnClick(show, board.AddComponent<Blocks>().ShowAndHide); });
+        Tap(show);
+        Wait(1.3f);
+        Assert.Equal("MemoryGameCube", State(cards[2]));
+        Wait(2f);
+        Assert.Equal("MemoryGameCubeBack", State(cards[2]));
+        Assert.Equal("MemoryGameCube", State(cards[0]));
+        NoExceptions();
+    }
+}
