@@ -146,4 +146,134 @@ public class MemoryCardsTests : LevelPieceTest
         Assert.Equal("MemoryGameCube", State(cards[0]));
         NoExceptions();
     }
+
+    // The history room's cubes: the first tap shows the board (BlocksIstorija), then pairs are picked.
+    GameObject[] HistoryCubes()
+    {
+        GameObject[] cards = Cards<MemoryGameCubeIstorija>((go, c, i) => { Make("Face", go.transform); OnClick(go, c.MemoryGame); });
+        Build(() =>
+        {
+            BlocksIstorija bl = board.AddComponent<BlocksIstorija>();
+            bl.background = Piece("Background", LevelRoot, 0f, -3f).GetComponent<BoxCollider>();
+            bl.tabla = Piece("Tabla", LevelRoot, 1f, -3f).GetComponent<BoxCollider>();
+            BoxCollider[] bc = Array.ConvertAll(cards, c => c.GetComponent<BoxCollider>());
+            bl.colliders = bc;
+            foreach (GameObject go in cards)
+            {
+                MemoryGameCubeIstorija c = go.GetComponent<MemoryGameCubeIstorija>();
+                c.bl = bl; c.bc = bc; c.background = bl.background; c.tabla = bl.tabla;
+                c.tablica = Piece("Tablica", LevelRoot, -1f, -3f).GetComponent<BoxCollider>();
+            }
+        });
+        Frames(2);
+        Click(cards[0]);
+        Assert.Equal("MemoryGameCube", State(cards[9]));
+        Wait(4.3f);
+        Assert.Equal("MemoryGameCubeBack", State(cards[9]));
+        return cards;
+    }
+
+    [Fact]
+    public void HistoryCubesShowTheBoardThenEightPairsFinishTheLevel()
+    {
+        GameObject[] cards = HistoryCubes();
+        Pairs(cards, 0);
+        Wait(2.6f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWrongHistoryPairTurnsBackAndTheBoardShowsAgain()
+    {
+        GameObject[] cards = HistoryCubes();
+        Tap(cards[0], cards[2]);
+        Wait(2.6f);
+        Assert.Equal("MemoryGameCubeBack", State(cards[2]));
+        Tap(cards[5]);
+        Assert.Equal("MemoryGameCube", State(cards[2]));
+        NoExceptions();
+    }
+
+    // MemoryGameDelay: digit blocks shown by their sprite; a wrong pair hides every found pair again.
+    GameObject[] Digits()
+    {
+        GameObject[] cards = Cards<MemoryGameDelay>((go, c, i) => { go.AddComponent<SpriteRenderer>().enabled = false; c.match1 = go.name; OnClick(go, c.MemoryGame); });
+        Build(() =>
+        {
+            GameObject bg = Piece("Background", LevelRoot, 0f, 0f, 10f);
+            bg.transform.position = new Vector3(0f, 0f, 9f);
+            bg.AddComponent<ObjectClickEvents>();
+            bg.AddComponent<BackgroundController>();
+        });
+        Frames(2);
+        return cards;
+    }
+
+    [Fact]
+    public void DigitBlocksMatchingEightPairsFinishTheLevel()
+    {
+        GameObject[] cards = Digits();
+        Pairs(cards, 0);
+        Assert.True(cards[15].GetComponent<SpriteRenderer>().enabled);
+        Wait(1.4f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWrongDigitPairHidesTheFoundPairsAndASecondTapDeselects()
+    {
+        GameObject[] cards = Digits();
+        Tap(cards[0], cards[1], cards[2], cards[4]);
+        Wait(1.1f);
+        Assert.False(cards[0].GetComponent<SpriteRenderer>().enabled);
+        Assert.False(cards[4].GetComponent<SpriteRenderer>().enabled);
+        Tap(cards[6], cards[6]);
+        Assert.False(cards[6].GetComponent<SpriteRenderer>().enabled);
+        Tap(cards[6], cards[7]);
+        Assert.True(cards[7].GetComponent<SpriteRenderer>().enabled);
+        NoExceptions();
+    }
+
+    // MatchPair tiles with the SelectionController: matched pairs are counted, all of them finish.
+    GameObject[] Tiles()
+    {
+        GameObject[] tiles = Cards<MatchPair>((go, c, i) => { go.tag = "pair"; go.AddComponent<SpriteRenderer>(); OnClick(go, c.Select); });
+        Build(() =>
+        {
+            for (int i = 0; i < 16; i++) tiles[i].GetComponent<MatchPair>().matchPairObject = tiles[i ^ 1];
+            HintWithAssets hints = LevelRoot.gameObject.AddComponent<HintWithAssets>();
+            hints.steps = new UnityEngine.Events.UnityEvent[1];
+            hints.stepsHint = new int[1];
+            hints.stepObject = new GameObject[1];
+            SelectionController sc = board.AddComponent<SelectionController>();
+            sc.numOfPairs = 8;
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(sc.onAllCorrect, Level.instance.FinishLevel);
+        });
+        Frames(2);
+        return tiles;
+    }
+
+    [Fact]
+    public void MatchingAllTilePairsFinishesTheLevel()
+    {
+        GameObject[] tiles = Tiles();
+        Pairs(tiles, 0);
+        Assert.Equal(8, SelectionController.Instance.connectedPairs);
+        Assert.False(tiles[15].GetComponent<BoxCollider>().enabled);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AWrongTileResetsEveryPair()
+    {
+        GameObject[] tiles = Tiles();
+        Tap(tiles[0], tiles[1], tiles[2], tiles[4]);
+        Assert.Equal(0, SelectionController.Instance.connectedPairs);
+        Assert.True(tiles[0].GetComponent<BoxCollider>().enabled);
+        Assert.Equal(Color.white, tiles[2].GetComponent<SpriteRenderer>().color);
+        NoExceptions();
+    }
 }
