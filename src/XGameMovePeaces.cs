@@ -30,6 +30,8 @@ public class XGameMovePeaces : MonoBehaviour
     {
         // Nine slots, one per piece object; a pieceNumber of 9 or more throws.
         pieceStatus = new string[9]; // 9 Je zato sto imamo toliko "Peace" gameobjekata
+        // A restarted level counts its pieces from 0 again.
+        counter = 0;
     }
 
     public void MouseDown(int pieceNumber)

@@ -1,0 +1,139 @@
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+// Job 18: tile swaps and jigsaws, under the level's root: Level / Game / Board / puzzle / pieces.
+public class TileSwapTests : LevelPieceTest
+{
+    GameObject board;
+
+    Transform Board()
+    {
+        board = Make("Board", Make("Game", LevelRoot).transform);
+        board.AddComponent<Animator>();
+        return board.transform;
+    }
+
+    static Vector2 Screen(GameObject go) { return Host.ScreenPointOf(go); }
+
+    // A slot for a named piece: a trigger just behind the pieces' plane.
+    static OnTriggerEnterEvent Slot(string name, string piece, Transform parent, float x, float y)
+    {
+        GameObject go = Piece(name, parent, x, y);
+        go.transform.position += new Vector3(0f, 0f, 0.05f);
+        go.GetComponent<BoxCollider>().isTrigger = true;
+        OnTriggerEnterEvent e = go.AddComponent<OnTriggerEnterEvent>();
+        e.otherName = piece;
+        return e;
+    }
+
+    // Puzzle3_3: three tiles in a ring of wrong places; each two taps swap a pair.
+    [Fact]
+    public void SwappingTilesByTwoTapsPutsThemInPlaceAndFinishesTheLevel()
+    {
+        GameObject[] tiles = new GameObject[3];
+        Build(() =>
+        {
+            Puzzle3_3 p = Make<Puzzle3_3>("Puzzle", Board());
+            p.places = new GameObject[3];
+            p.colliders = new BoxCollider[3];
+            p.oldPlaces = new Vector3[3];
+            p.potrait = Piece("Portrait", LevelRoot, 0f, -3f).GetComponent<BoxCollider>();
+            p.background = Piece("Background", LevelRoot, 1f, -3f).GetComponent<BoxCollider>();
+            for (int i = 0; i < 3; i++)
+            {
+                OnTriggerEnterEvent slot = Slot("Place" + i, "Tile" + i, p.transform, i - 1f, 0f);
+                UnityEventTools.AddPersistentListener(slot.onOtherEnter, p.onCorrectPosition);
+                p.places[i] = slot.gameObject;
+                tiles[i] = Piece("Tile" + i, p.transform, (i + 1) % 3 - 1f, 0f);
+                tiles[i].AddComponent<SpriteRenderer>();
+                Make("Blink", tiles[i].transform).SetActive(false);
+                UnityEventTools.AddObjectPersistentListener(Events(tiles[i]).onClick, p.SelectPiece, tiles[i]);
+                p.colliders[i] = tiles[i].GetComponent<BoxCollider>();
+            }
+        });
+        Tap(tiles[0]);
+        Assert.True(tiles[0].transform.GetChild(0).gameObject.activeSelf);
+        Tap(tiles[2]);
+        Assert.Equal(-1f, tiles[0].transform.position.x, 3);
+        Wait(1.5f);
+        Assert.False(Level.doorOpened);
+        Tap(tiles[2], tiles[1]);
+        Wait(1.5f);
+        Assert.Equal(0f, tiles[1].transform.position.x, 3);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    static ObjectClickEvents Events(GameObject go) { return go.GetComponent<ObjectClickEvents>() ?? go.AddComponent<ObjectClickEvents>(); }
+
+    // XGameMovePeaces: a tap turns a piece by 90 degrees, a drag onto its place locks it unturned.
+    GameObject[] XPieces()
+    {
+        GameObject[] pieces = new GameObject[2];
+        Build(() =>
+        {
+            Transform b = Board();
+            for (int i = 0; i < 2; i++)
+            {
+                pieces[i] = Piece("X" + i, b, i * 2f - 1f, -1.5f);
+                pieces[i].AddComponent<SpriteRenderer>();
+                pieces[i].AddComponent<OnTriggerEnterEvent>().otherName = pieces[i].name;
+                Slot("X" + i, "X" + i, b, i * 2f - 1f, 1.5f);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                XGameMovePeaces x = pieces[i].AddComponent<XGameMovePeaces>();
+                x.pieces = pieces;
+                x.peaces = 2;
+                x.finish = LevelRoot.gameObject;
+                x.puzzleBackground = board;
+                ObjectClickEvents e = Events(pieces[i]);
+                UnityEventTools.AddIntPersistentListener(e.onPressedEvent, x.MouseDown, i);
+                UnityEventTools.AddPersistentListener(e.onRelesedEvent, x.MouseUp);
+                UnityEventTools.AddPersistentListener(e.onDrag, x.MouseDrag);
+            }
+        });
+        return pieces;
+    }
+
+    static void DragTo(GameObject piece, float y)
+    {
+        Vector3 to = piece.transform.position;
+        to.y = y;
+        Host.Drag(Screen(piece), Camera.main.WorldToScreenPoint(to), 20);
+    }
+
+    [Fact]
+    public void PiecesTurnedRightAndDraggedOntoTheirPlacesFinishTheLevel()
+    {
+        GameObject[] pieces = XPieces();
+        Tap(pieces[0]);
+        Assert.Equal(90f, pieces[0].transform.eulerAngles.z, 1);
+        Tap(pieces[0], pieces[0], pieces[0]);
+        DragTo(pieces[0], 1.5f);
+        Assert.Equal(1.5f, pieces[0].transform.position.y, 3);
+        Assert.False(Level.doorOpened);
+        DragTo(pieces[1], 1.5f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ATurnedPieceIsNotLockedAndARestartCountsAgain()
+    {
+        GameObject[] pieces = XPieces();
+        Tap(pieces[1]);
+        DragTo(pieces[1], 1.5f);
+        Assert.False(pieces[1].GetComponent<SpriteRenderer>().sortingOrder == 3);
+        DragTo(pieces[0], 1.5f);
+        Assert.Equal(3, pieces[0].GetComponent<SpriteRenderer>().sortingOrder);
+        Tap("RestartButton");
+        Frames(2);
+        pieces = XPieces();
+        DragTo(pieces[0], 1.5f);
+        Assert.False(Level.doorOpened);
+        NoExceptions();
+    }
+}
