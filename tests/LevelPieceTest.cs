@@ -28,4 +28,13 @@ public abstract class LevelPieceTest : MainSceneTest
     }
 
     protected static void Tap(params GameObject[] gos) { foreach (GameObject go in gos) Click(go); }
+
+    // The level's hint steps, as puzzles that report their steps need them.
+    protected static void Hints(int steps)
+    {
+        HintWithAssets hints = LevelRoot.gameObject.AddComponent<HintWithAssets>();
+        hints.steps = new UnityEvent[steps];
+        hints.stepsHint = new int[steps];
+        hints.stepObject = new GameObject[steps];
+    }
 }

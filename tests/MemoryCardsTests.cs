@@ -243,10 +243,7 @@ public class MemoryCardsTests : LevelPieceTest
         Build(() =>
         {
             for (int i = 0; i < 16; i++) tiles[i].GetComponent<MatchPair>().matchPairObject = tiles[i ^ 1];
-            HintWithAssets hints = LevelRoot.gameObject.AddComponent<HintWithAssets>();
-            hints.steps = new UnityEngine.Events.UnityEvent[1];
-            hints.stepsHint = new int[1];
-            hints.stepObject = new GameObject[1];
+            Hints(1);
             SelectionController sc = board.AddComponent<SelectionController>();
             sc.numOfPairs = 8;
             UnityEditor.Events.UnityEventTools.AddPersistentListener(sc.onAllCorrect, Level.instance.FinishLevel);
