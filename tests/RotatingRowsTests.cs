@@ -42,29 +42,47 @@ public class RotatingRowsTests : LevelPieceTest
         NoExceptions();
     }
 
-    // Line_5_7 rows under a FieldController: arrows slide a row's four symbols one place.
+    // Rows under their checker (Line_5_7 under a FieldController, or LineCorrect under a
+    // FieldCheck): arrows slide a row's four symbols one place.
     GameObject[,] arrows = new GameObject[2, 2];
 
-    void Rows()
+    void Rows(bool lineCorrect)
     {
         Build(() =>
         {
             Hints(2);
-            FieldController fc = Make<FieldController>("Fields", Make("Game", LevelRoot).transform);
+            GameObject fields = Make("Fields", Make("Game", LevelRoot).transform);
+            if (lineCorrect) fields.AddComponent<FieldCheck>(); else fields.AddComponent<FieldController>();
             for (int r = 0; r < 2; r++)
             {
-                Line_5_7 row = Make<Line_5_7>("Row" + r, fc.transform);
+                GameObject row = Make("Row" + r, fields.transform);
                 row.transform.position = new Vector3(0f, r * 2f - 1f, 9f);
-                row.correctIndex = r == 0 ? 3 : 1;
-                row.objects = new GameObject[4];
+                GameObject[] objects = new GameObject[4];
                 for (int i = 0; i < 4; i++)
                 {
-                    row.objects[i] = Make("Symbol" + i, row.transform);
-                    row.objects[i].transform.localPosition = new Vector3(i * 2f - 4f, 0f, 0f);
-                    row.objects[i].AddComponent<LineObject>();
+                    objects[i] = Make("Symbol" + i, row.transform);
+                    objects[i].transform.localPosition = new Vector3(i * 2f - 4f, 0f, 0f);
+                    objects[i].AddComponent<LineObject>();
                 }
-                OnClick(arrows[r, 0] = Piece("Left" + r, LevelRoot, -2f, r * 2f - 1f), row.ObjectsToLeft);
-                OnClick(arrows[r, 1] = Piece("Right" + r, LevelRoot, 2f, r * 2f - 1f), row.ObjectsToRight);
+                arrows[r, 0] = Piece("Left" + r, LevelRoot, -2f, r * 2f - 1f);
+                arrows[r, 1] = Piece("Right" + r, LevelRoot, 2f, r * 2f - 1f);
+                if (lineCorrect)
+                {
+                    LineCorrect line = row.AddComponent<LineCorrect>();
+                    line.objects = objects;
+                    line.startPlace = r;
+                    line.correctIndex = r == 0 ? 1 : 0;
+                    OnClick(arrows[r, 0], line.ObjectsToLeft);
+                    OnClick(arrows[r, 1], line.ObjectsToRight);
+                }
+                else
+                {
+                    Line_5_7 line = row.AddComponent<Line_5_7>();
+                    line.objects = objects;
+                    line.correctIndex = r == 0 ? 3 : 1;
+                    OnClick(arrows[r, 0], line.ObjectsToLeft);
+                    OnClick(arrows[r, 1], line.ObjectsToRight);
+                }
             }
         });
     }
@@ -72,7 +90,7 @@ public class RotatingRowsTests : LevelPieceTest
     [Fact]
     public void RowsSlidToTheirSymbolsFinishTheLevel()
     {
-        Rows();
+        Rows(false);
         Tap(arrows[0, 0], arrows[1, 1]);
         Wait(1f);
         Assert.Equal(-4f, LevelRoot.Find("Game/Fields/Row0/Symbol1").position.x, 1);
@@ -84,7 +102,7 @@ public class RotatingRowsTests : LevelPieceTest
     [Fact]
     public void AMoveBeforeTheWaitEndsKeepsTheLevelOpen()
     {
-        Rows();
+        Rows(false);
         Tap(arrows[0, 0], arrows[1, 1]);
         Wait(1f);
         Tap(arrows[1, 0]);
@@ -92,6 +110,20 @@ public class RotatingRowsTests : LevelPieceTest
         Assert.False(Level.doorOpened);
         Tap(arrows[1, 1]);
         Wait(2f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    // LineCorrect: each row starts at its own place; a wrong row keeps the level open.
+    [Fact]
+    public void LinesTurnedToTheirPlacesFinishTheLevelAndAWrongLineDoesNot()
+    {
+        Rows(true);
+        Tap(arrows[0, 0], arrows[1, 0]);
+        Wait(2.5f);
+        Assert.False(Level.doorOpened);
+        Tap(arrows[1, 1], arrows[1, 1]);
+        Wait(2.5f);
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
