@@ -127,4 +127,59 @@ public class RotatingRowsTests : LevelPieceTest
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
+
+    // StitRotation: a ring dragged round its centre turns its marker onto the place; the Counter
+    // counts the rings in place.
+    Counter Ring(int rings)
+    {
+        Counter counter = null;
+        Build(() =>
+        {
+            counter = Make<Counter>("Counter", LevelRoot);
+            counter.finishCounter = rings;
+            UnityEventTools.AddPersistentListener(counter.onFinishCounter, Level.instance.FinishLevel);
+            GameObject ring = Make("Ring", LevelRoot);
+            ring.transform.position = new Vector3(0f, 0f, 8f);
+            ring.AddComponent<CircleCollider2D>().radius = 1.5f;
+            StitRotation stit = ring.AddComponent<StitRotation>();
+            stit.counter = counter.gameObject;
+            UnityEventTools.AddPersistentListener(ring.AddComponent<ObjectClickEvents>().onDrag, stit.OnDrag);
+            Piece("Marker", ring.transform, 1f, 0f, 0.3f).GetComponent<BoxCollider>().isTrigger = true;
+            GameObject place = Piece("Place", LevelRoot, 0f, 1f, 0.3f);
+            place.GetComponent<BoxCollider>().isTrigger = true;
+            OnTriggerEnterEvent e = place.AddComponent<OnTriggerEnterEvent>();
+            e.otherName = "Marker";
+            UnityEventTools.AddBoolPersistentListener(e.onOtherEnter, stit.SetEnterToDestination, true);
+            UnityEventTools.AddBoolPersistentListener(e.onOtherExit, stit.SetEnterToDestination, false);
+        });
+        return counter;
+    }
+
+    static void Turn(float fromX, float fromY, float toX, float toY)
+    {
+        Camera cam = Camera.main;
+        Host.Drag(cam.WorldToScreenPoint(new Vector3(fromX, fromY, 8f)), cam.WorldToScreenPoint(new Vector3(toX, toY, 8f)), 10);
+    }
+
+    [Fact]
+    public void ARingTurnedOntoItsPlaceIsCountedAndFinishesTheLevel()
+    {
+        Ring(1);
+        Turn(-1.2f, 0f, 0f, -1.2f);
+        Assert.Equal(90f, LevelRoot.Find("Ring").eulerAngles.z, 0);
+        Wait(0.1f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ARingTurnedOffItsPlaceTakesItsCountBack()
+    {
+        Counter counter = Ring(2);
+        Turn(-1.2f, 0f, 0f, -1.2f);
+        Assert.Equal(1, counter.counter);
+        Turn(0f, -1.2f, -1.2f, 0f);
+        Assert.Equal(0, counter.counter);
+        NoExceptions();
+    }
 }
