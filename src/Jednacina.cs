@@ -251,6 +251,19 @@ public class Jednacina : MonoBehaviour
         GetComponent<BoxCollider>().enabled = false;
     }
 
+    // The board check that the drag and tap swaps run, for a tile placed by tap.
+    private void CheckBoard()
+    {
+        if (calc != null)
+        {
+            calc.CheckCalculator();
+        }
+        if (tlc != null)
+        {
+            tlc.ThreeLineCheck();
+        }
+    }
+
     public void TurnKeyPadOff()
     {
         // Disables the keypad collider 1.02 s later.

@@ -264,7 +264,8 @@ namespace UnityEngine
                     if (!(a.isTrigger || b.isTrigger || a.attachedRigidbody != null || b.attachedRigidbody != null)) continue;
                     if (Overlap2D(a.bounds, b.bounds)) now.Add(Tuple.Create((Component)a, (Component)b));
                 }
-            foreach (var pair in now) Send(pair, touching.Contains(pair) ? "Stay" : "Enter");
+            // A new pair gets Enter and then Stay in the same step, as Unity sends them.
+            foreach (var pair in now) { if (!touching.Contains(pair)) Send(pair, "Enter"); Send(pair, "Stay"); }
             foreach (var pair in new List<Tuple<Component, Component>>(touching))
                 if (!now.Contains(pair) && Usable(pair.Item1) && Usable(pair.Item2)) Send(pair, "Exit");
             touching.Clear();
