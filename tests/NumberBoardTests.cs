@@ -67,4 +67,53 @@ public class NumberBoardTests : LevelPieceTest
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
+
+    // ThreeLineCalculate: nine slots, three lines of four to sum 20 (slots 0-3, 0 4 5 6, 3 8 7 6).
+    // Slot 8 starts empty; a tray holds a 3 and the 4 that belongs there. A tile goes into a slot by
+    // a tap on it and a tap on the slot.
+    [Fact]
+    public void TilesPlacedSoEveryLineSumsTo20FinishTheLevelAndAWrongTileDoesNot()
+    {
+        int[] solved = { 1, 3, 7, 9, 6, 8, 5, 2 };
+        GameObject slot8 = null, three = null, four = null;
+        Build(() =>
+        {
+            LevelRoot.gameObject.AddComponent<Animator>();
+            GameObject board = Piece("Board", Make("Game", LevelRoot).transform, 0f, 0f, 6f);
+            board.transform.position = new Vector3(0f, 0f, 9f);
+            ThreeLineCalculate tlc = board.AddComponent<ThreeLineCalculate>();
+            tlc.Matematika = board.AddComponent<Animator>();
+            tlc.Matematika.SetBool("Front", true);
+            tlc.level = LevelRoot.gameObject;
+            tlc.tabla = board;
+            tlc.boxcolider = true;
+            tlc.pos = new Vector3[9];
+            tlc.otee = new OnTriggerEnterEvent[9];
+            tlc.colliders = new BoxCollider[18];
+            for (int i = 0; i < 9; i++)
+            {
+                GameObject slot = Slot("Slot" + i, board.transform, i % 3 - 1f, 1.5f - i / 3);
+                tlc.otee[i] = slot.AddComponent<OnTriggerEnterEvent>();
+                tlc.otee[i].otherName = "Tile";
+                tlc.colliders[i] = slot.GetComponent<BoxCollider>();
+                if (i < 8) tlc.colliders[9 + i] = Tile(solved[i], board.transform, slot.transform.position, null, tlc).GetComponent<BoxCollider>();
+            }
+            slot8 = tlc.colliders[8].gameObject;
+            Jednacina place = slot8.AddComponent<Jednacina>();
+            place.tlc = tlc;
+            OnClick(slot8, place.PlaceClicked);
+            three = Tile(3, board.transform, new Vector3(-1f, -2f, 8f), null, tlc);
+            four = Tile(4, board.transform, new Vector3(1f, -2f, 8f), null, tlc);
+            tlc.colliders[17] = four.GetComponent<BoxCollider>();
+        });
+        Tap(three, slot8);
+        Assert.Equal(slot8.transform.position.x, three.transform.position.x, 3);
+        Wait(1.5f);
+        Assert.Equal(19, Object.FindObjectOfType<ThreeLineCalculate>().line3);
+        Assert.False(Level.doorOpened);
+        Tap(four, three);
+        Wait(1.5f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
 }

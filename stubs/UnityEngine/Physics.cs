@@ -197,7 +197,8 @@ namespace UnityEngine
             return b;
         }
 
-        static bool Usable(Component c) { return c != null && !c.destroyed && c.gameObject.activeInHierarchy; }
+        // A collider that is disabled, deactivated or destroyed inside a trigger sends no Exit, as in Unity.
+        static bool Usable(Component c) { return c != null && !c.destroyed && c.gameObject.activeInHierarchy && (c is Collider ? ((Collider)c).enabled : ((Behaviour)c).enabled); }
 
         internal static List<Collider> Colliders3D()
         {
