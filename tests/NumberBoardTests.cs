@@ -116,4 +116,64 @@ public class NumberBoardTests : LevelPieceTest
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
+
+    // CountDown on two 8-segment displays; an active mask hides its segment (0 top, 1 middle,
+    // 2 bottom, 3 top left, 4 top right, 5 bottom left, 6 bottom right).
+    CountDown Countdown(int max, GameObject timeUp)
+    {
+        CountDown cd = null;
+        Build(() =>
+        {
+            cd = Make<CountDown>("CountDown", LevelRoot);
+            cd.max = max;
+            cd.displayDesetice = Display("Tens", cd.transform);
+            cd.display = Display("Units", cd.transform);
+            UnityEventTools.AddBoolPersistentListener(cd.OnCounterFinish, timeUp.SetActive, true);
+        });
+        return cd;
+    }
+
+    static DisplayNumber8Segments Display(string name, Transform parent)
+    {
+        DisplayNumber8Segments d = Make<DisplayNumber8Segments>(name, parent);
+        d.masks = new GameObject[7];
+        for (int i = 0; i < 7; i++) d.masks[i] = Make("Mask" + i, d.transform);
+        return d;
+    }
+
+    static string Hidden(DisplayNumber8Segments d)
+    {
+        string s = "";
+        for (int i = 0; i < 7; i++) if (d.masks[i].activeSelf) s += i;
+        return s;
+    }
+
+    [Fact]
+    public void TheCountdownShowsEachSecondOnItsDisplaysToItsEnd()
+    {
+        GameObject timeUp = Make("TimeUp");
+        timeUp.SetActive(false);
+        CountDown cd = Countdown(12, timeUp);
+        Frames(1);
+        Assert.Equal("01235", Hidden(cd.displayDesetice));
+        Assert.Equal("36", Hidden(cd.display));
+        Wait(1f);
+        Assert.Equal("01235", Hidden(cd.display));
+        Wait(11.5f);
+        Assert.False(cd.gameObject.activeSelf);
+        Assert.True(timeUp.activeSelf);
+        Assert.Equal("1", Hidden(cd.display));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ACountdownThatStartsAtItsEndHidesWithoutFinishing()
+    {
+        GameObject timeUp = Make("TimeUp");
+        timeUp.SetActive(false);
+        CountDown cd = Countdown(0, timeUp);
+        Frames(2);
+        Assert.False(cd.gameObject.activeSelf);
+        Assert.False(timeUp.activeSelf);
+    }
 }
