@@ -136,4 +136,53 @@ public class TileSwapTests : LevelPieceTest
         Assert.False(Level.doorOpened);
         NoExceptions();
     }
+
+    // PuzzleBio: six pieces (Pulsing keeps the slot each stands in) swapped by two taps, or by a
+    // drag onto another piece (newDrag). Start scrambles them: piece i stands in slot 0 2 4 5 3 1.
+    [Fact]
+    public void SwappingPiecesByTapsAndADragSolvesTheBoardAndFinishesTheLevel()
+    {
+        GameObject[] pieces = new GameObject[6];
+        int[] slots = { 0, 2, 4, 5, 3, 1 };
+        Build(() =>
+        {
+            PuzzleBio bio = Make<PuzzleBio>("Puzzle", Board());
+            bio.transform.position = new Vector3(0f, 0f, 8f);
+            bio.bc = Piece("Frame", LevelRoot, -1f, -3f).GetComponent<BoxCollider>();
+            bio.bc2 = Piece("Cover", LevelRoot, 0f, -3f);
+            bio.bc2.AddComponent<ObjectClickEvents>();
+            bio.background = Piece("Background", LevelRoot, 1f, -3f).GetComponent<BoxCollider>();
+            bio.pieces = pieces;
+            bio.positions = new Vector3[6];
+            for (int i = 0; i < 6; i++)
+            {
+                bio.positions[i] = new Vector3(i % 3 - 1f, 0.5f - i / 3, 0f);
+                pieces[i] = Piece("Piece" + i, bio.transform, 0f, 0f);
+                pieces[i].GetComponent<BoxCollider>().isTrigger = true;
+                pieces[i].AddComponent<Pulsing>().currentPositionId = slots[i];
+                newDrag drag = pieces[i].AddComponent<newDrag>();
+                drag.selected = pieces[i];
+                drag.xMin = drag.yMin = -3f;
+                drag.xMax = drag.yMax = 3f;
+                ObjectClickEvents e = Events(pieces[i]);
+                UnityEventTools.AddObjectPersistentListener(e.onClick, bio.SelectPiece, pieces[i]);
+                UnityEventTools.AddPersistentListener(e.onPressedEvent, drag.Pressed);
+                UnityEventTools.AddPersistentListener(e.onDrag, drag.draging);
+                UnityEventTools.AddPersistentListener(e.onRelesedEvent, drag.Relese);
+            }
+        });
+        Frames(1);
+        Tap(pieces[1], pieces[5], pieces[2], pieces[5], pieces[3], pieces[4]);
+        Assert.Equal(new Vector3(0f, 0.5f, 8f), pieces[1].transform.position);
+        Vector3 from = pieces[4].transform.position;
+        Host.Drag(Screen(pieces[4]), Camera.main.WorldToScreenPoint(new Vector3(0f, 2f, 8f)), 10);
+        Assert.Equal(from, pieces[4].transform.position);
+        Wait(1.8f);
+        Assert.False(Level.doorOpened);
+        Host.Drag(Screen(pieces[4]), Screen(pieces[5]), 10);
+        Assert.Equal(new Vector3(0f, -0.5f, 8f), pieces[4].transform.position);
+        Wait(1.8f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
 }
