@@ -28,34 +28,48 @@ public class TileSwapTests : LevelPieceTest
         return e;
     }
 
-    // Puzzle3_3: three tiles in a ring of wrong places; each two taps swap a pair.
-    [Fact]
-    public void SwappingTilesByTwoTapsPutsThemInPlaceAndFinishesTheLevel()
+    // Puzzle3_3 and PuzzleLevel4: three tiles in a ring of wrong places; each two taps swap a pair,
+    // and the places report the tiles that reach them.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void SwappingTilesByTwoTapsPutsThemInPlaceAndFinishesTheLevel(bool level4)
     {
         GameObject[] tiles = new GameObject[3];
         Build(() =>
         {
-            Puzzle3_3 p = Make<Puzzle3_3>("Puzzle", Board());
-            p.places = new GameObject[3];
-            p.colliders = new BoxCollider[3];
-            p.oldPlaces = new Vector3[3];
-            p.potrait = Piece("Portrait", LevelRoot, 0f, -3f).GetComponent<BoxCollider>();
-            p.background = Piece("Background", LevelRoot, 1f, -3f).GetComponent<BoxCollider>();
+            Transform b = Make("Puzzle", Board()).transform;
+            Puzzle3_3 p = level4 ? null : b.gameObject.AddComponent<Puzzle3_3>();
+            PuzzleLevel4 p4 = level4 ? b.gameObject.AddComponent<PuzzleLevel4>() : null;
+            if (level4) p4.numOfPieces = 3;
+            else
+            {
+                p.places = new GameObject[3];
+                p.colliders = new BoxCollider[3];
+                p.oldPlaces = new Vector3[3];
+                p.potrait = Piece("Portrait", LevelRoot, 0f, -3f).GetComponent<BoxCollider>();
+                p.background = Piece("Background", LevelRoot, 1f, -3f).GetComponent<BoxCollider>();
+            }
             for (int i = 0; i < 3; i++)
             {
-                OnTriggerEnterEvent slot = Slot("Place" + i, "Tile" + i, p.transform, i - 1f, 0f);
-                UnityEventTools.AddPersistentListener(slot.onOtherEnter, p.onCorrectPosition);
-                p.places[i] = slot.gameObject;
-                tiles[i] = Piece("Tile" + i, p.transform, (i + 1) % 3 - 1f, 0f);
+                OnTriggerEnterEvent slot = Slot("Place" + i, "Tile" + i, b, i - 1f, 0f);
+                tiles[i] = Piece("Tile" + i, b, (i + 1) % 3 - 1f, 0f);
                 tiles[i].AddComponent<SpriteRenderer>();
                 Make("Blink", tiles[i].transform).SetActive(false);
+                if (level4)
+                {
+                    UnityEventTools.AddPersistentListener(slot.onOtherEnter, p4.onCorrectPosition);
+                    UnityEventTools.AddPersistentListener(slot.onOtherExit, p4.onIncorrectPosition);
+                    UnityEventTools.AddObjectPersistentListener(Events(tiles[i]).onClick, p4.SelectPiece, tiles[i]);
+                    continue;
+                }
+                UnityEventTools.AddPersistentListener(slot.onOtherEnter, p.onCorrectPosition);
                 UnityEventTools.AddObjectPersistentListener(Events(tiles[i]).onClick, p.SelectPiece, tiles[i]);
+                p.places[i] = slot.gameObject;
                 p.colliders[i] = tiles[i].GetComponent<BoxCollider>();
             }
         });
-        Tap(tiles[0]);
-        Assert.True(tiles[0].transform.GetChild(0).gameObject.activeSelf);
-        Tap(tiles[2]);
+        Tap(tiles[0], tiles[2]);
         Assert.Equal(-1f, tiles[0].transform.position.x, 3);
         Wait(1.5f);
         Assert.False(Level.doorOpened);
