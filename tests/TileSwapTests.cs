@@ -199,4 +199,29 @@ public class TileSwapTests : LevelPieceTest
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
+
+    // Replace: sixteen tiles, each locked for good on the place of its own name; two swapped.
+    [Fact]
+    public void SixteenTilesLockedOnTheirPlacesFinishTheLevelAndALockedTileIsNotPicked()
+    {
+        GameObject[] tiles = new GameObject[16];
+        Build(() =>
+        {
+            Transform row = Make("Row", Board()).transform;
+            for (int i = 0; i < 16; i++)
+            {
+                float x = i % 4 - 1.5f, y = 1.5f - i / 4;
+                Slot("T" + i, "T" + i, row, x, y);
+                tiles[i] = Piece("T" + (i < 2 ? 1 - i : i), row, x, y);
+                OnClick(tiles[i], tiles[i].AddComponent<Replace>().ChangePlace);
+            }
+        });
+        Tap(tiles[2], tiles[0]);
+        Assert.Equal(-1.5f, tiles[0].transform.position.x, 3);
+        Tap(tiles[1]);
+        Assert.Equal(-0.5f, tiles[0].transform.position.x, 3);
+        Wait(1.1f);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
 }
