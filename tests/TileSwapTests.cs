@@ -224,4 +224,66 @@ public class TileSwapTests : LevelPieceTest
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
+
+    // PuzzlePiece: two jigsaw pieces; a tap turns one by 90 degrees, a turned piece does not join,
+    // and A dragged against B joins it and moves with it. Both on their places finish the level.
+    static PuzzlePiece Jigsaw(string name, Transform parent, float x, float placeX, Counter counter)
+    {
+        GameObject go = Piece(name, parent, x, 0f);
+        Make("Holder", go.transform);
+        PuzzlePiece p = go.AddComponent<PuzzlePiece>();
+        p.order = -1;
+        p.rotateOnClick = true;
+        p.maxMoveForRotation = 0.1f;
+        p.maxLocalRightMove = p.maxLocalUpMove = 3f;
+        p.maxLocalLeftMove = p.maxLocalDownMove = -3f;
+        p.counter = counter.gameObject;
+        p.correctPlace = Slot("Place" + name, "", parent, placeX, -2f).gameObject;
+        UnityEventTools.AddPersistentListener(p.onCorrectPlace, counter.IncriseCounter);
+        ObjectClickEvents e = Events(go);
+        UnityEventTools.AddPersistentListener(e.onPressedEvent, p.OnPressed);
+        UnityEventTools.AddPersistentListener(e.onRelesedEvent, p.OnRelesed);
+        UnityEventTools.AddPersistentListener(e.onDrag, p.OnDragging);
+        return p;
+    }
+
+    static void DragTo(GameObject piece, float x, float y)
+    {
+        Host.Drag(Screen(piece), Camera.main.WorldToScreenPoint(new Vector3(x, y, 8f)), 10);
+    }
+
+    [Fact]
+    public void JigsawPiecesJoinMoveAsOneAndPlacedFinishTheLevel()
+    {
+        PuzzlePiece a = null, b = null;
+        Build(() =>
+        {
+            Counter counter = Make<Counter>("Counter", LevelRoot);
+            counter.finishCounter = 2;
+            UnityEventTools.AddPersistentListener(counter.onFinishCounter, Level.instance.FinishLevel);
+            Transform puzzle = Make("Puzzle", LevelRoot).transform;
+            a = Jigsaw("A", puzzle, -1.5f, -0.5f, counter);
+            b = Jigsaw("B", puzzle, 1.5f, 0.5f, counter);
+            UnityEventTools.AddPersistentListener(b.onCorrectPlace, b.ConnectChild);
+            a.otherPieces = new[] { b.gameObject };
+            a.otherPiecesLocalPositionInThisObj = new[] { new Vector3(-1f, 0f, 0f) };
+            OnTriggerEnterEvent edge = Piece("RightEdge", a.transform.GetChild(0), -1f, 0f, 0.2f).AddComponent<OnTriggerEnterEvent>();
+            edge.GetComponent<BoxCollider>().isTrigger = true;
+            edge.otherName = "B";
+            UnityEventTools.AddObjectPersistentListener(edge.onOtherEnter, a.EnteredToOtherPiece, b.gameObject);
+        });
+        Tap(b.gameObject);
+        Assert.Equal(90f, b.transform.eulerAngles.z, 1);
+        DragTo(a.gameObject, 0.6f, 0f);
+        Assert.Null(a.transform.parent.GetComponent<PuzzlePiece>());
+        DragTo(a.gameObject, -1.5f, 0f);
+        Tap(b.gameObject, b.gameObject, b.gameObject);
+        DragTo(a.gameObject, 0.6f, 0f);
+        Assert.Equal(b.transform, a.transform.parent);
+        DragTo(b.gameObject, 0.5f, -2f);
+        Assert.Equal(-2f, a.transform.position.y, 3);
+        Frames(1);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
 }
