@@ -89,6 +89,7 @@ public class TileSwapTests : LevelPieceTest
         Build(() =>
         {
             Transform b = Board();
+            Piece("Open", b, 0f, -3f).AddComponent<XGamePuzzle>().background = board;
             for (int i = 0; i < 2; i++)
             {
                 pieces[i] = Piece("X" + i, b, i * 2f - 1f, -1.5f);
@@ -123,6 +124,8 @@ public class TileSwapTests : LevelPieceTest
     public void PiecesTurnedRightAndDraggedOntoTheirPlacesFinishTheLevel()
     {
         GameObject[] pieces = XPieces();
+        Tap(board.transform.Find("Open").gameObject);
+        Assert.Equal("XPazzleAnimation", board.GetComponent<Animator>().currentState);
         Tap(pieces[0]);
         Assert.Equal(90f, pieces[0].transform.eulerAngles.z, 1);
         Tap(pieces[0], pieces[0], pieces[0]);
