@@ -289,4 +289,71 @@ public class TileSwapTests : LevelPieceTest
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
+
+    // PuzzlePieceNew with OtherPieceConnector: A's right edge meeting B's left edge while A is held
+    // joins A into B's group at its place in the final picture.
+    static PuzzlePieceNew NewPiece(string name, Transform parent, float x, float placeX, Counter counter)
+    {
+        GameObject go = Piece(name, parent, x, 0f);
+        go.AddComponent<SpriteRenderer>();
+        Make("Holder", go.transform);
+        PuzzlePieceNew p = go.AddComponent<PuzzlePieceNew>();
+        p.order = -1;
+        p.rotateOnClick = true;
+        p.maxMoveForRotation = 0.1f;
+        p.xMin = p.yMin = -3f;
+        p.xMax = p.yMax = 3f;
+        p.counter = counter.gameObject;
+        p.correctPlace = Slot("Place" + name, "", parent, placeX, -2f).gameObject;
+        // The level's listeners; the fifth is the one a join plays.
+        UnityEventTools.AddPersistentListener(p.onCorrectPlace, counter.IncriseCounter);
+        UnityEventTools.AddBoolPersistentListener(p.onCorrectPlace, p.SetRotateOnClick, false);
+        UnityEventTools.AddPersistentListener(p.onCorrectPlace, p.DisableAllColliders);
+        UnityEventTools.AddIntPersistentListener(p.onCorrectPlace, SoundsController.soundsController.PlaySoundID, (int)SoundsController.SOUND_IDS.ACHIEVEMENT);
+        UnityEventTools.AddIntPersistentListener(p.onCorrectPlace, SoundsController.soundsController.PlaySoundID, (int)SoundsController.SOUND_IDS.COMBINE_ITEMS);
+        ObjectClickEvents e = Events(go);
+        UnityEventTools.AddPersistentListener(e.onPressedEvent, p.Pressed);
+        UnityEventTools.AddPersistentListener(e.onRelesedEvent, p.Relese);
+        UnityEventTools.AddPersistentListener(e.onDrag, p.Draging);
+        return p;
+    }
+
+    [Fact]
+    public void NewJigsawPiecesJoinAtTheirFinalPlacesAndPlacedFinishTheLevel()
+    {
+        PuzzlePieceNew a = null, b = null;
+        Build(() =>
+        {
+            Counter counter = Make<Counter>("Counter", LevelRoot);
+            counter.finishCounter = 2;
+            UnityEventTools.AddPersistentListener(counter.onFinishCounter, Level.instance.FinishLevel);
+            Transform puzzle = Make("Puzzle", LevelRoot).transform;
+            puzzle.gameObject.AddComponent<ObjectFunctions>();
+            a = NewPiece("A", puzzle, -1.5f, -0.5f, counter);
+            b = NewPiece("B", puzzle, 1.5f, 0.5f, counter);
+            GameObject right = Piece("RightT", a.transform.GetChild(0), -1f, 0f, 0.2f);
+            GameObject left = Piece("LeftT", b.transform.GetChild(0), 1f, 0f, 0.2f);
+            right.GetComponent<BoxCollider>().isTrigger = left.GetComponent<BoxCollider>().isTrigger = true;
+            OnTriggerEnterEvent edge = right.AddComponent<OnTriggerEnterEvent>();
+            edge.otherName = "LeftT";
+            OtherPieceConnector c = right.AddComponent<OtherPieceConnector>();
+            c.FinalPieces = new[] { Make("A", LevelRoot), Make("B", LevelRoot) };
+            c.FinalPieces[1].transform.position = Vector3.right;
+            UnityEventTools.AddPersistentListener(edge.onOtherEnter, c.ConnectToOtherPiece);
+        });
+        Tap(a.gameObject);
+        Assert.Equal(1, a.rotation);
+        DragTo(a.gameObject, 0.3f, 0f);
+        Assert.Equal(LevelRoot.Find("Puzzle"), a.transform.parent);
+        DragTo(a.gameObject, -1.5f, 0f);
+        Tap(a.gameObject, a.gameObject, a.gameObject);
+        DragTo(a.gameObject, 0.3f, 0f);
+        Assert.Equal(b.transform, a.transform.parent);
+        Assert.Equal(new Vector3(-1f, 0f, 0f), a.transform.localPosition);
+        DragTo(b.gameObject, 0.5f, -2f);
+        Assert.Equal(b.transform.position.y, a.transform.position.y, 3);
+        Frames(1);
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
 }
