@@ -37,4 +37,15 @@ public abstract class LevelPieceTest : MainSceneTest
         hints.stepsHint = new int[steps];
         hints.stepObject = new GameObject[steps];
     }
+
+    // The level's background behind the puzzle, that touch and the puzzles switch off and on.
+    protected static GameObject Background()
+    {
+        GameObject bg = Piece("Background", LevelRoot, 0f, 0f, 10f);
+        bg.transform.position = new Vector3(0f, 0f, 9f);
+        bg.tag = "Background";
+        bg.AddComponent<ObjectClickEvents>();
+        bg.AddComponent<BackgroundController>();
+        return bg;
+    }
 }

@@ -30,14 +30,7 @@ public class MemoryCardsTests : LevelPieceTest
 
     GameObject[] Cubes(bool resetAllOnMistake)
     {
-        Build(() =>
-        {
-            GameObject bg = Piece("Background", LevelRoot, 0f, 0f, 10f);
-            bg.transform.position = new Vector3(0f, 0f, 9f);
-            bg.tag = "Background";
-            bg.AddComponent<ObjectClickEvents>();
-            bg.AddComponent<BackgroundController>();
-        });
+        Build(() => Background());
         GameObject[] cards = Cards<MemoryGameCube>((go, c, i) => { c.mainPiece = i == 0; c.resetAllOnMistake = resetAllOnMistake; OnClick(go, c.MemoryGame); });
         Build(() => { ZoomAnimation z = board.AddComponent<ZoomAnimation>(); z.objectForFade = Make("Fade", board.transform); z.isActive = true; });
         Frames(2);
@@ -199,13 +192,7 @@ public class MemoryCardsTests : LevelPieceTest
     GameObject[] Digits()
     {
         GameObject[] cards = Cards<MemoryGameDelay>((go, c, i) => { go.AddComponent<SpriteRenderer>().enabled = false; c.match1 = go.name; OnClick(go, c.MemoryGame); });
-        Build(() =>
-        {
-            GameObject bg = Piece("Background", LevelRoot, 0f, 0f, 10f);
-            bg.transform.position = new Vector3(0f, 0f, 9f);
-            bg.AddComponent<ObjectClickEvents>();
-            bg.AddComponent<BackgroundController>();
-        });
+        Build(() => Background());
         Frames(2);
         return cards;
     }
