@@ -230,9 +230,11 @@ public class TileSwapTests : LevelPieceTest
 
     // PuzzlePiece: two jigsaw pieces; a tap turns one by 90 degrees, a turned piece does not join,
     // and A dragged against B joins it and moves with it. Both on their places finish the level.
+    // The piece pressed last is drawn in front (PuzzleFrontPiece).
     static PuzzlePiece Jigsaw(string name, Transform parent, float x, float placeX, Counter counter)
     {
         GameObject go = Piece(name, parent, x, 0f);
+        go.AddComponent<SpriteRenderer>();
         Make("Holder", go.transform);
         PuzzlePiece p = go.AddComponent<PuzzlePiece>();
         p.order = -1;
@@ -245,6 +247,7 @@ public class TileSwapTests : LevelPieceTest
         UnityEventTools.AddPersistentListener(p.onCorrectPlace, counter.IncriseCounter);
         ObjectClickEvents e = Events(go);
         UnityEventTools.AddPersistentListener(e.onPressedEvent, p.OnPressed);
+        UnityEventTools.AddObjectPersistentListener(e.onPressedEvent, parent.GetComponent<PuzzleFrontPiece>().PieceToFront, go);
         UnityEventTools.AddPersistentListener(e.onRelesedEvent, p.OnRelesed);
         UnityEventTools.AddPersistentListener(e.onDrag, p.OnDragging);
         return p;
@@ -264,7 +267,7 @@ public class TileSwapTests : LevelPieceTest
             Counter counter = Make<Counter>("Counter", LevelRoot);
             counter.finishCounter = 2;
             UnityEventTools.AddPersistentListener(counter.onFinishCounter, Level.instance.FinishLevel);
-            Transform puzzle = Make("Puzzle", LevelRoot).transform;
+            Transform puzzle = Make<PuzzleFrontPiece>("Puzzle", LevelRoot).transform;
             a = Jigsaw("A", puzzle, -1.5f, -0.5f, counter);
             b = Jigsaw("B", puzzle, 1.5f, 0.5f, counter);
             UnityEventTools.AddPersistentListener(b.onCorrectPlace, b.ConnectChild);
@@ -278,6 +281,7 @@ public class TileSwapTests : LevelPieceTest
         Tap(b.gameObject);
         Assert.Equal(90f, b.transform.eulerAngles.z, 1);
         DragTo(a.gameObject, 0.6f, 0f);
+        Assert.Equal(new[] { 1, 0 }, new[] { a.GetComponent<SpriteRenderer>().sortingOrder, b.GetComponent<SpriteRenderer>().sortingOrder });
         Assert.Null(a.transform.parent.GetComponent<PuzzlePiece>());
         DragTo(a.gameObject, -1.5f, 0f);
         Tap(b.gameObject, b.gameObject, b.gameObject);
