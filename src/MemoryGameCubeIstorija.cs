@@ -186,9 +186,6 @@ public class MemoryGameCubeIstorija : MonoBehaviour
     }
     IEnumerator Delay(GameObject obj1, GameObject obj2)
     {
-        // A single mistake sets the match count back to 0, even though matched cubes stay locked
-        // and face up.
-        correct = 0;
         Debug.Log("DELAYONLY");
         rotated = false;
         background.enabled = false;

@@ -177,14 +177,19 @@ public class MemoryCardsTests : LevelPieceTest
     }
 
     [Fact]
-    public void AWrongHistoryPairTurnsBackAndTheBoardShowsAgain()
+    public void AWrongHistoryPairTurnsBackShowsTheBoardAgainAndKeepsTheFoundPairs()
     {
         GameObject[] cards = HistoryCubes();
-        Tap(cards[0], cards[2]);
+        Tap(cards[0], cards[1], cards[2], cards[4]);
         Wait(2.6f);
         Assert.Equal("MemoryGameCubeBack", State(cards[2]));
         Tap(cards[5]);
         Assert.Equal("MemoryGameCube", State(cards[2]));
+        Assert.Equal("MemoryGameCube", State(cards[0]));
+        Wait(4.3f);
+        Pairs(cards, 1);
+        Wait(2.6f);
+        Assert.True(Level.doorOpened);
         NoExceptions();
     }
 
