@@ -113,13 +113,6 @@ public class TileSwapTests : LevelPieceTest
         return pieces;
     }
 
-    static void DragTo(GameObject piece, float y)
-    {
-        Vector3 to = piece.transform.position;
-        to.y = y;
-        Host.Drag(Screen(piece), Camera.main.WorldToScreenPoint(to), 20);
-    }
-
     [Fact]
     public void PiecesTurnedRightAndDraggedOntoTheirPlacesFinishTheLevel()
     {
@@ -129,10 +122,10 @@ public class TileSwapTests : LevelPieceTest
         Tap(pieces[0]);
         Assert.Equal(90f, pieces[0].transform.eulerAngles.z, 1);
         Tap(pieces[0], pieces[0], pieces[0]);
-        DragTo(pieces[0], 1.5f);
+        DragTo(pieces[0], -1f, 1.5f);
         Assert.Equal(1.5f, pieces[0].transform.position.y, 3);
         Assert.False(Level.doorOpened);
-        DragTo(pieces[1], 1.5f);
+        DragTo(pieces[1], 1f, 1.5f);
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
@@ -142,14 +135,14 @@ public class TileSwapTests : LevelPieceTest
     {
         GameObject[] pieces = XPieces();
         Tap(pieces[1]);
-        DragTo(pieces[1], 1.5f);
+        DragTo(pieces[1], 1f, 1.5f);
         Assert.False(pieces[1].GetComponent<SpriteRenderer>().sortingOrder == 3);
-        DragTo(pieces[0], 1.5f);
+        DragTo(pieces[0], -1f, 1.5f);
         Assert.Equal(3, pieces[0].GetComponent<SpriteRenderer>().sortingOrder);
         Tap("RestartButton");
         Frames(2);
         pieces = XPieces();
-        DragTo(pieces[0], 1.5f);
+        DragTo(pieces[0], -1f, 1.5f);
         Assert.False(Level.doorOpened);
         NoExceptions();
     }
