@@ -136,7 +136,7 @@ public class TileSwapTests : LevelPieceTest
         GameObject[] pieces = XPieces();
         Tap(pieces[1]);
         DragTo(pieces[1], 1f, 1.5f);
-        Assert.False(pieces[1].GetComponent<SpriteRenderer>().sortingOrder == 3);
+        Assert.NotEqual(3, pieces[1].GetComponent<SpriteRenderer>().sortingOrder);
         DragTo(pieces[0], -1f, 1.5f);
         Assert.Equal(3, pieces[0].GetComponent<SpriteRenderer>().sortingOrder);
         Tap("RestartButton");
