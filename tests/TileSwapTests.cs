@@ -353,4 +353,49 @@ public class TileSwapTests : LevelPieceTest
         Assert.True(Level.doorOpened);
         NoExceptions();
     }
+
+    // AustralijaPuzzle: seven map pieces; piece 0's right edge released on piece 1's left edge joins
+    // them into one group that moves as one, and a wall (PuzzleWalls) stops the group.
+    [Fact]
+    public void MapPiecesReleasedEdgeToEdgeMoveAsOneUntilAWall()
+    {
+        AustralijaPuzzle[] map = new AustralijaPuzzle[7];
+        Build(() =>
+        {
+            Hints(9);
+            Transform puzzle = Make("Puzzle", LevelRoot).transform;
+            GameObject[] sr = new GameObject[7];
+            for (int i = 0; i < 7; i++)
+            {
+                sr[i] = Piece("Piece" + i, puzzle, i < 2 ? i * 2f - 2f : i - 4f, i < 2 ? 0f : -2.5f);
+                sr[i].AddComponent<SpriteRenderer>();
+                map[i] = sr[i].AddComponent<AustralijaPuzzle>();
+                map[i].sr = sr;
+                map[i].triggers = new OnTriggerEnterEvent[1];
+                ObjectClickEvents e = Events(sr[i]);
+                UnityEventTools.AddPersistentListener(e.onPressedEvent, map[i].OnPress);
+                UnityEventTools.AddPersistentListener(e.onDrag, map[i].OnDragAllConnected);
+                UnityEventTools.AddPersistentListener(e.onRelesedEvent, map[i].OnReleaseCheckOthers);
+                UnityEventTools.AddPersistentListener(e.onRelesedEvent, map[i].OnRelease);
+            }
+            for (int i = 0; i < 2; i++)
+            {
+                GameObject edge = Piece("Edge" + i, sr[i].transform, i == 0 ? -1.5f : -0.5f, 0f, 0.2f);
+                edge.GetComponent<BoxCollider>().isTrigger = true;
+                map[i].triggers[0] = edge.AddComponent<OnTriggerEnterEvent>();
+                map[i].triggers[0].otherName = "Edge" + (1 - i);
+            }
+            GameObject wall = Piece("Wall", puzzle, 2.6f, 0f, 0.4f);
+            wall.GetComponent<BoxCollider>().isTrigger = true;
+            wall.AddComponent<PuzzleWalls>().strana = "desna";
+        });
+        DragTo(map[0].gameObject, -1.1f, 0f);
+        Assert.Contains(map[1].gameObject, map[0].connected);
+        DragTo(map[0].gameObject, -0.1f, 0f);
+        Assert.Equal(1f, map[1].transform.position.x, 1);
+        DragTo(map[0].gameObject, 3f, 0f);
+        Assert.True(map[1].transform.position.x < 2.4f);
+        Assert.Equal(map[0].transform.position.x + 1.1f, map[1].transform.position.x, 3);
+        NoExceptions();
+    }
 }
