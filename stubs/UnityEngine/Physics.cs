@@ -199,7 +199,8 @@ namespace UnityEngine
             return b;
         }
 
-        static bool Usable(Component c) { return c != null && !c.destroyed && c.gameObject.activeInHierarchy; }
+        // A collider that is disabled, deactivated or destroyed inside a trigger sends no Exit, as in Unity.
+        static bool Usable(Component c) { return c != null && !c.destroyed && c.gameObject.activeInHierarchy && (c is Collider ? ((Collider)c).enabled : ((Behaviour)c).enabled); }
 
         internal static List<Collider> Colliders3D()
         {
@@ -269,14 +270,12 @@ namespace UnityEngine
                 }
             // Exits first, so a collider that leaves one and enters another in a step ends inside the second.
             foreach (var pair in new List<Tuple<Component, Component>>(touching))
-                if (!now.Contains(pair) && Usable(pair.Item1) && Usable(pair.Item2) && !Disabled3D(pair.Item1) && !Disabled3D(pair.Item2)) Send(pair, "Exit");
-            foreach (var pair in now) Send(pair, touching.Contains(pair) ? "Stay" : "Enter");
+                if (!now.Contains(pair) && Usable(pair.Item1) && Usable(pair.Item2)) Send(pair, "Exit");
+            // A new pair gets Enter and then Stay in the same step, as Unity sends them.
+            foreach (var pair in now) { if (!touching.Contains(pair)) Send(pair, "Enter"); Send(pair, "Stay"); }
             touching.Clear();
             touching.UnionWith(now);
         }
-
-        // A 3D collider disabled while it touches another sends no exit, as in Unity.
-        static bool Disabled3D(Component c) { Collider col = c as Collider; return col != null && !col.enabled; }
 
         static bool Overlap2D(Bounds a, Bounds b)
         {
