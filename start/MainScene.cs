@@ -264,7 +264,8 @@ public static partial class MainScene
         lc.LevelUIDialogs = LevelUIDialogs;
         lc.MainCanvas = MainCanvas.gameObject;
         lc.TouchCamera = cam;
-        lc.SelectStatePrefab = Host.Prefab(() => new GameObject("SelectState", typeof(RectTransform), typeof(Image)));
+        // The selected item's highlight: an image that lets taps through to the item under it.
+        lc.SelectStatePrefab = Host.Prefab(() => { GameObject s = new GameObject("SelectState", typeof(RectTransform), typeof(Image)); s.GetComponent<Image>().raycastTarget = false; return s; });
         lc.musicFadeInDelay = 1f;
 
         // The communication controller, as Manager2P finds it by name.

@@ -324,7 +324,7 @@ public class TileSwapTests : LevelPieceTest
             Counter counter = Make<Counter>("Counter", LevelRoot);
             counter.finishCounter = 2;
             UnityEventTools.AddPersistentListener(counter.onFinishCounter, Level.instance.FinishLevel);
-            Transform puzzle = Make("Puzzle", LevelRoot).transform;
+            Transform puzzle = Make("Jigsaw", LevelRoot).transform;
             puzzle.gameObject.AddComponent<ObjectFunctions>();
             a = NewPiece("A", puzzle, -1.5f, -0.5f, counter);
             b = NewPiece("B", puzzle, 1.5f, 0.5f, counter);
@@ -341,7 +341,7 @@ public class TileSwapTests : LevelPieceTest
         Tap(a.gameObject);
         Assert.Equal(1, a.rotation);
         DragTo(a.gameObject, 0.3f, 0f);
-        Assert.Equal(LevelRoot.Find("Puzzle"), a.transform.parent);
+        Assert.Equal(LevelRoot.Find("Jigsaw"), a.transform.parent);
         DragTo(a.gameObject, -1.5f, 0f);
         Tap(a.gameObject, a.gameObject, a.gameObject);
         DragTo(a.gameObject, 0.3f, 0f);
@@ -363,7 +363,7 @@ public class TileSwapTests : LevelPieceTest
         Build(() =>
         {
             Hints(9);
-            Transform puzzle = Make("Puzzle", LevelRoot).transform;
+            Transform puzzle = Make("Jigsaw", LevelRoot).transform;
             GameObject[] sr = new GameObject[7];
             for (int i = 0; i < 7; i++)
             {
