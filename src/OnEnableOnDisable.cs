@@ -40,9 +40,9 @@ public class OnEnableOnDisable : MonoBehaviour {
 	public void CheckTutorial() {
 		Debug.Log("Check");
 		if (HintWithAssets.instance != null) {
-			// A saved score of -1 for this level's id means it has not been played, so the
-			// tutorial branch runs only on a first visit.
-			if (HintWithAssets.instance.tutorial && PlayerPrefsX.GetIntArray("points")[HintWithAssets.instance.gameObject.GetComponent<Level>().id] == -1) {
+			// A saved score of -1 for this level means it has not been played, so the tutorial
+			// branch runs only on a first visit. Points are kept by play-order index.
+			if (HintWithAssets.instance.tutorial && PlayerPrefsX.GetIntArray("points")[RasporedNivoa.instance.UzmiIndexPoID(HintWithAssets.instance.gameObject.GetComponent<Level>().id)] == -1) {
 				Debug.Log(HintWithAssets.instance.gameObject.name);
 				if (HintWithAssets.instance.gameObject.name == "2(Clone)" || HintWithAssets.instance.gameObject.name == "63(Clone)") {
 					HintWithAssets.instance.doAtTheStart.Invoke();
