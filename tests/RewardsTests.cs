@@ -1,10 +1,11 @@
 using System;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 10: rewards, from the program's start: the spin wheel and its cooldown.
+// Job 10: rewards, from the program's start: the spin wheel and its cooldown, and the Animator wheel (SpinWheel).
 public class RewardsTests : MainSceneTest
 {
     static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
@@ -59,5 +60,61 @@ public class RewardsTests : MainSceneTest
         Host.Pause(false);
         Assert.Equal(timeStart, PlayerPrefsX.GetLong("timeStart"));
         Assert.Contains(Host.ActivityCalls, c => c.StartsWith("SqueduleNotif(1000"));
+    }
+
+    // The wheel's "spinWheel" clip, which the stand-in Animator does not play: a turn a second at the Animator's speed.
+    class SpinClip : MonoBehaviour
+    {
+        public Transform wheel;
+        void Update()
+        {
+            Animator anim = GetComponent<Animator>();
+            if (anim.currentState == "spinWheel") wheel.Rotate(0f, 0f, -360f * anim.speed * Time.deltaTime);
+        }
+    }
+
+    [Fact]
+    public void TheAnimatedWheelRewardsTheFieldUnderThePointerWhenItStops()
+    {
+        SpinWheel sw = null;
+        Transform wheel = null;
+        Host.Build(() =>
+        {
+            // The pointer is the screen's collider above the centre; the clip turns the wheel with its eight fields.
+            GameObject screen = MainScene.Panel("SpinWheelScreen", MainScene.MainCanvas);
+            screen.transform.position = new Vector3(540f, 960f, 0f);
+            BoxCollider pointer = screen.AddComponent<BoxCollider>();
+            pointer.center = new Vector3(0f, 150f, 0f);
+            pointer.size = new Vector3(60f, 20f, 10f);
+            screen.AddComponent<Animator>();
+            wheel = MainScene.Panel("SpinWheelDisc", screen.transform).transform;
+            screen.AddComponent<SpinClip>().wheel = wheel;
+            for (int i = 0; i < 8; i++)
+            {
+                GameObject field = MainScene.Panel(i == 0 ? "polje" : "polje (" + i + ")", wheel);
+                field.tag = "pair";
+                field.transform.localPosition = Quaternion.Euler(0f, 0f, -45f * i) * new Vector3(0f, 150f, 0f);
+                BoxCollider box = field.AddComponent<BoxCollider>();
+                box.size = new Vector3(50f, 50f, 10f);
+                box.isTrigger = true;
+            }
+            sw = screen.AddComponent<SpinWheel>();
+            sw.Timer = GameObject.Find("SpinTimer");
+            sw.delay = 0.5f;
+            sw.startBtn = MainScene.Button("SpinWheelStart", screen.transform, sw.SpinTheWheel);
+            sw.stopBtn = MainScene.Button("SpinWheelStop", screen.transform, sw.Stop);
+            UnityEventTools.AddBoolPersistentListener(sw.onSpiningEnd, screen.SetActive, false);
+        });
+        long coins = PlayerPrefsX.GetLong("coins");
+        Tap("SpinWheelStart");
+        Wait(1f);
+        Tap("SpinWheelStop");
+        Wait(3f);
+        Assert.True(wheel.Find("polje").GetComponent<BoxCollider>().bounds.Intersects(sw.GetComponent<BoxCollider>().bounds));
+        Assert.Equal(coins + 40, PlayerPrefsX.GetLong("coins"));
+        Assert.False(sw.startBtn.enabled || sw.stopBtn.enabled);
+        Assert.True(Find("MoreRewards").activeSelf);
+        Assert.False(sw.gameObject.activeSelf);
+        NoExceptions();
     }
 }
