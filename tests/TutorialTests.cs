@@ -121,4 +121,72 @@ public class TutorialTests : MainSceneTest
         Assert.False(Level.instance.transform.Find("HintPointer").gameObject.activeSelf);
         NoExceptions();
     }
+
+    // The level UI's level-4 tutorial pieces at children 11-14, as TutorialLvl4Helper finds them:
+    // the help screen that fades in with its use-hint button (child 0, child 5), the help button's
+    // glow, the tutorial text and the pointer. The helper also logs the name at child 3, 2, 6.
+    static Button Lvl4UI(TutorialLvl4Helper helper, out GameObject pointer)
+    {
+        Transform ui = MainScene.LevelUI.transform;
+        Transform back = ui.GetChild(3);
+        back.gameObject.AddComponent<BackButton>();
+        for (int i = 0; i < 3; i++) MainScene.Panel("Part" + i, back);
+        for (int i = 0; i < 7; i++) MainScene.Panel("Part" + i, back.GetChild(2));
+        GameObject help = MainScene.Panel("Lvl4HelpScreen", ui);
+        help.AddComponent<FadeInImage>();
+        GameObject panel = MainScene.Panel("Panel", help.transform);
+        for (int i = 0; i < 5; i++) MainScene.Panel("Part" + i, panel.transform);
+        GameObject useGo = UI("UseHint", panel.transform, new Vector2(540f, 300f), new Vector2(300f, 120f));
+        useGo.AddComponent<Image>();
+        Button use = useGo.AddComponent<Button>();
+        MainScene.Panel("Glow", MainScene.Panel("HelpGlow", ui).transform);
+        GameObject text = MainScene.Panel("HelpText", ui);
+        pointer = MainScene.Panel("HelpPointer", ui);
+        HintBtnHelper pointTo = pointer.AddComponent<HintBtnHelper>();
+        pointTo.target = ui.GetChild(0).gameObject;
+        pointTo.canvas = MainScene.MainCanvas.GetComponent<Canvas>();
+        pointTo.startScale = new Vector3(2f, 2f, 1f);
+        pointTo.speed = 0.05f;
+        pointTo.minValue = 1f;
+        // The use-hint button's listeners 0-6 hide the pointer; listener 7 frees the back key and starts off.
+        for (int i = 0; i < 7; i++) UnityEventTools.AddBoolPersistentListener(use.onClick, pointer.SetActive, false);
+        UnityEventTools.AddPersistentListener(use.onClick, useGo.AddComponent<onPressButton>().SetDisableFalse);
+        use.onClick.SetPersistentListenerState(7, UnityEventCallState.Off);
+        UnityEventTools.AddPersistentListener(ui.GetChild(0).GetComponent<Button>().onClick, helper.SetPointOnUseHintBtn);
+        foreach (GameObject g in new[] { help, text, pointer }) g.SetActive(false);
+        return use;
+    }
+
+    [Fact]
+    public void TheLevel4TutorialPointsAtHelpAndUseHintAndHoldsTheBackKeyMeanwhile()
+    {
+        Tap("PlayButton");
+        Transform ui = MainScene.LevelUI.transform;
+        Button use = null;
+        GameObject pointer = null, step = null;
+        Build(() =>
+        {
+            TutorialLvl4Helper helper = Level.instance.gameObject.AddComponent<TutorialLvl4Helper>();
+            use = Lvl4UI(helper, out pointer);
+            step = Clickable("TutorialStep", new Vector3(4f, 4f, 8f), Level.instance.transform);
+            UnityEventTools.AddPersistentListener(step.AddComponent<ObjectClickEvents>().onClick, helper.SetPointerOnHelpBtn);
+        });
+        Click(step);
+        Assert.True(pointer.activeSelf && ui.GetChild(13).gameObject.activeSelf && ui.GetChild(11).gameObject.activeSelf);
+        Assert.False(ui.GetChild(11).GetChild(0).gameObject.activeSelf || ui.GetChild(12).GetChild(0).gameObject.activeSelf);
+        Host.Key(KeyCode.Escape);
+        Frames(2);
+        Assert.True(MainScene.LevelUI.activeSelf);
+        Wait(0.7f);
+        Assert.True(ui.GetChild(11).GetChild(0).gameObject.activeSelf && ui.GetChild(12).GetChild(0).gameObject.activeSelf);
+
+        Tap("HelpButton");
+        Click(use.gameObject);
+        Assert.False(pointer.activeSelf);
+        Host.Key(KeyCode.Escape);
+        Frames(2);
+        Assert.False(MainScene.LevelUI.activeSelf);
+        Assert.True(MainScene.StartScreen.activeSelf);
+        NoExceptions();
+    }
 }
