@@ -122,54 +122,43 @@ public class TutorialTests : MainSceneTest
         NoExceptions();
     }
 
-    // The level UI's level-4 tutorial pieces at children 11-14, as TutorialLvl4Helper finds them:
-    // the help screen that fades in with its use-hint button (child 0, child 5), the help button's
-    // glow, the tutorial text and the pointer. The helper also logs the name at child 3, 2, 6.
-    static Button Lvl4UI(TutorialLvl4Helper helper, out GameObject pointer)
-    {
-        Transform ui = MainScene.LevelUI.transform;
-        Transform back = ui.GetChild(3);
-        back.gameObject.AddComponent<BackButton>();
-        for (int i = 0; i < 3; i++) MainScene.Panel("Part" + i, back);
-        for (int i = 0; i < 7; i++) MainScene.Panel("Part" + i, back.GetChild(2));
-        GameObject help = MainScene.Panel("Lvl4HelpScreen", ui);
-        help.AddComponent<FadeInImage>();
-        GameObject panel = MainScene.Panel("Panel", help.transform);
-        for (int i = 0; i < 5; i++) MainScene.Panel("Part" + i, panel.transform);
-        GameObject useGo = UI("UseHint", panel.transform, new Vector2(540f, 300f), new Vector2(300f, 120f));
-        useGo.AddComponent<Image>();
-        Button use = useGo.AddComponent<Button>();
-        MainScene.Panel("Glow", MainScene.Panel("HelpGlow", ui).transform);
-        GameObject text = MainScene.Panel("HelpText", ui);
-        pointer = MainScene.Panel("HelpPointer", ui);
-        HintBtnHelper pointTo = pointer.AddComponent<HintBtnHelper>();
-        pointTo.target = ui.GetChild(0).gameObject;
-        pointTo.canvas = MainScene.MainCanvas.GetComponent<Canvas>();
-        pointTo.startScale = new Vector3(2f, 2f, 1f);
-        pointTo.speed = 0.05f;
-        pointTo.minValue = 1f;
-        // The use-hint button's listeners 0-6 hide the pointer; listener 7 frees the back key and starts off.
-        for (int i = 0; i < 7; i++) UnityEventTools.AddBoolPersistentListener(use.onClick, pointer.SetActive, false);
-        UnityEventTools.AddPersistentListener(use.onClick, useGo.AddComponent<onPressButton>().SetDisableFalse);
-        use.onClick.SetPersistentListenerState(7, UnityEventCallState.Off);
-        UnityEventTools.AddPersistentListener(ui.GetChild(0).GetComponent<Button>().onClick, helper.SetPointOnUseHintBtn);
-        foreach (GameObject g in new[] { help, text, pointer }) g.SetActive(false);
-        return use;
-    }
-
+    // The level UI's level-4 tutorial pieces at children 11-14, as TutorialLvl4Helper finds them: the
+    // help screen that fades in with its use-hint button (child 0, child 5), the help button's glow,
+    // the tutorial text and the pointer. The helper also logs the name at child 3, 2, 6.
     [Fact]
     public void TheLevel4TutorialPointsAtHelpAndUseHintAndHoldsTheBackKeyMeanwhile()
     {
         Tap("PlayButton");
         Transform ui = MainScene.LevelUI.transform;
-        Button use = null;
-        GameObject pointer = null, step = null;
+        GameObject use = null, pointer = null, step = null;
         Build(() =>
         {
             TutorialLvl4Helper helper = Level.instance.gameObject.AddComponent<TutorialLvl4Helper>();
-            use = Lvl4UI(helper, out pointer);
             step = Clickable("TutorialStep", new Vector3(4f, 4f, 8f), Level.instance.transform);
             UnityEventTools.AddPersistentListener(step.AddComponent<ObjectClickEvents>().onClick, helper.SetPointerOnHelpBtn);
+            UnityEventTools.AddPersistentListener(ui.GetChild(0).GetComponent<Button>().onClick, helper.SetPointOnUseHintBtn);
+            Transform back = ui.GetChild(3);
+            back.gameObject.AddComponent<BackButton>();
+            for (int i = 0; i < 3; i++) MainScene.Panel("Part" + i, back);
+            for (int i = 0; i < 7; i++) MainScene.Panel("Part" + i, back.GetChild(2));
+            GameObject help = MainScene.Panel("Lvl4HelpScreen", ui);
+            help.AddComponent<FadeInImage>();
+            GameObject panel = MainScene.Panel("Panel", help.transform);
+            for (int i = 0; i < 5; i++) MainScene.Panel("Part" + i, panel.transform);
+            use = UI("UseHint", panel.transform, new Vector2(540f, 300f), new Vector2(300f, 120f));
+            use.AddComponent<Image>();
+            Button useBtn = use.AddComponent<Button>();
+            MainScene.Panel("Glow", MainScene.Panel("HelpGlow", ui).transform);
+            GameObject text = MainScene.Panel("HelpText", ui);
+            pointer = MainScene.Panel("HelpPointer", ui);
+            HintBtnHelper pointTo = pointer.AddComponent<HintBtnHelper>();
+            pointTo.target = ui.GetChild(0).gameObject;
+            pointTo.canvas = MainScene.MainCanvas.GetComponent<Canvas>();
+            // The use-hint button's listeners 0-6 hide the pointer; listener 7 frees the back key and starts off.
+            for (int i = 0; i < 7; i++) UnityEventTools.AddBoolPersistentListener(useBtn.onClick, pointer.SetActive, false);
+            UnityEventTools.AddPersistentListener(useBtn.onClick, use.AddComponent<onPressButton>().SetDisableFalse);
+            useBtn.onClick.SetPersistentListenerState(7, UnityEventCallState.Off);
+            foreach (GameObject g in new[] { help, text, pointer }) g.SetActive(false);
         });
         Click(step);
         Assert.True(pointer.activeSelf && ui.GetChild(13).gameObject.activeSelf && ui.GetChild(11).gameObject.activeSelf);
@@ -181,12 +170,90 @@ public class TutorialTests : MainSceneTest
         Assert.True(ui.GetChild(11).GetChild(0).gameObject.activeSelf && ui.GetChild(12).GetChild(0).gameObject.activeSelf);
 
         Tap("HelpButton");
-        Click(use.gameObject);
+        Click(use);
         Assert.False(pointer.activeSelf);
         Host.Key(KeyCode.Escape);
         Frames(2);
         Assert.False(MainScene.LevelUI.activeSelf);
         Assert.True(MainScene.StartScreen.activeSelf);
+        NoExceptions();
+    }
+
+    static readonly Vector2 Centre = new Vector2(540f, 960f);
+
+    // Two fingers on the screen's middle line, their gap going from one width to another, then lifted.
+    static void Pinch(float from, float to)
+    {
+        for (int i = 0; i <= 10; i++)
+        {
+            Vector2 half = new Vector2(0f, Mathf.Lerp(from, to, i / 10f) / 2f);
+            Host.Touches(new Touch { fingerId = 0, position = Centre - half, phase = TouchPhase.Moved }, new Touch { fingerId = 1, position = Centre + half, phase = TouchPhase.Moved });
+            Host.Frame();
+        }
+        Host.Touches();
+        Host.Frame();
+    }
+
+    [Fact]
+    public void TheZoomTutorialMarksZoomInPanToTheKeyAndZoomOutAsThePlayerDoesThem()
+    {
+        Tap("PlayButton");
+        ZoomTutorial zoom = null;
+        GameObject key = null;
+        HintWithAssets hint = null;
+        Build(() =>
+        {
+            Transform level = Level.instance.transform;
+            hint = level.gameObject.AddComponent<HintWithAssets>();
+            hint.steps = new[] { new UnityEvent(), new UnityEvent(), new UnityEvent() };
+            hint.stepsHint = new int[3];
+            hint.stepObject = new GameObject[3];
+            GameObject background = Clickable("Background", new Vector3(0f, 0f, 10f), level);
+            background.GetComponent<BoxCollider>().size = new Vector3(80f, 80f, 0.1f);
+            background.AddComponent<ObjectClickEvents>();
+            background.AddComponent<BackgroundController>();
+            key = Make("Key", level);
+            key.transform.position = new Vector3(1f, 6f, 8f);
+            zoom = Make<FallowObject>("ZoomTutorial", level).gameObject.AddComponent<ZoomTutorial>();
+            zoom.zoomPointer = Make<FallowObject>("PinchPointer", zoom.transform);
+            zoom.pointerPokret = Make("PanPointer", zoom.transform).transform;
+            zoom.pointerPokret.localScale = Vector3.zero;
+            zoom.pointerDestination = Make("PanTarget", zoom.transform);
+            zoom.kljuc = key.transform;
+            zoom.camPosX = 1f;
+            zoom.camPosY = 6f;
+            UnityEventTools.AddIntPersistentListener(zoom.onMaxZoom, hint.SetStepDone, 0);
+            UnityEventTools.AddIntPersistentListener(zoom.onRightZoomPosition, hint.SetStepDone, 1);
+            UnityEventTools.AddPersistentListener(zoom.onRightZoomPosition, zoom.SetHintPlaying);
+            UnityEventTools.AddIntPersistentListener(zoom.onMinZoom, hint.SetStepDone, 2);
+        });
+        Transform cam = Camera.main.transform;
+        Frames(1);
+        Assert.Equal(new[] { false, false, false }, hint.stepsDone);
+
+        for (int i = 0; i < 2; i++) Pinch(200f, 1800f);
+        Assert.Equal(4f, cam.position.z);
+        Assert.Equal(new[] { true, false, false }, hint.stepsDone);
+        Assert.Equal(key.transform.position, zoom.pointerDestination.transform.position);
+        // Zooming out is held back until the pan is done.
+        Pinch(1800f, 200f);
+        Assert.Equal(4f, cam.position.z);
+
+        // The player drags the key to the middle of the screen.
+        Host.Pointer(Host.ScreenPointOf(key));
+        Host.PointerDown();
+        Frames(2);
+        Host.Pointer(Centre);
+        Host.Frame();
+        Host.PointerUp();
+        Host.Frame();
+        Assert.Equal(new[] { true, true, false }, hint.stepsDone);
+
+        Wait(0.5f);
+        for (int i = 0; i < 3; i++) Pinch(1800f, 200f);
+        Assert.Equal(Vector3.zero, cam.position);
+        Assert.True(hint.allDone);
+        Assert.Equal(Vector3.one, zoom.pointerPokret.localScale);
         NoExceptions();
     }
 }
