@@ -276,4 +276,36 @@ public class SceneEventRuleTests : GameTest
         Assert.True(text.sortingLayerName == "UI" && text.sortingOrder == 7 && particles.sortingLayerName == "Effects" && particles.sortingOrder == 3);
         NoExceptions();
     }
+
+    // What the canvas would draw: the mesh after the modifiers before it on the object.
+    class MeshProbe : BaseMeshEffect
+    {
+        public int vertices, indices;
+        public override void ModifyMesh(VertexHelper vh) { vertices = vh.currentVertCount; indices = vh.currentIndexCount; }
+    }
+
+    [Fact]
+    public void PolygonImageDrawsThePolygonOfItsSpriteAndLeavesARectangleAsItIs()
+    {
+        Sprite pentagon = Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
+        pentagon.OverrideGeometry(new[] { new Vector2(50, 100), new Vector2(100, 60), new Vector2(80, 0), new Vector2(20, 0), new Vector2(0, 60) }, new ushort[] { 0, 1, 2, 0, 2, 3, 0, 3, 4 });
+        MeshProbe polygon = null, quad = null;
+        Build(() =>
+        {
+            Transform canvas = Canvas();
+            GameObject a = UI("Badge", canvas, new Vector2(100f, 100f), new Vector2(100f, 100f));
+            a.AddComponent<Image>().sprite = pentagon;
+            a.AddComponent<PolygonImage>();
+            polygon = a.AddComponent<MeshProbe>();
+            GameObject b = UI("Panel", canvas, new Vector2(300f, 100f), new Vector2(100f, 100f));
+            b.AddComponent<Image>().sprite = Sprite.Create(new Texture2D(100, 100), new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
+            b.AddComponent<PolygonImage>();
+            quad = b.AddComponent<MeshProbe>();
+        });
+        Assert.Equal(5, polygon.vertices);
+        Assert.Equal(9, polygon.indices);
+        Assert.Equal(4, quad.vertices);
+        Assert.Equal(6, quad.indices);
+        NoExceptions();
+    }
 }

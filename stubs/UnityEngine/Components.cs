@@ -56,24 +56,44 @@ namespace UnityEngine
         {
             return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };
         }
-        // A sprite is a quad of its rectangle, in units around the pivot.
+        Vector2[] geometry;
+        ushort[] geometryTriangles;
+
+        // The sprite's own mesh in place of its quad (vertices in pixels from the rectangle's corner).
+        public void OverrideGeometry(Vector2[] vertices, ushort[] triangles)
+        {
+            geometry = Array.ConvertAll(vertices, v => new Vector2((v.x - pivot.x * rect.width) / pixelsPerUnit, (v.y - pivot.y * rect.height) / pixelsPerUnit));
+            geometryTriangles = triangles;
+        }
+
+        // A sprite is a quad of its rectangle, in units around the pivot, unless its geometry is overridden.
         public Vector2[] vertices
         {
             get
             {
+                if (geometry != null) return (Vector2[])geometry.Clone();
                 float w = rect.width / pixelsPerUnit, h = rect.height / pixelsPerUnit;
                 float x0 = -pivot.x * w, y0 = -pivot.y * h;
                 return new[] { new Vector2(x0, y0), new Vector2(x0, y0 + h), new Vector2(x0 + w, y0 + h), new Vector2(x0 + w, y0) };
             }
         }
-        public ushort[] triangles { get { return new ushort[] { 0, 1, 2, 2, 3, 0 }; } }
-        public Vector2[] uv { get { return new[] { new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 1), new Vector2(1, 0) }; } }
+        public ushort[] triangles { get { return geometryTriangles != null ? (ushort[])geometryTriangles.Clone() : new ushort[] { 0, 1, 2, 2, 3, 0 }; } }
+        public Vector2[] uv
+        {
+            get
+            {
+                float w = rect.width / pixelsPerUnit, h = rect.height / pixelsPerUnit;
+                return Array.ConvertAll(vertices, v => new Vector2(v.x / w + pivot.x, v.y / h + pivot.y));
+            }
+        }
         public Bounds bounds
         {
             get
             {
                 Vector2[] v = vertices;
-                return new Bounds((Vector3)((v[0] + v[2]) * 0.5f), new Vector3(v[2].x - v[0].x, v[2].y - v[0].y, 0f));
+                Bounds b = new Bounds((Vector3)v[0], Vector3.zero);
+                foreach (Vector2 p in v) b.Encapsulate((Vector3)p);
+                return b;
             }
         }
     }
