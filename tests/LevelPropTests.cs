@@ -321,3 +321,38 @@ public class LevelPropTests : MainSceneTest
         NoExceptions();
     }
 }
+
+// Job 32's movers: an object walks to the clicked point, and dragged objects follow the pointer.
+public class LevelPropMoverTests : GameTest
+{
+    [Fact]
+    public void MoversWalkToTheClickAndFollowTheDrag()
+    {
+        GameObject walker = null, cube = null, other = null;
+        Build(() =>
+        {
+            MainCamera().orthographic = false;
+            walker = Make("Walker");
+            walker.transform.position = new Vector3(0f, -3f, 5f);
+            walker.AddComponent<moveOnMouseClick>();
+            cube = Clickable("Cube", new Vector3(2f, 0f, 2f));
+            UnityEventTools.AddPersistentListener(cube.AddComponent<ObjectClickEvents>().onDrag, cube.AddComponent<Test>().OnObjectDrag);
+            other = Clickable("Other", new Vector3(-2f, 0f, 2f));
+            other.GetComponent<BoxCollider>().isTrigger = true;
+            other.AddComponent<TestScript>().drugaKocka = cube;
+        });
+        Camera c = Camera.main;
+        Host.Tap(c.WorldToScreenPoint(new Vector3(-3f, -3f, 5f)));
+        Wait(2f);
+        Assert.Equal(-2.5f, walker.transform.position.x, 1);
+        Assert.Equal(5f, walker.transform.position.z, 1);
+
+        Host.Drag(c.WorldToScreenPoint(cube.transform.position), c.WorldToScreenPoint(new Vector3(3f, -1f, 2f)));
+        Assert.Equal(3f, cube.transform.position.x, 2);
+        Assert.Equal(-1f, cube.transform.position.y, 2);
+        Host.Drag(c.WorldToScreenPoint(other.transform.position), c.WorldToScreenPoint(cube.transform.position));
+        Frames(2);
+        Assert.Contains("Cube", Host.Log);
+        NoExceptions();
+    }
+}
