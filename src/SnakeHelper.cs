@@ -22,6 +22,13 @@ public class SnakeHelper : MonoBehaviour
 
     public Animator anim;
 
+    Vector3 secondNumberPosition;
+
+    void Awake()
+    {
+        secondNumberPosition = secondNumber.transform.localPosition;
+    }
+
     public void ShowSnakeGame()
     {
         Debug.Log("<color=red>SHOW SNAKE</color>");
@@ -60,6 +67,9 @@ public class SnakeHelper : MonoBehaviour
     /// </summary>
     public void SetNumberOfApplesOnTv(int numberOfEatenApples)
     {
+        // Below 10, the tens digit is hidden and the units digit moves to the center.
+        firstNumber.SetActive(numberOfEatenApples > 9);
+        secondNumber.transform.localPosition = numberOfEatenApples > 9 ? secondNumberPosition : Vector3.zero;
         if(numberOfEatenApples > 19)
         {
             firstNumber.GetComponent<SpriteRenderer>().sprite = twentyApples;
@@ -78,10 +88,6 @@ public class SnakeHelper : MonoBehaviour
         }
         else if (numberOfEatenApples < 10)
         {
-            // Below 10, the tens digit is hidden and the units digit moves to the center. Nothing
-            // here shows the tens digit again.
-            firstNumber.SetActive(false);
-            secondNumber.transform.localPosition = new Vector3(0, 0, 0);
             secondNumber.GetComponent<SpriteRenderer>().sprite = secondNumberOfApples[numberOfEatenApples];
         }
     }

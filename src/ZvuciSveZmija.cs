@@ -10,6 +10,7 @@ public class ZvuciSveZmija : MonoBehaviour {
     }
 
     public void PustiZvuk(int zvuk) {
+        zvuciSvi[zvuk].Play();
     }
 	
 }

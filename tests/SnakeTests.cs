@@ -6,7 +6,9 @@ using Xunit;
 // Job 30: the snake mini-game on the TV, from the main scene.
 public class SnakeTests : MainSceneTest
 {
-    GameObject tv, screen, first, second, exit, apples;
+    GameObject tv, screen, first, second, controls, play;
+    TablaExpert game;
+    const int Columns = 6, Rows = 8;
     SnakeHelper helper;
     Level level;
     TextMesh[] texts = new TextMesh[10];
@@ -63,51 +65,161 @@ public class SnakeTests : MainSceneTest
             helper.greenExit = MainScene.Blank("greenExit");
             first = Make<SpriteRenderer>("FirstNumber", tv.transform).gameObject;
             second = Make<SpriteRenderer>("SecondNumber", tv.transform).gameObject;
+            first.transform.localPosition = new Vector3(-0.3f, 0f, 0f);
+            second.transform.localPosition = new Vector3(0.3f, 0f, 0f);
             helper.firstNumber = first;
             helper.secondNumber = second;
             helper.exitHolder = Make("ExitHolder", root.transform);
             Make<SpriteRenderer>("Exit", helper.exitHolder.transform);
 
-            // The snake game reports its apples and its end through these, as the Inspector wires them.
-            apples = Clickable("Apples", new Vector3(3f, 3f, 8f), screen.transform);
-            ObjectClickEventsSnake eat = apples.AddComponent<ObjectClickEventsSnake>();
-            eat.clickCamera = Camera.main;
-            UnityEventTools.AddIntPersistentListener(eat.onClick, helper.SetNumberOfApplesOnTv, 23);
-            exit = Clickable("ExitGame", new Vector3(-3f, 3f, 8f), screen.transform);
-            ObjectClickEventsSnake end = exit.AddComponent<ObjectClickEventsSnake>();
-            end.clickCamera = Camera.main;
-            UnityEventTools.AddPersistentListener(end.onClick, helper.EndGame);
+            // The snake game on the screen: a board of 6 by 8 cells, each with the 29 pieces it shows.
+            game = screen.AddComponent<TablaExpert>();
+            game.polja = new ParceTableExpert[Columns * Rows];
+            for (int i = 0; i < game.polja.Length; i++)
+            {
+                game.polja[i] = Make<ParceTableExpert>("Cell" + i, screen.transform);
+                game.polja[i].bojeSve = new[] { Color.green };
+                game.polja[i].Deca = new GameObject[29];
+                for (int k = 0; k < 29; k++)
+                {
+                    game.polja[i].Deca[k] = Make<SpriteRenderer>("Part" + k, game.polja[i].transform).gameObject;
+                    game.polja[i].Deca[k].SetActive(false);
+                }
+            }
+            game.brojKolona = Columns;
+            game.snakeHelper = helper;
+            game.zvuci = screen.AddComponent<ZvuciSveZmija>();
+            game.zvuci.zvuciSvi = new[] { Make<AudioSource>("EatSound", screen.transform), Make<AudioSource>("GameOverSound", screen.transform) };
+            controls = Clickable("Controls", new Vector3(0f, -2f, 7f), screen.transform);
+            controls.transform.localScale = new Vector3(10f, 4f, 1f);
+            game.krajIgre = Make("GameOver", screen.transform);
+            texts[9].transform.SetParent(game.krajIgre.transform, false);
+            play = Clickable("Play", new Vector3(0f, 3f, 6f), game.krajIgre.transform);
+            texts[5].transform.SetParent(play.transform, false);
+            ObjectClickEventsSnake playClick = play.AddComponent<ObjectClickEventsSnake>();
+            playClick.clickCamera = Camera.main;
+            UnityEventTools.AddPersistentListener(playClick.onClick, game.NovaIgra);
         });
     }
 
+    // The piece a cell shows: the index of its one active child, or -1.
+    static int Shown(ParceTableExpert cell)
+    {
+        for (int k = 0; k < cell.Deca.Length; k++) if (cell.Deca[k].activeSelf) return k;
+        return -1;
+    }
+
+    // The head's cell and the way it faces, as the board shows them (pieces 16 to 19: right, left, up, down).
+    int Head(out SmerKretanja facing)
+    {
+        for (int i = 0; i < game.polja.Length; i++)
+        {
+            int k = Shown(game.polja[i]);
+            if (k >= 16 && k <= 19) { facing = (SmerKretanja)(k - 16); return i; }
+        }
+        facing = SmerKretanja.Desno;
+        return -1;
+    }
+
+    string Tv()
+    {
+        return (first.activeSelf ? first.GetComponent<SpriteRenderer>().sprite.name + " " : "") + second.GetComponent<SpriteRenderer>().sprite.name
+            + (second.transform.localPosition.x == 0f ? " centred" : "");
+    }
+
+    static readonly KeyCode[] Arrows = { KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.DownArrow };
+
+    // A round that passes every cell: right along the bottom row, up and down the rows in turn
+    // (the left column kept free), then down the left column.
+    static SmerKretanja Round(int x, int y)
+    {
+        if (x == 0 && y > 0) return SmerKretanja.Dole;
+        if (y % 2 == 1) return x > 1 || y == Rows - 1 ? SmerKretanja.Levo : SmerKretanja.Gore;
+        return x < Columns - 1 ? SmerKretanja.Desno : SmerKretanja.Gore;
+    }
+
     [Fact]
-    public void SnakeShowsCountsApplesAndItsEndFinishesTheLevel()
+    public void SnakeEatsThirtyApplesAndItsEndFinishesTheLevel()
     {
         BuildSnakeLevel();
+        game.vremeKoraka = 0.04f;
+        Random.InitState(30);
         Wait(2.5f);
         Click(tv);
         Assert.True(screen.activeSelf);
         NoExceptions();
         Assert.Equal("SNAKE", texts[8].text);
         Assert.Equal("THE EXIT", texts[2].text);
+        Assert.False(game.krajIgre.activeSelf);
 
-        Click(apples);
-        Assert.Equal("20", first.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Equal("3", second.GetComponent<SpriteRenderer>().sprite.name);
-
-        Click(exit);
-        Assert.Equal("greenExit", helper.exitHolder.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
-        Wait(1.5f);
+        // The player steers round the board with the arrow keys, reading the head from the board.
+        var readings = new System.Collections.Generic.List<string> { Tv() };
+        for (int frame = 0; frame < 5000 && !Level.doorOpened; frame++)
+        {
+            SmerKretanja facing;
+            int head = Head(out facing);
+            SmerKretanja way = Round(head % Columns, head / Columns);
+            if (way != facing) Host.Key(Arrows[(int)way]);
+            Frames(1);
+            if (Tv() != readings[readings.Count - 1]) readings.Add(Tv());
+        }
         Assert.True(Level.doorOpened);
+        Assert.False(game.krajIgre.activeSelf);
+        Assert.Equal("greenExit", helper.exitHolder.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
+
+        // Each apple is counted on the TV, the tens digit beside the units from 10 on.
+        Assert.Equal(30, readings.Count);
+        Assert.Equal("7 centred", readings[7]);
+        Assert.Equal("10 6", readings[16]);
+        Assert.Equal("20 9", readings[29]);
+        Assert.Equal(30, game.zvuci.zvuciSvi[0].playCount);
+        Assert.Equal(0, game.zvuci.zvuciSvi[1].playCount);
+
+        // The snake grew from 3 cells by one an apple: a head, a tail, corners and straight pieces.
+        int[] pieces = new int[29];
+        foreach (ParceTableExpert cell in game.polja) if (Shown(cell) >= 0) pieces[Shown(cell)]++;
+        Assert.Equal(33, System.Linq.Enumerable.Sum(pieces));
+        Assert.Equal(1, pieces[16] + pieces[17] + pieces[18] + pieces[19]);
+        Assert.Equal(1, pieces[24] + pieces[25] + pieces[26] + pieces[27]);
+        Assert.True(pieces[4] + pieces[5] + pieces[6] + pieces[7] > 0);
+        Assert.True(pieces[0] + pieces[1] + pieces[2] + pieces[3] > 0);
         NoExceptions();
     }
 
     [Fact]
-    public void FewerThanTenApplesHideTheTensDigit()
+    public void SnakeHittingTheWallIsGameOverAndPlayStartsAgain()
     {
         BuildSnakeLevel();
-        helper.SetNumberOfApplesOnTv(7);
-        Assert.False(first.activeSelf);
-        Assert.Equal("7", second.GetComponent<SpriteRenderer>().sprite.name);
+        Wait(2.5f);
+        Click(tv);
+        SmerKretanja facing;
+        int start = Head(out facing);
+        Assert.Equal(SmerKretanja.Desno, facing);
+
+        // A swipe up turns the snake into the top wall.
+        Vector2 from = Host.ScreenPointOf(controls);
+        Host.Drag(from, from + new Vector2(0f, 200f));
+        for (int frame = 0; frame < 100 && !game.krajIgre.activeSelf; frame++) Frames(1);
+        Assert.True(game.krajIgre.activeSelf);
+        Assert.Equal("GAME OVER", texts[9].text);
+        Assert.True(texts[9].gameObject.activeInHierarchy);
+        Assert.Equal(1, game.zvuci.zvuciSvi[1].playCount);
+        int end = Head(out facing);
+        Assert.Equal(SmerKretanja.Gore, facing);
+        Assert.Equal(Rows - 1, end / Columns);
+        Wait(1f);
+        Assert.Equal(end, Head(out facing));
+        Assert.False(Level.doorOpened);
+
+        // PLAY: a new snake in the middle, no apples on the TV, and it moves again.
+        Click(play);
+        Assert.False(game.krajIgre.activeSelf);
+        Assert.Equal("PLAY", texts[5].text);
+        Assert.Equal(start, Head(out facing));
+        Assert.Equal("0 centred", Tv());
+        Wait(0.2f);
+        Assert.Equal(start + 1, Head(out facing));
+        Assert.Equal(SmerKretanja.Desno, facing);
+        NoExceptions();
     }
 }
