@@ -90,6 +90,7 @@ public class SnakeTests : MainSceneTest
             game.snakeHelper = helper;
             game.zvuci = screen.AddComponent<ZvuciSveZmija>();
             game.zvuci.zvuciSvi = new[] { Make<AudioSource>("EatSound", screen.transform), Make<AudioSource>("GameOverSound", screen.transform) };
+            // The area in front of the TV that takes the swipes.
             controls = Clickable("Controls", new Vector3(0f, -2f, 7f), screen.transform);
             controls.transform.localScale = new Vector3(10f, 4f, 1f);
             game.krajIgre = Make("GameOver", screen.transform);
