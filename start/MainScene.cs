@@ -254,6 +254,7 @@ public static partial class MainScene
         Listen(play, LevelUI.SetActive, true);
         Listen(play, StartScreen.SetActive, false);
         Listen(play, lc.StartTimer, true);
+        Listen(play, LevelUI.AddComponent<OnEnableOnDisable>().CheckTutorial);
         Listen(levels, LevelsScreen.SetActive, true);
         Listen(back, StartScreen.SetActive, true);
         Listen(back, LevelUI.SetActive, false);
@@ -324,6 +325,7 @@ public static partial class MainScene
         BuildAds(lc, ppc, comm);
         BuildLevelSelect(lc, ppc, comm);
         BuildHints(lc, ppc, comm);
+        BuildSaveLoad(lc, ppc, comm);
 
         foreach (GameObject g in new[] { LevelsScreen, LevelUI, LevelUIDialogs, HelpScreenDialog, ppc.getHintScreen, ppc.getSkipScreen, ShopScreen, YouWinScreen, winHelper.freeHint, comm.noConnectionScreen, comm.AfterBuy, gift, comm.rateYesNo, backQuit.dialog, nativeAd })
             g.SetActive(false);
@@ -337,6 +339,7 @@ public static partial class MainScene
     static partial void BuildAds(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
     static partial void BuildLevelSelect(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
     static partial void BuildHints(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
+    static partial void BuildSaveLoad(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);
 
     static void LevelSlot(int i, LevelChoese choose)
     {

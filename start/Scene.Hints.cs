@@ -2,8 +2,9 @@ using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Hosting;
 
-// Hints: each blank level carries its background and a HintWithAssets with one step. The step sends
-// the level's hint pointer from its start to the hint target; tapping the target does the step.
+// Hints: each blank level carries its background and a HintWithAssets with one step. The background
+// lies behind the level, tagged "Background", with a collider that a drag pans the camera over. The
+// step sends the level's hint pointer from its start to the hint target; tapping the target does it.
 public static partial class MainScene
 {
     static partial void BuildHints(LevelController lc, PlayerPrefsController ppc, CommunicationController comm)
@@ -25,6 +26,9 @@ public static partial class MainScene
     static void HintStep(GameObject root)
     {
         GameObject background = Child(root, "Background");
+        background.tag = "Background";
+        background.transform.localPosition = new Vector3(0f, 0f, 16f);
+        background.AddComponent<BoxCollider>().size = new Vector3(40f, 40f, 0.1f);
         background.AddComponent<ObjectClickEvents>();
         BackgroundController bc = background.AddComponent<BackgroundController>();
 

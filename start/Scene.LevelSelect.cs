@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // Level select: the scroll view over the level buttons, whose content keeps the current level in
-// view and shows the scroll arrows, and the start screen's zoom guard.
+// view and shows the scroll arrows, and the start screen's zoom guard. A level button, like Play,
+// runs the level's tutorial check as it leaves for the level.
 public static partial class MainScene
 {
     public static GameObject ScrollLeftArrow, ScrollRightArrow;
@@ -22,5 +23,9 @@ public static partial class MainScene
         progress.right = ScrollRightArrow = Button("ScrollRight", LevelsScreen.transform, progress.ScrollRight).gameObject;
         Listen(Button("CloseLevels", LevelsScreen.transform, null), LevelsScreen.SetActive, false);
         StartScreen.AddComponent<StartScreenZoom>();
+
+        OnEnableOnDisable check = LevelUI.GetComponent<OnEnableOnDisable>();
+        foreach (LevelsHelper slot in LevelsScreen.GetComponentsInChildren<LevelsHelper>(true))
+            Listen(slot.transform.GetChild(0).GetChild(6).GetComponent<Button>(), check.CheckTutorial);
     }
 }

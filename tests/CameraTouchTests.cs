@@ -72,6 +72,41 @@ public class CameraTouchTests : MainSceneTest
     }
 
     [Fact]
+    public void ADragOverTheLevelsOwnBackgroundPansAndAnOpenedKeypadHoldsItBriefly()
+    {
+        Tap("PlayButton");
+        GameObject background = Level.instance.transform.Find("Background").gameObject;
+        Assert.Same(background, GameObject.FindGameObjectWithTag("Background"));
+        GameObject pad = null;
+        Build(() =>
+        {
+            pad = Clickable("Keypad", new Vector3(1f, 2f, 8f), Level.instance.transform);
+            pad.AddComponent<Animator>();
+            Make("Buttons", pad.transform);
+            UnityEventTools.AddPersistentListener(pad.AddComponent<ObjectClickEvents>().onClick, pad.AddComponent<KeypadController>().ToFront);
+        });
+        Transform cam = Camera.main.transform;
+        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        for (int i = 0; i <= 10; i++)
+        {
+            Host.Touches(Finger(0, centre - new Vector2(100f + 30f * i, 0f)), Finger(1, centre + new Vector2(100f + 30f * i, 0f)));
+            Host.Frame();
+        }
+        Host.Touches();
+        Host.Frame();
+        Assert.True(cam.position.z > 0.5f, "zoomed to " + cam.position);
+
+        // The keypad comes to the front and the background takes no drag for 0.8 s.
+        Click(pad);
+        Host.Drag(centre, centre - new Vector2(400f, 0f));
+        Assert.Equal(0f, cam.position.x);
+        Wait(1f);
+        Host.Drag(centre, centre - new Vector2(400f, 0f));
+        Assert.True(cam.position.x > 0.5f, "panned to " + cam.position);
+        NoExceptions();
+    }
+
+    [Fact]
     public void OpeningAnObjectInTheMuzickoRoomDeselectsTheBarItem()
     {
         GameObject drawer;

@@ -49,14 +49,16 @@ public class TutorialTests : MainSceneTest
         Assert.True(dialog[0].activeSelf);
         Assert.True(MainScene.TutorialCover.activeSelf);
 
+        // A tap within 0.3 s of the last one is held, and moves the tutorial on when the time is up.
         Click(background);
         Click(background);
         Assert.True(dialog[1].activeSelf);
         Assert.False(dialog[0].activeSelf || dialog[2].activeSelf);
         Wait(0.5f);
-        Click(background);
-        Wait(0.5f);
         Assert.True(dialog[2].activeSelf);
+        Assert.False(dialog[1].activeSelf);
+        Assert.True(tutorial.gameObject.activeSelf);
+        Wait(0.5f);
         Click(background);
         Assert.False(tutorial.gameObject.activeSelf);
         Assert.False(MainScene.TutorialCover.activeSelf);
@@ -69,6 +71,35 @@ public class TutorialTests : MainSceneTest
         Assert.Equal(0, Level.instance.id);
         Assert.False(MainScene.YouWinScreen.activeSelf);
         Assert.False(MainScene.LoadNext.activeSelf);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void PlayStartsTheTutorialOnAFirstVisitAndALevelButtonRunsTheLevelsStartActions()
+    {
+        GameObject started = null;
+        Build(() =>
+        {
+            // The level behind the start screen is a tutorial level, not played yet.
+            HintWithAssets.instance.tutorial = true;
+            // The level as a level button loads it again: its start actions show a marker.
+            started = Make("StartActions");
+            UnityEventTools.AddBoolPersistentListener(Resources.Load<GameObject>("0").GetComponent<HintWithAssets>().doAtTheStart, started.SetActive, true);
+            started.SetActive(false);
+        });
+        Tap("PlayButton");
+        Assert.True(HintWithAssets.instance.playHint);
+        Transform pointer = Find("HintPointer").transform, target = Find("HintTarget").transform;
+        for (int i = 0; i < 300 && pointer.position != target.position; i++) Frames(1);
+        Assert.Equal(target.position, pointer.position);
+        Assert.Equal(1, PlayerPrefs.GetInt("hintsLeft"));
+        Assert.False(started.activeSelf);
+
+        Tap("BackButton");
+        Tap("LevelsButton");
+        Tap("LevelButton1");
+        Assert.True(started.activeSelf);
+        Assert.False(HintWithAssets.instance.playHint);
         NoExceptions();
     }
 
