@@ -123,3 +123,42 @@ public class SavedDataTests : GameTest
         Assert.Equal(250, PlayerPrefsX.GetLong("coins"));
     }
 }
+
+// Job 2: slot saves, from the load/save screen of the main scene's settings.
+public class SlotSaveTests : MainSceneTest
+{
+    static string Points() { return Find("Points").GetComponent<Text>().text; }
+
+    [Fact]
+    public void ASavedSlotBringsBackTheProgressThatAResetCleared()
+    {
+        Tap("PlayButton");
+        Tap("Puzzle");
+        Wait(1f);
+        Tap("ToNextLevel");
+        Tap("ContinueButton");
+        Wait(2f);
+        Tap("BackButton");
+        Assert.Equal("1000", Points());
+        Tap("SettingsButton");
+        Tap("SaveLoadButton");
+        Tap("SaveSlot1");
+        Assert.True(File.Exists(Path.Combine(DataPath, "playerInfo1.dat")));
+        Assert.Equal(1, PlayerPrefs.GetInt("brojSacuvanihProgresa"));
+        Tap("CloseSaveLoad");
+        Tap("ResetButton");
+        Wait(4f);
+        Assert.Equal("0", Points());
+        Assert.Equal(0, Level.instance.id);
+
+        // The screen of the reloaded scene still reaches the kept SaveLoadControll.
+        Tap("SettingsButton");
+        Tap("SaveLoadButton");
+        Tap("LoadSlot1");
+        Wait(4f);
+        Assert.Equal(1, PlayerPrefs.GetInt("progress"));
+        Assert.Equal("1000", Points());
+        Assert.Equal(1, Level.instance.id);
+        NoExceptions();
+    }
+}
