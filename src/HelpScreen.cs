@@ -59,7 +59,7 @@ public class HelpScreen : MonoBehaviour
             useHintBtn.onClick.SetPersistentListenerState(2, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
             useHintBtn.onClick.SetPersistentListenerState(3, UnityEngine.Events.UnityEventCallState.Off);
 
-            useHintBtn.GetComponentInChildren<Text>().text = useHint;
+            useHintBtn.GetComponentInChildren<Text>(true).text = useHint;
 
             // The count label is assumed at child 7, then its child 1.
             useHintBtn.transform.GetChild(7).transform.GetChild(1).GetComponent<Text>().text = PlayerPrefs.GetInt("hintsLeft").ToString();
@@ -70,7 +70,7 @@ public class HelpScreen : MonoBehaviour
             useHintBtn.onClick.SetPersistentListenerState(2, UnityEngine.Events.UnityEventCallState.Off);
             useHintBtn.onClick.SetPersistentListenerState(3, UnityEngine.Events.UnityEventCallState.Off);
 
-            useHintBtn.GetComponentInChildren<Text>().text = getMoreHints;
+            useHintBtn.GetComponentInChildren<Text>(true).text = getMoreHints;
             useHintBtn.transform.GetChild(7).transform.GetChild(1).GetComponent<Text>().text = "0";
         }
 
@@ -86,7 +86,7 @@ public class HelpScreen : MonoBehaviour
             // Unlike hints, skips also turn on listener 3 when any are left.
             useSkipBtn.onClick.SetPersistentListenerState(3, UnityEngine.Events.UnityEventCallState.RuntimeOnly);
 
-            useSkipBtn.GetComponentInChildren<Text>().text = useSkip;
+            useSkipBtn.GetComponentInChildren<Text>(true).text = useSkip;
             useSkipBtn.transform.GetChild(7).transform.GetChild(1).GetComponent<Text>().text = PlayerPrefs.GetInt("skipsLeft").ToString();
         }
         else
@@ -95,7 +95,7 @@ public class HelpScreen : MonoBehaviour
             useSkipBtn.onClick.SetPersistentListenerState(2, UnityEngine.Events.UnityEventCallState.Off);
             useSkipBtn.onClick.SetPersistentListenerState(3, UnityEngine.Events.UnityEventCallState.Off);
 
-            useSkipBtn.GetComponentInChildren<Text>().text = getMoreSkips;
+            useSkipBtn.GetComponentInChildren<Text>(true).text = getMoreSkips;
             useSkipBtn.transform.GetChild(7).transform.GetChild(1).GetComponent<Text>().text = "0";
         }
     }

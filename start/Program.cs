@@ -6,7 +6,7 @@ using UnityEngine.Hosting;
 
 // The host's part: sets the data path, loads the first scene and runs the frame loop, one
 // action per line of standard input: tap <object>, key <name>, wait <seconds>,
-// send <object> <method> [arg], quit.
+// send <object> <method> [arg] (not ConsumableInAppBought), pause, quit.
 public static class Program
 {
     public static int Main(string[] args)
@@ -33,6 +33,8 @@ public static class Program
                     Host.Wait(float.Parse(p[1], CultureInfo.InvariantCulture));
                     break;
                 case "send":
+                    // Only billing grants a purchase; its callback is not a host action.
+                    if (p.Length > 2 && p[2] == "ConsumableInAppBought") { Console.WriteLine("[host] refused: " + p[2] + " is the billing's answer, and the billing stand-in never pays"); break; }
                     Android.UnitySendMessage(p[1], p[2], p.Length > 3 ? p[3] : "");
                     Host.Frame();
                     break;

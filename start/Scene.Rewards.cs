@@ -53,17 +53,29 @@ public static partial class MainScene
         stw.timer = timer;
         ppc.stw = stw;
 
-        // Buttons: 0 spin, 1 spin again, 2 stop (its inner button carries the press icons).
+        // Buttons: 0 spin, 1 spin again, 2 stop (its inner button carries the press icons). The free
+        // spin is taken once: its button hides itself. A watched video gives one spin again, which
+        // leaves the cooldown as it is.
         GameObject buttons = Panel("SpinButtons", SpinScreen.transform);
-        Listen(Button("SpinStart", buttons.transform, null), stw.StartSpinning);
-        stw.spinAgainButton = Button("SpinAgain", buttons.transform, null).gameObject;
+        Button spin = Button("SpinStart", buttons.transform, stw.StartSpinning);
+        Listen(spin, spin.gameObject.SetActive, false);
+        Button spinAgain = Button("SpinAgain", buttons.transform, stw.StartSpinningWithoutResetTime);
+        Listen(spinAgain, spinAgain.gameObject.SetActive, false);
+        stw.spinAgainButton = spinAgain.gameObject;
         Button stop = Button("SpinStop", buttons.transform, null);
         Button stopInner = Button("SpinStopInner", stop.transform, null);
         stopInner.gameObject.AddComponent<onPressButton>();
         Listen(stopInner, stw.StopSpinning);
         stop.interactable = stopInner.interactable = false;
         stw.spinButton = buttons;
-        stw.watchVideoButton = Button("SpinWatchVideo", SpinScreen.transform, null).gameObject;
+        VideoController video = VideoController.videoController;
+        Button watch = Button("SpinWatchVideo", SpinScreen.transform, null);
+        Listen(watch, video.PlayVideoAdsAccepted, "SPIN");
+        Listen(watch, watch.gameObject.SetActive, false);
+        stw.watchVideoButton = watch.gameObject;
+        UnityEventTools.AddBoolPersistentListener(video.onSpinVideoWatched, stw.spinAgainButton.SetActive, true);
+        UnityEventTools.AddBoolPersistentListener(video.onSpinVideoClosed, stw.watchVideoButton.SetActive, true);
+        UnityEventTools.AddBoolPersistentListener(video.onNoSpinVideo, stw.watchVideoButton.SetActive, true);
         Button back = Button("SpinBack", SpinScreen.transform, null);
         Listen(back, SpinScreen.SetActive, false);
         stw.backBtn = back.gameObject;
@@ -79,11 +91,15 @@ public static partial class MainScene
         timer.timeLeftYouWin = Text("SpinWinTimeLeft", winDialog.transform, "");
         UnityEventTools.AddBoolPersistentListener(stoper.onFinished, winDialog.SetActive, true);
         UnityEventTools.AddBoolPersistentListener(stoper.onFinished, back.gameObject.SetActive, true);
+        UnityEventTools.AddBoolPersistentListener(stoper.onFinished, stw.watchVideoButton.SetActive, true);
         Listen(Button("CloseSpinWin", winDialog.transform, null), winDialog.SetActive, false);
         winDialog.SetActive(false);
 
         Listen(freeSpin, SpinScreen.SetActive, true);
         Listen(freeSpin, ppc.CheckIfFirstTimeSpinner);
+        Listen(freeSpin, spin.gameObject.SetActive, true);
+        Listen(freeSpin, stw.spinAgainButton.SetActive, false);
+        Listen(freeSpin, stw.watchVideoButton.SetActive, false);
         SpinScreen.SetActive(false);
 
         // The gift screen lays out its coin and hint icons by what GiftScreenOnStart granted.

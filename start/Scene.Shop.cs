@@ -62,12 +62,12 @@ public static partial class MainScene
         ShopUIScreen.SetActive(false);
     }
 
-    // A shop's coin row (free coins, three packs and the special offer), hint row and skip row.
+    // A shop's coin row (free coins for a video, three packs and the special offer), hint row and skip row.
     static void ShopRows(GameObject shop, string ui, SpecialOfferTimer offer, CommunicationController comm, PlayerPrefsController ppc, NoConnectionShop noConn, string from)
     {
         GameObject coinRow = Row(shop.transform.GetChild(1), "Coin" + ui);
         coinRow.AddComponent<CoinHelper>();
-        Panel("FreeCoins" + ui, coinRow.transform);
+        Listen(Button("FreeCoins" + ui, coinRow.transform, null), VideoController.videoController.PlayVideoAdsAccepted, "COINS");
         string[] packs = { "paket1", "paket2", "paket3", "paketSpecial" };
         Text[] prices = new Text[4];
         GameObject[] packObjs = new GameObject[4];

@@ -63,6 +63,46 @@ public class AdsTests : MainSceneTest
     }
 
     [Fact]
+    public void AWatchedCoinsOrSpinVideoPaysItsRewardAndAClosedOneNothing()
+    {
+        Send("VideoAdsChecked", "true");
+        Tap("ShopButton");
+        Tap("FreeCoins");
+        Assert.Contains("PlayVideoAds(coin_video)", Host.ActivityCalls);
+        Send("VideoAdFinished", "true");
+        Assert.Equal(600, PlayerPrefsX.GetLong("coins"));
+        Assert.Equal("600", Find("Coins").GetComponent<UnityEngine.UI.Text>().text);
+        Tap("CloseShop");
+
+        // After the free spin, a video for a spin again: closed it gives none; watched, the spin leaves the cooldown.
+        UnityEngine.Random.InitState(7);
+        Tap("FreeSpin");
+        Tap("SpinStart");
+        Wait(1f);
+        Tap("SpinStopInner");
+        Wait(10f);
+        long end = PlayerPrefsX.GetLong("timeEnd") - 3600;
+        PlayerPrefsX.SetLong("timeEnd", end);
+        Tap("SpinWatchVideo");
+        Wait(0.2f);
+        Assert.Contains("PlayVideoAds(spin_video)", Host.ActivityCalls);
+        Send("VideoPlayBackClosed", "false");
+        Assert.Null(GameObject.Find("SpinAgain"));
+        Tap("SpinWatchVideo");
+        Wait(0.2f);
+        Send("VideoAdFinished", "true");
+        long coins = PlayerPrefsX.GetLong("coins");
+        Tap("SpinAgain");
+        Wait(1f);
+        Tap("SpinStopInner");
+        Wait(10f);
+        Assert.Equal("60Coins", Find("Stoper").GetComponent<Stoper>().Prize.name);
+        Assert.Equal(coins + 60, PlayerPrefsX.GetLong("coins"));
+        Assert.Equal(end, PlayerPrefsX.GetLong("timeEnd"));
+        NoExceptions();
+    }
+
+    [Fact]
     public void AnInterstitialNoFillGoesOnToTheNextLevel()
     {
         // Remote config: the first five levels take the first-levels interval, an ad at every level.
