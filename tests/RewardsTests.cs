@@ -42,12 +42,35 @@ public class RewardsTests : MainSceneTest
     }
 
     [Fact]
-    public void DuringTheCooldownThereIsNoFreeSpinOnlyMoreRewards()
+    public void TheFreeSpinIsTakenOnceForEachCooldown()
+    {
+        Tap("FreeSpin");
+        GameObject spin = Find("SpinStart");
+        Tap("SpinStart");
+        Wait(1f);
+        Tap("SpinStopInner");
+        Wait(10f);
+        long coins = PlayerPrefsX.GetLong("coins");
+        int hints = PlayerPrefs.GetInt("hintsLeft"), skips = PlayerPrefs.GetInt("skipsLeft");
+
+        Host.Tap(spin);
+        Wait(1f);
+        Tap("SpinStopInner");
+        Wait(10f);
+        Assert.False(spin.activeSelf);
+        Assert.Equal(coins, PlayerPrefsX.GetLong("coins"));
+        Assert.Equal(hints, PlayerPrefs.GetInt("hintsLeft"));
+        Assert.Equal(skips, PlayerPrefs.GetInt("skipsLeft"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void DuringTheCooldownThereIsNoFreeSpinOnlyMoreRewardsWithTheTimeLeft()
     {
         RelaunchInCooldown(3600);
         Assert.Null(GameObject.Find("FreeSpin"));
         Assert.True(Find("MoreRewards").activeSelf);
-        Assert.Contains("0:59:", Find("SpinTimeLeft").GetComponent<Text>().text);
+        Assert.Matches(@"^Free spin in 0:59:[0-5][0-9]$", Find("SpinTimeLeft").GetComponent<Text>().text);
     }
 
     [Fact]
