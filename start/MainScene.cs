@@ -76,6 +76,7 @@ public static partial class MainScene
     {
         Camera cam = new GameObject("LoadingCamera").AddComponent<Camera>();
         GameObject screen = Canvas("LoadingScreen").gameObject;
+        screen.GetComponent<Canvas>().sortingOrder = 2;
         GameObject cont = Button("Continue", screen.transform, null).gameObject;
         Text contText = Text("ContinueText", cont.transform, "");
         cont.SetActive(false);
@@ -83,6 +84,8 @@ public static partial class MainScene
         GameObject native = new GameObject("Native");
         Child(native, "NativeAd").SetActive(false);
         SceneLoader loader = new GameObject("SceneLoader").AddComponent<SceneLoader>();
+        Child(loader.gameObject, "Part0");
+        Child(loader.gameObject, "Part1");
         loader.native = native;
         loader.loadingCam = cam;
         loader.loadingScreen = screen;
@@ -97,19 +100,21 @@ public static partial class MainScene
     public static Transform MainCanvas;
     public static GameObject StartScreen, LevelsScreen, LevelUI, LevelUIDialogs, HelpScreenDialog, YouWinScreen, LoadNext, ShopScreen;
 
+    // True while the main scene loads for the first time: the objects that keep themselves with
+    // DontDestroyOnLoad are built then, with the screens they hold, and a reload finds them.
+    public static bool FirstLoad;
+    static int keptCells;
+
     static void BuildGame()
     {
         cell = 0;
+        FirstLoad = CommunicationController.communicationController == null;
+        if (FirstLoad) { BuildKept(); keptCells = cell; }
+        else cell = keptCells;
         MainCanvas = Canvas("MainCanvas");
-
-        // Sounds: one AudioSource for each sound id, at the id's index.
-        GameObject soundsGo = new GameObject("SoundsController");
-        SoundsController sounds = soundsGo.AddComponent<SoundsController>();
-        sounds.mixer = Mixer;
-        List<SoundsController.SoundClass> list = new List<SoundsController.SoundClass>();
-        foreach (SoundsController.SOUND_IDS sid in Enum.GetValues(typeof(SoundsController.SOUND_IDS)))
-            list.Add(new SoundsController.SoundClass { SoundID = sid, Clip = Child(soundsGo, sid.ToString()).AddComponent<AudioSource>() });
-        sounds.GameSounds = list.ToArray();
+        SoundsController sounds = SoundsController.soundsController;
+        VideoController video = VideoController.videoController;
+        CommunicationController comm = CommunicationController.communicationController;
 
         GameObject musicGo = new GameObject("MusicController");
         MusicController music = musicGo.AddComponent<MusicController>();
@@ -129,15 +134,7 @@ public static partial class MainScene
         TouchController touch = camGo.AddComponent<TouchController>();
         touch.touchCamera = cam;
         camGo.AddComponent<SetCameraFieldOfView>().touchCamera = cam;
-
-        new GameObject("RasporedNivoa").AddComponent<RasporedNivoa>();
-        new GameObject("SaveLoad").AddComponent<SaveLoadControll>();
-        new GameObject("GPlay").AddComponent<GPlaySkripta>();
-        new GameObject("NativeAds").AddComponent<NativeAdsManager>();
-        new GameObject("Interstitial").AddComponent<InterstitialController>();
-        VideoController video = new GameObject("Video").AddComponent<VideoController>();
-        new GameObject("GeoLocation").AddComponent<GeoLocationHelper>();
-        new GameObject("ExternalApps").AddComponent<CheckExternalApps>();
+        camGo.AddComponent<FrameControl>();
 
         // Start screen: loads the last played level behind it; Play shows the level's UI.
         StartScreen = Panel("StartScreen", MainCanvas);
@@ -150,6 +147,8 @@ public static partial class MainScene
         ppc.coins = Text("Coins", StartScreen.transform, "0");
         Button play = Button("PlayButton", StartScreen.transform, null);
         Button levels = Button("LevelsButton", StartScreen.transform, null);
+        // Escape on the start screen asks to quit; in a level the back button takes it.
+        BackQuitGame backQuit = Panel("BackQuitGame", StartScreen.transform).AddComponent<BackQuitGame>();
 
         // The level's own UI: hint, skip, restart, back, the level label and the coins.
         LevelUI = Panel("LevelUI", MainCanvas);
@@ -161,8 +160,10 @@ public static partial class MainScene
         HelpScreen help = HelpScreenDialog.AddComponent<HelpScreen>();
         Button helpBtn = Button("HelpButton", LevelUI.transform, null);
         Button restart = Button("RestartButton", LevelUI.transform, lc.RestartLevel);
+        Listen(restart, lc.SetLevelRestarted);
         lc.levelText = Text("LevelText", LevelUI.transform, "").gameObject;
         Button back = Button("BackButton", LevelUI.transform, null);
+        back.gameObject.AddComponent<BackButton>();
         lc.percentTextField = Text("PercentText", LevelUI.transform, "");
         GameObject coinsPanel = Panel("CoinsPanel", LevelUI.transform);
         Panel("CoinIcon", coinsPanel.transform);
@@ -220,8 +221,11 @@ public static partial class MainScene
         winHelper.freeHint = Button("FreeHintButton", YouWinScreen.transform, null).gameObject;
         lc.YouWinButton = cont;
 
+        // The loading screen between levels: its child 3 shows while the next level loads.
         GameObject fader = Panel("NextLevelFader", MainCanvas);
         fader.AddComponent<Animator>();
+        fader.AddComponent<LoadingScreenHelper>();
+        for (int i = 0; i < 3; i++) Panel("FaderPart" + i, fader.transform);
         LoadNext = Panel("LoadNextLevel", fader.transform);
         LoadNext.SetActive(false);
         LoadNextLevel loadNext = LoadNext.AddComponent<LoadNextLevel>();
@@ -268,24 +272,6 @@ public static partial class MainScene
         lc.SelectStatePrefab = Host.Prefab(() => { GameObject s = new GameObject("SelectState", typeof(RectTransform), typeof(Image)); s.GetComponent<Image>().raycastTarget = false; return s; });
         lc.musicFadeInDelay = 1f;
 
-        // The communication controller, as Manager2P finds it by name.
-        GameObject komunikacija = new GameObject("Komunikacija");
-        CommunicationController comm = komunikacija.AddComponent<CommunicationController>();
-        comm.noConnectionScreen = Panel("NoConnection", MainCanvas);
-        comm.AfterBuy = Panel("AfterBuy", MainCanvas);
-        for (int i = 0; i < 4; i++) Panel("AfterBuy" + i, comm.AfterBuy.transform);
-        Transform afterBuy3 = comm.AfterBuy.transform.GetChild(3);
-        for (int i = 0; i < 4; i++) Panel("AfterBuyPart" + i, afterBuy3);
-        Text("AfterBuyCoins", afterBuy3, "");
-        GameObject gift = Panel("GiftScreen", MainCanvas);
-        comm.giftScreenOnStart = gift.AddComponent<OnStart>();
-        comm.numOfHintsText = Text("GiftHints", gift.transform, "");
-        Listen(Button("CloseGift", gift.transform, null), gift.SetActive, false);
-        UnityEventTools.AddBoolPersistentListener(comm.onChurnNoifEnter, gift.SetActive, true);
-        comm.rateYesNo = Panel("RateYesNo", MainCanvas);
-        video.acceptWatchVideoBTN = Button("AcceptWatchVideo", MainCanvas, null);
-
-        BackQuitGame backQuit = new GameObject("BackQuitGame").AddComponent<BackQuitGame>();
         backQuit.dialog = Panel("ExitDialog", MainCanvas);
 
         GameObject langGo = new GameObject("LanguageController");
@@ -325,8 +311,61 @@ public static partial class MainScene
         BuildLevelSelect(lc, ppc, comm);
         BuildHints(lc, ppc, comm);
 
-        foreach (GameObject g in new[] { LevelsScreen, LevelUI, LevelUIDialogs, HelpScreenDialog, ppc.getHintScreen, ppc.getSkipScreen, ShopScreen, YouWinScreen, winHelper.freeHint, comm.noConnectionScreen, comm.AfterBuy, gift, comm.rateYesNo, backQuit.dialog, nativeAd })
+        foreach (GameObject g in new[] { LevelsScreen, LevelUI, LevelUIDialogs, HelpScreenDialog, ppc.getHintScreen, ppc.getSkipScreen, ShopScreen, YouWinScreen, winHelper.freeHint, backQuit.dialog, nativeAd })
             g.SetActive(false);
+    }
+
+    // The objects that keep themselves with DontDestroyOnLoad, each with the screens it holds on a
+    // canvas of its own, drawn over the main one, so that the screens stay with it.
+    static void BuildKept()
+    {
+        // Sounds: one AudioSource for each sound id, at the id's index.
+        GameObject soundsGo = new GameObject("SoundsController");
+        SoundsController sounds = soundsGo.AddComponent<SoundsController>();
+        sounds.mixer = Mixer;
+        List<SoundsController.SoundClass> list = new List<SoundsController.SoundClass>();
+        foreach (SoundsController.SOUND_IDS sid in Enum.GetValues(typeof(SoundsController.SOUND_IDS)))
+            list.Add(new SoundsController.SoundClass { SoundID = sid, Clip = Child(soundsGo, sid.ToString()).AddComponent<AudioSource>() });
+        sounds.GameSounds = list.ToArray();
+
+        new GameObject("RasporedNivoa").AddComponent<RasporedNivoa>();
+        new GameObject("SaveLoad").AddComponent<SaveLoadControll>();
+        new GameObject("GPlay").AddComponent<GPlaySkripta>();
+        new GameObject("NativeAds").AddComponent<NativeAdsManager>();
+        new GameObject("Interstitial").AddComponent<InterstitialController>();
+        VideoController video = new GameObject("Video").AddComponent<VideoController>();
+        // The country helper sets up the external apps once, so they stay with it.
+        GameObject geo = new GameObject("GeoLocation");
+        geo.AddComponent<GeoLocationHelper>();
+        Child(geo, "ExternalApps").AddComponent<CheckExternalApps>();
+        video.acceptWatchVideoBTN = Button("AcceptWatchVideo", KeptCanvas(video.gameObject), null);
+
+        // The communication controller, as Manager2P finds it by name.
+        GameObject komunikacija = new GameObject("Komunikacija");
+        CommunicationController comm = komunikacija.AddComponent<CommunicationController>();
+        Transform screens = KeptCanvas(komunikacija);
+        comm.noConnectionScreen = Panel("NoConnection", screens);
+        comm.AfterBuy = Panel("AfterBuy", screens);
+        for (int i = 0; i < 4; i++) Panel("AfterBuy" + i, comm.AfterBuy.transform);
+        Transform afterBuy3 = comm.AfterBuy.transform.GetChild(3);
+        for (int i = 0; i < 4; i++) Panel("AfterBuyPart" + i, afterBuy3);
+        Text("AfterBuyCoins", afterBuy3, "");
+        GameObject gift = Panel("GiftScreen", screens);
+        comm.giftScreenOnStart = gift.AddComponent<OnStart>();
+        comm.numOfHintsText = Text("GiftHints", gift.transform, "");
+        Listen(Button("CloseGift", gift.transform, null), gift.SetActive, false);
+        UnityEventTools.AddBoolPersistentListener(comm.onChurnNoifEnter, gift.SetActive, true);
+        comm.rateYesNo = Panel("RateYesNo", screens);
+        foreach (GameObject g in new[] { comm.noConnectionScreen, comm.AfterBuy, gift, comm.rateYesNo })
+            g.SetActive(false);
+    }
+
+    static Transform KeptCanvas(GameObject owner)
+    {
+        Transform canvas = Canvas(owner.name + "Canvas");
+        canvas.GetComponent<Canvas>().sortingOrder = 1;
+        canvas.SetParent(owner.transform, false);
+        return canvas;
     }
 
     static partial void BuildSettings(LevelController lc, PlayerPrefsController ppc, CommunicationController comm);

@@ -86,7 +86,9 @@ public static partial class MainScene
         Listen(freeSpin, ppc.CheckIfFirstTimeSpinner);
         SpinScreen.SetActive(false);
 
-        // The gift screen lays out its coin and hint icons by what GiftScreenOnStart granted.
+        // The gift screen lays out its coin and hint icons by what GiftScreenOnStart granted. It stays
+        // with the communication controller, so its parts are built with the first load.
+        if (!FirstLoad) return;
         GameObject gift = comm.giftScreenOnStart.gameObject;
         GiftScreenHelper giftHelper = gift.AddComponent<GiftScreenHelper>();
         giftHelper.coins = Image("GiftCoinsIcon", gift.transform).gameObject;

@@ -23,6 +23,8 @@ public static partial class MainScene
 
         GPlaySkripta gplay = GameObject.Find("GPlay").GetComponent<GPlaySkripta>();
         LanguageContoller lang = GameObject.Find("LanguageController").GetComponent<LanguageContoller>();
+        // Google Play stays across loads; each load of this scene checks its cloud saves again for the load button.
+        UnityEventTools.AddPersistentListener(StartScreen.GetComponent<OnStart>().onStart, gplay.SettingsProvera);
 
         SettingsScreen = Panel("SettingsScreen", MainCanvas);
         SettingsController settings = SettingsScreen.AddComponent<SettingsController>();

@@ -11,11 +11,13 @@ public static partial class MainScene
 {
     static partial void BuildSharing(LevelController lc, PlayerPrefsController ppc, CommunicationController comm)
     {
+        // The apps stay with the country helper, which sets them up once: they are listed with the first load.
         CheckExternalApps apps = CheckExternalApps._instanca;
         App[] names = { App.FacebookKompanija, App.Facebook, App.TwitterKompanija, App.Twitter, App.InstagramKompanija, App.Instagram, App.Viber, App.VK, App.Telegram, App.Line, App.Google, App.DefaultShare };
         string[] bundles = { "com.facebook.katana", "com.facebook.katana", "com.twitter.android", "com.twitter.android", "com.instagram.android", "com.instagram.android", "com.viber.voip", "com.vkontakte.android", "org.telegram.messenger", "jp.naver.line.android", "", "" };
-        for (int i = 0; i < names.Length; i++)
-            apps.extApps.Add(new CheckExternalApps.ExternalApps { appName = names[i], appBundle = bundles[i], appBundle2 = new string[0], defaultHas = bundles[i] == "" });
+        if (FirstLoad)
+            for (int i = 0; i < names.Length; i++)
+                apps.extApps.Add(new CheckExternalApps.ExternalApps { appName = names[i], appBundle = bundles[i], appBundle2 = new string[0], defaultHas = bundles[i] == "" });
         apps.RusiaExternalAppsOrder = new[] { App.VK, App.Telegram };
         apps.KoreaJapanExternalAppsOrder = new[] { App.Line };
 

@@ -18,9 +18,15 @@ public static partial class MainScene
         for (int i = 0; i < 16; i++) Panel("ShopUIPart" + i, ShopUIScreen.transform);
         ppc.shopScreen = help.ShopScreen = ShopUIScreen;
 
-        NoConnectionShop noConn = comm.noConnectionScreen.AddComponent<NoConnectionShop>();
-        UnityEventTools.AddPersistentListener(comm.noConnectionScreen.AddComponent<OnEnableOnDisable>().onEnableEvent, noConn.OnEnableDialog);
-        Listen(Button("CloseNoConnection", comm.noConnectionScreen.transform, null), comm.noConnectionScreen.SetActive, false);
+        // The no-connection and after-buy screens stay with the communication controller: their parts
+        // are built with the first load, and each load hands them this scene's screens.
+        NoConnectionShop noConn = comm.noConnectionScreen.GetComponent<NoConnectionShop>();
+        if (FirstLoad)
+        {
+            noConn = comm.noConnectionScreen.AddComponent<NoConnectionShop>();
+            UnityEventTools.AddPersistentListener(comm.noConnectionScreen.AddComponent<OnEnableOnDisable>().onEnableEvent, noConn.OnEnableDialog);
+            Listen(Button("CloseNoConnection", comm.noConnectionScreen.transform, null), comm.noConnectionScreen.SetActive, false);
+        }
 
         GameObject special = new GameObject("SpecialOffer");
         SpecialOfferTimer offer = special.AddComponent<SpecialOfferTimer>();
@@ -45,13 +51,17 @@ public static partial class MainScene
         help.close = close.gameObject;
 
         // After a purchase: the open shop is hidden while the screen shows, then restored.
-        ShopHelper shops = comm.AfterBuy.AddComponent<ShopHelper>();
+        ShopHelper shops = comm.AfterBuy.GetComponent<ShopHelper>();
+        if (FirstLoad)
+        {
+            shops = comm.AfterBuy.AddComponent<ShopHelper>();
+            UnityEventTools.AddPersistentListener(comm.AfterBuy.AddComponent<OnEnableOnDisable>().onEnableEvent, shops.CheckShop);
+            Button afterBuyClose = Button("CloseAfterBuy", comm.AfterBuy.transform, null);
+            Listen(afterBuyClose, comm.AfterBuy.SetActive, false);
+            Listen(afterBuyClose, shops.CheckOpenShop);
+        }
         shops.Shop = ShopScreen;
         shops.levelUIShop = ShopUIScreen;
-        UnityEventTools.AddPersistentListener(comm.AfterBuy.AddComponent<OnEnableOnDisable>().onEnableEvent, shops.CheckShop);
-        Button afterBuyClose = Button("CloseAfterBuy", comm.AfterBuy.transform, null);
-        Listen(afterBuyClose, comm.AfterBuy.SetActive, false);
-        Listen(afterBuyClose, shops.CheckOpenShop);
 
         // 0 start screen, 1 shop, 2 level shop, 3 win screen, 4 rate dialog, 5 and 6 the settings
         // rate dialogs, 7 the start screen's settings button, 8 the level shop's settings button, 9 coins.
@@ -120,6 +130,7 @@ public static partial class MainScene
 
     static Text[] Add(Text[] texts, Text t)
     {
+        texts = System.Array.FindAll(texts, x => x != null); // a reload's shop replaces the destroyed one's texts
         Text[] n = new Text[texts.Length + 1];
         texts.CopyTo(n, 0);
         n[texts.Length] = t;
