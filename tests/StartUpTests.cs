@@ -45,5 +45,53 @@ public class StartUpTests : MainSceneTest
         Assert.True(PlayerPrefs.HasKey("time_in_game"));
     }
 
+    [Fact]
+    public void ContinueStartsTheGameAndTheBackKeyLeavesTheLevelThenAsksToQuit()
+    {
+        Tap("Continue");
+        Assert.Contains("ShowInterstitial(START)", Host.ActivityCalls);
+        Assert.Null(GameObject.Find("LoadingScreen"));
+        Android.UnitySendMessage("Komunikacija", "InterstitialNoFill", "");
+        Wait(1.5f);
+        Assert.Contains("GameSceneReady()", Host.ActivityCalls);
+
+        Tap("PlayButton");
+        Assert.True(Find("LevelUI").activeInHierarchy);
+        Host.Key(KeyCode.Escape);
+        Frames(1);
+        Assert.True(Find("StartScreen").activeInHierarchy);
+        Assert.Null(GameObject.Find("LevelUI"));
+        Assert.Null(GameObject.Find("ExitDialog"));
+        Host.Key(KeyCode.Escape);
+        Frames(1);
+        Assert.True(Find("ExitDialog").activeInHierarchy);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AReloadKeepsOneOfEachPersistentObjectAndAPurchaseReachesTheNewShop()
+    {
+        Transform firstCanvas = MainScene.MainCanvas;
+        Tap("SettingsButton");
+        Tap("SaveButton");
+        Wait(1f);
+        Assert.Equal(1, SceneManagerIndex());
+        Assert.True(firstCanvas == null);
+        foreach (Type t in new[] { typeof(CommunicationController), typeof(SoundsController), typeof(RasporedNivoa), typeof(SaveLoadControll), typeof(GPlaySkripta),
+            typeof(NativeAdsManager), typeof(InterstitialController), typeof(VideoController), typeof(GeoLocationHelper), typeof(CheckExternalApps) })
+            Assert.True(UnityEngine.Object.FindObjectsOfType(t).Length == 1, t.Name);
+        Assert.Equal(1, PlayerPrefs.GetInt("broj_sesija"));
+
+        long coins = PlayerPrefsX.GetLong("coins");
+        Tap("ShopButton");
+        Android.UnitySendMessage("Komunikacija", "ConsumableInAppBought", "paket1");
+        Assert.Equal(coins + 3000, PlayerPrefsX.GetLong("coins"));
+        Assert.Equal("3000", Find("AfterBuyCoins").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Null(GameObject.Find("ShopScreen"));
+        Tap("CloseAfterBuy");
+        Assert.True(Find("ShopScreen").activeInHierarchy);
+        NoExceptions();
+    }
+
     static int SceneManagerIndex() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex; }
 }
