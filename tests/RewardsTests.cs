@@ -71,6 +71,7 @@ public class RewardsTests : MainSceneTest
         Assert.Null(GameObject.Find("FreeSpin"));
         Assert.True(Find("MoreRewards").activeSelf);
         Assert.Matches(@"^Free spin in 0:59:[0-5][0-9]$", Find("SpinTimeLeft").GetComponent<Text>().text);
+        Assert.Matches(@"^No free spin yet. Try again in 0:59:[0-5][0-9]$", UnityEngine.Object.FindObjectOfType<Timer>().timeLeftYouWin.text);
     }
 
     [Fact]
