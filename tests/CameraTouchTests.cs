@@ -45,13 +45,7 @@ public class CameraTouchTests : MainSceneTest
         float startRight = Camera.main.ViewportToWorldPoint(new Vector3(1f, 1f, 8f)).x;
 
         Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        for (int i = 0; i <= 10; i++)
-        {
-            Host.Touches(Finger(0, centre - new Vector2(100f + 30f * i, 0f)), Finger(1, centre + new Vector2(100f + 30f * i, 0f)));
-            Host.Frame();
-        }
-        Host.Touches();
-        Host.Frame();
+        PinchOut(centre);
         Assert.True(cam.position.z > 0.5f, "zoomed to " + cam.position);
 
         Host.Drag(centre, centre - new Vector2(400f, 0f));
@@ -71,6 +65,18 @@ public class CameraTouchTests : MainSceneTest
         NoExceptions();
     }
 
+    // Two fingers spread apart from the centre, then lift: the camera zooms in.
+    static void PinchOut(Vector2 centre)
+    {
+        for (int i = 0; i <= 10; i++)
+        {
+            Host.Touches(Finger(0, centre - new Vector2(100f + 30f * i, 0f)), Finger(1, centre + new Vector2(100f + 30f * i, 0f)));
+            Host.Frame();
+        }
+        Host.Touches();
+        Host.Frame();
+    }
+
     [Fact]
     public void ADragOverTheLevelsOwnBackgroundPansAndAnOpenedKeypadHoldsItBriefly()
     {
@@ -87,13 +93,7 @@ public class CameraTouchTests : MainSceneTest
         });
         Transform cam = Camera.main.transform;
         Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        for (int i = 0; i <= 10; i++)
-        {
-            Host.Touches(Finger(0, centre - new Vector2(100f + 30f * i, 0f)), Finger(1, centre + new Vector2(100f + 30f * i, 0f)));
-            Host.Frame();
-        }
-        Host.Touches();
-        Host.Frame();
+        PinchOut(centre);
         Assert.True(cam.position.z > 0.5f, "zoomed to " + cam.position);
 
         // The keypad comes to the front and the background takes no drag for 0.8 s.
