@@ -77,10 +77,7 @@ public class AdsTests : MainSceneTest
         // After the free spin, a video for a spin again: closed it gives none; watched, the spin leaves the cooldown.
         UnityEngine.Random.InitState(7);
         Tap("FreeSpin");
-        Tap("SpinStart");
-        Wait(1f);
-        Tap("SpinStopInner");
-        Wait(10f);
+        Spin("SpinStart");
         long end = PlayerPrefsX.GetLong("timeEnd") - 3600;
         PlayerPrefsX.SetLong("timeEnd", end);
         Tap("SpinWatchVideo");
@@ -92,10 +89,7 @@ public class AdsTests : MainSceneTest
         Wait(0.2f);
         Send("VideoAdFinished", "true");
         long coins = PlayerPrefsX.GetLong("coins");
-        Tap("SpinAgain");
-        Wait(1f);
-        Tap("SpinStopInner");
-        Wait(10f);
+        Spin("SpinAgain");
         Assert.Equal("60Coins", Find("Stoper").GetComponent<Stoper>().Prize.name);
         Assert.Equal(coins + 60, PlayerPrefsX.GetLong("coins"));
         Assert.Equal(end, PlayerPrefsX.GetLong("timeEnd"));

@@ -116,4 +116,13 @@ public abstract class MainSceneTest : GameTest
     }
 
     protected static void Tap(string name) { Host.Tap(Find(name)); }
+
+    // Starts the wheel with a spin button, stops it a second later and lets it come to rest.
+    protected static void Spin(string button)
+    {
+        Tap(button);
+        Wait(1f);
+        Tap("SpinStopInner");
+        Wait(10f);
+    }
 }

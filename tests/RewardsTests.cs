@@ -23,10 +23,7 @@ public class RewardsTests : MainSceneTest
     {
         UnityEngine.Random.InitState(7);
         Tap("FreeSpin");
-        Tap("SpinStart");
-        Wait(1f);
-        Tap("SpinStopInner");
-        Wait(10f);
+        Spin("SpinStart");
         Assert.Equal("1xSkip", MainScene.SpinScreen.GetComponentInChildren<Stoper>().Prize.name);
         Assert.Equal(2, PlayerPrefs.GetInt("skipsLeft"));
         Assert.Equal("1", Find("SpinWinCount").GetComponent<Text>().text);
@@ -46,10 +43,7 @@ public class RewardsTests : MainSceneTest
     {
         Tap("FreeSpin");
         GameObject spin = Find("SpinStart");
-        Tap("SpinStart");
-        Wait(1f);
-        Tap("SpinStopInner");
-        Wait(10f);
+        Spin("SpinStart");
         long coins = PlayerPrefsX.GetLong("coins");
         int hints = PlayerPrefs.GetInt("hintsLeft"), skips = PlayerPrefs.GetInt("skipsLeft");
 
