@@ -36,6 +36,7 @@ public class TablaExpert : MonoBehaviour {
     private float vreme;
     private bool igraTraje;
     private Vector3 pocetakPoteza;
+    private bool potezPocet;
 
     void Start() {
         NovaIgra();
@@ -79,8 +80,11 @@ public class TablaExpert : MonoBehaviour {
 
         if (Input.GetMouseButtonDown(0)) {
             pocetakPoteza = Input.mousePosition;
+            potezPocet = true;
         }
-        if (Input.GetMouseButtonUp(0)) {
+        // A release whose press came before the game started (the tap that opened it) is no swipe.
+        if (Input.GetMouseButtonUp(0) && potezPocet) {
+            potezPocet = false;
             Vector3 potez = Input.mousePosition - pocetakPoteza;
             if (Mathf.Abs(potez.x) < najkraciPotez && Mathf.Abs(potez.y) < najkraciPotez) {
                 return;

@@ -196,6 +196,10 @@ public class SnakeTests : MainSceneTest
         SmerKretanja facing;
         int start = Head(out facing);
         Assert.Equal(SmerKretanja.Desno, facing);
+        // The tap that opened the screen is no swipe: the first steps go right.
+        Wait(0.45f);
+        Assert.Equal(start + 2, Head(out facing));
+        Assert.Equal(SmerKretanja.Desno, facing);
 
         // A swipe up turns the snake into the top wall.
         Vector2 from = Host.ScreenPointOf(controls);
