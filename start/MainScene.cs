@@ -274,6 +274,13 @@ public static partial class MainScene
         lc.musicFadeInDelay = 1f;
 
         backQuit.dialog = Panel("ExitDialog", MainCanvas);
+        // Quit, through onPressButton (which reads three parents up); close, after which Escape opens the dialog again.
+        Transform exitButtons = Panel("ExitButtons", backQuit.dialog.transform).transform;
+        Button quit = Button("QuitGame", exitButtons, null);
+        Listen(quit, quit.gameObject.AddComponent<onPressButton>().Izlaz);
+        Button closeExit = Button("CloseExitDialog", exitButtons, null);
+        Listen(closeExit, backQuit.dialog.SetActive, false);
+        Listen(closeExit, backQuit.gameObject.SetActive, true);
 
         GameObject langGo = new GameObject("LanguageController");
         LanguageContoller lang = langGo.AddComponent<LanguageContoller>();

@@ -6,7 +6,8 @@ using UnityEngine.Hosting;
 
 // The host's part: sets the data path, loads the first scene and runs the frame loop, one
 // action per line of standard input: tap <object>, key <name>, wait <seconds>,
-// send <object> <method> [arg] (not ConsumableInAppBought), pause, quit.
+// send <object> <method> [arg] (not ConsumableInAppBought), pause, quit. It ends
+// too once the game calls Application.Quit.
 public static class Program
 {
     public static int Main(string[] args)
@@ -49,6 +50,8 @@ public static class Program
                     Console.WriteLine("[host] unknown action: " + line);
                     break;
             }
+            // The game called Application.Quit: the program ends as on quit.
+            if (Host.QuitRequested) break;
         }
         Host.Quit();
         return 0;

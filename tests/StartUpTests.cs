@@ -65,6 +65,15 @@ public class StartUpTests : MainSceneTest
         Host.Key(KeyCode.Escape);
         Frames(1);
         Assert.True(Find("ExitDialog").activeInHierarchy);
+
+        // Closed, Escape opens it again; its quit button quits, and the quit saves.
+        Tap("CloseExitDialog");
+        Assert.Null(GameObject.Find("ExitDialog"));
+        Host.Key(KeyCode.Escape);
+        Frames(1);
+        Assert.False(Host.QuitRequested);
+        Tap("QuitGame");
+        Assert.True(Host.QuitRequested);
         NoExceptions();
     }
 
