@@ -18,7 +18,10 @@ public static partial class MainScene
         Text("SpinBadgeText", badge.transform, "!");
         NotifHelper notif = badge.AddComponent<NotifHelper>();
         notif.btn = freeSpin;
-        GameObject moreRewards = Button("MoreRewards", StartScreen.transform, null).gameObject;
+        // onPressButton reads three parents up, and keeps the button pressable only while a video is ready.
+        Button moreRewardsButton = Button("ButtonMoreRewards", Panel("MoreRewardsPanel", StartScreen.transform).transform, null);
+        GameObject moreRewards = moreRewardsButton.gameObject;
+        moreRewards.AddComponent<onPressButton>();
         ppc.PointerSpin = Panel("SpinPointer", freeSpin.transform);
 
         Timer timer = new GameObject("SpinTimer").AddComponent<Timer>();
@@ -100,6 +103,11 @@ public static partial class MainScene
         Listen(freeSpin, spin.gameObject.SetActive, true);
         Listen(freeSpin, stw.spinAgainButton.SetActive, false);
         Listen(freeSpin, stw.watchVideoButton.SetActive, false);
+        // More rewards: the wheel with its video button, whose watched video gives a spin again.
+        Listen(moreRewardsButton, SpinScreen.SetActive, true);
+        Listen(moreRewardsButton, spin.gameObject.SetActive, false);
+        Listen(moreRewardsButton, stw.spinAgainButton.SetActive, false);
+        Listen(moreRewardsButton, stw.watchVideoButton.SetActive, true);
         SpinScreen.SetActive(false);
 
         // The gift screen lays out its coin and hint icons by what GiftScreenOnStart granted. It stays

@@ -8,7 +8,7 @@ public class AdsTests : MainSceneTest
 {
     public override void Dispose()
     {
-        VideoController.VideoAdsAreReady = VideoController.hintVideoWatched = false;
+        VideoController.hintVideoWatched = false;
         RasporedNivoa.InterstitialPosleLvl = 0;
         base.Dispose();
     }

@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
     public virtual void Dispose()
     {
         Host.Reset(null);
+        VideoController.VideoAdsAreReady = false;
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
     }
 

@@ -28,7 +28,7 @@ public class RewardsTests : MainSceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("skipsLeft"));
         Assert.Equal("1", Find("SpinWinCount").GetComponent<Text>().text);
         Assert.InRange(PlayerPrefsX.GetLong("timeEnd") - PlayerPrefsX.GetLong("timeStart"), 24 * 3600 - 30, 24 * 3600);
-        Assert.True(Find("MoreRewards").activeSelf);
+        Assert.True(Find("ButtonMoreRewards").activeSelf);
         Assert.Null(GameObject.Find("FreeSpin"));
 
         RelaunchInCooldown(2);
@@ -63,9 +63,29 @@ public class RewardsTests : MainSceneTest
     {
         RelaunchInCooldown(3600);
         Assert.Null(GameObject.Find("FreeSpin"));
-        Assert.True(Find("MoreRewards").activeSelf);
+        Assert.True(Find("ButtonMoreRewards").activeSelf);
         Assert.Matches(@"^Free spin in 0:59:[0-5][0-9]$", Find("SpinTimeLeft").GetComponent<Text>().text);
         Assert.Matches(@"^No free spin yet. Try again in 0:59:[0-5][0-9]$", UnityEngine.Object.FindObjectOfType<Timer>().timeLeftYouWin.text);
+
+        // More rewards can't be pressed while no video is ready; once one is, it opens the wheel with
+        // its video button only, and the watched video gives a spin again.
+        Tap("ButtonMoreRewards");
+        Assert.False(MainScene.SpinScreen.activeSelf);
+        Android.UnitySendMessage("Komunikacija", "VideoAdsChecked", "true");
+        Wait(1.1f);
+        UnityEngine.Random.InitState(7);
+        Tap("ButtonMoreRewards");
+        Assert.True(MainScene.SpinScreen.activeSelf);
+        Assert.Null(GameObject.Find("SpinStart"));
+        Tap("SpinWatchVideo");
+        Wait(0.2f);
+        Android.UnitySendMessage("Komunikacija", "VideoAdFinished", "true");
+        Host.Frame();
+        int hints = PlayerPrefs.GetInt("hintsLeft");
+        Spin("SpinAgain");
+        Assert.Equal("x3Hint", Find("Stoper").GetComponent<Stoper>().Prize.name);
+        Assert.Equal(hints + 2, PlayerPrefs.GetInt("hintsLeft"));
+        NoExceptions();
     }
 
     [Fact]
@@ -131,7 +151,7 @@ public class RewardsTests : MainSceneTest
         Assert.True(wheel.Find("polje").GetComponent<BoxCollider>().bounds.Intersects(sw.GetComponent<BoxCollider>().bounds));
         Assert.Equal(coins + 40, PlayerPrefsX.GetLong("coins"));
         Assert.False(sw.startBtn.enabled || sw.stopBtn.enabled);
-        Assert.True(Find("MoreRewards").activeSelf);
+        Assert.True(Find("ButtonMoreRewards").activeSelf);
         Assert.False(sw.gameObject.activeSelf);
         NoExceptions();
     }
