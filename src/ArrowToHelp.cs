@@ -74,7 +74,7 @@ public class ArrowToHelp : MonoBehaviour{
 	}
 
 	void Delay(){
-		if (Input.touchCount == 0 && !HintWithAssets.instance.playHint && !HintWithAssets.instance.tutorial && !Level.doorOpened && !HintWithAssets.instance.allDone) {
+		if (Input.touchCount == 0 && (HintWithAssets.instance == null || (!HintWithAssets.instance.playHint && !HintWithAssets.instance.tutorial && !HintWithAssets.instance.allDone)) && !Level.doorOpened) {
 						Debug.Log ("Delay");
 						pointer.SetActive (true);
 						// The "arrow" PlayerPrefs flag makes the arrow itself appear only the
