@@ -210,7 +210,7 @@ public class AssetBarItem : MonoBehaviour {
 	public void Relesed()
 	{
 
-		if (item.GetComponent<SpriteRenderer> () != null) {
+		if (item != null && item.GetComponent<SpriteRenderer> () != null) {
 			
 			item.GetComponent<SpriteRenderer>().sortingOrder=sortingOrderItem;
 		}
