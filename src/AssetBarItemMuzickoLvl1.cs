@@ -95,7 +95,6 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
 			if (scale < 0.2f) {
 				if(item.GetComponent<SpriteRenderer>() != null)
 				{	
-					sortingOrderItem = item.GetComponent<SpriteRenderer> ().sortingOrder;
 					// While the item scales up it draws on top at sorting order 101; the old order
 					// is restored afterwards.
 					item.GetComponent<SpriteRenderer> ().sortingOrder = 101;
@@ -229,7 +228,7 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
 	public void Relesed()
 	{
 
-		if(item.GetComponent<SpriteRenderer>() != null)
+		if(item != null && item.GetComponent<SpriteRenderer>() != null)
 			{
 				item.GetComponent<SpriteRenderer> ().sortingOrder = sortingOrderItem;
 			}
@@ -420,6 +419,10 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
         ResetPosition();
         //idef u scene
         item.transform.position = transform.position;
+        if (item.GetComponent<SpriteRenderer>() != null)
+        {
+            sortingOrderItem = item.GetComponent<SpriteRenderer>().sortingOrder;
+        }
         //scale
         scale = 0f;
         scaleUp = true;
