@@ -242,17 +242,18 @@ public class AssetItemMouseController : MonoBehaviour {
                     if (boundsPosition == Vector3.zero)
                         boundsPosition = pointNew;
                     if (boundsPosition.x > 0 && boundsPosition.x > pointNew.x) {
-                        transform.position = pointNew;
+                        transform.position -= oldPosition - pointNew;
                     }
                     else if (boundsPosition.x < 0 && boundsPosition.x < pointNew.x) {
-                        transform.position = pointNew;
+                        transform.position -= oldPosition - pointNew;
                     }
                     else if (boundsPosition.y > 0 && boundsPosition.y > pointNew.y) {
-                        transform.position = pointNew;
+                        transform.position -= oldPosition - pointNew;
                     }
                     else if (boundsPosition.y < 0 && boundsPosition.y < pointNew.y) {
-                        transform.position = pointNew;
+                        transform.position -= oldPosition - pointNew;
                     }
+                    oldPosition = pointNew;
 
                 }
             }
