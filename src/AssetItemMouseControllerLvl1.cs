@@ -289,19 +289,20 @@ public class AssetItemMouseControllerLvl1 : MonoBehaviour
 
                     if (boundsPosition.x > 0 && boundsPosition.x > distance.x)
                     {
-                        transform.position = distance;
+                        transform.position += new Vector3(distance.x - oldPosition.x, distance.y - oldPosition.y, 0);
                     }else if(boundsPosition.x < 0 && boundsPosition.x < distance.x)
                     {
-                        transform.position = distance;
+                        transform.position += new Vector3(distance.x - oldPosition.x, distance.y - oldPosition.y, 0);
                     }
                     else if(boundsPosition.y > 0 && boundsPosition.y > distance.y)
                     {
-                        transform.position = distance;
+                        transform.position += new Vector3(distance.x - oldPosition.x, distance.y - oldPosition.y, 0);
                     }
                     else if (boundsPosition.y < 0 && boundsPosition.y < distance.y)
                     {
-                        transform.position = distance;
+                        transform.position += new Vector3(distance.x - oldPosition.x, distance.y - oldPosition.y, 0);
                     }
+                    oldPosition = distance;
 
                 }
             }
