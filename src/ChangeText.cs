@@ -65,7 +65,7 @@ public class ChangeText : MonoBehaviour
         {
             // Kept in the same index order as zoomText, so both switches map a language to the
             // same slot.
-            zoomOutText = new string[] {"Zoom Out", "Dézoomer", "Alejar", "Diminuir", "Ridurre", "Herauszoomen", "Отдалить", "Uzaklaştır", "進行をリセット", "줌아웃" };
+            zoomOutText = new string[] {"Zoom Out", "Dézoomer", "Alejar", "Diminuir", "Ridurre", "Herauszoomen", "Отдалить", "Uzaklaştır", "ズームアウト", "줌아웃" };
 
             switch (PlayerPrefs.HasKey("language") ? PlayerPrefs.GetString("language") : string.Empty)
             {
