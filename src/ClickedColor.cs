@@ -30,8 +30,9 @@ public class ClickedColor : MonoBehaviour
             if (colors[0] == 1 && colors[1] == 2 && colors[2] == 3)
             {
                 transform.parent.GetComponent<Level>().FinishLevel();
-                counter = 0;
             }
+            counter = 0;
+            colors.Clear();
         }
 
         // The static flags come from MoveColors. Both flags are cleared first so that the same
