@@ -11,6 +11,7 @@ public class Daska : MonoBehaviour //logika mini igre lvl 21 ("slagalica od 2 de
 
     private Vector3 startLocal;
     private Vector3 start;
+    private bool finishing;
 
     void Start()
     {
@@ -19,6 +20,11 @@ public class Daska : MonoBehaviour //logika mini igre lvl 21 ("slagalica od 2 de
         // The animator stays off until the board is solved, so it cannot override the dragged
         // position.
         gameObject.GetComponent<Animator>().enabled = false;
+    }
+
+    void OnDisable()
+    {
+        finishing = false;
     }
 
     public void onRelese() //proverava da li je daska dovoljno spustena
@@ -42,8 +48,9 @@ public class Daska : MonoBehaviour //logika mini igre lvl 21 ("slagalica od 2 de
             transform.localPosition = new Vector3(startLocal.x, transform.position.y, startLocal.z);
             // Crossing triggerY plays the board animation and schedules the level finish after
             // finishLevelDelay.
-            if (transform.localPosition.y > triggerY)
+            if (!finishing && transform.localPosition.y > triggerY)
             {
+                finishing = true;
                 gameObject.GetComponent<Animator>().enabled = true;
                 gameObject.GetComponent<Animator>().Play("Daska");
                 StartCoroutine(FinishLevelAfter());
