@@ -157,9 +157,10 @@ public class DrawCross : MonoBehaviour
         previousDot = newObject;
         listOfAddedDots.Add(dotName);
 
-        // The line uses z = 5 while dots sit at z = 0. Coordinates are taken from localPosition
-        // because the renderer has useWorldSpace off.
-        allPointsPositions.Add(new Vector3(newObject.transform.localPosition.x, newObject.transform.localPosition.y, zAxcisForLine));
+        // The line uses z = 5 while dots sit at z = 0. Coordinates are converted into the start
+        // dot's local space because the renderer has useWorldSpace off.
+        Vector3 pointInStartDotSpace = startDot.transform.InverseTransformPoint(newObject.transform.position);
+        allPointsPositions.Add(new Vector3(pointInStartDotSpace.x, pointInStartDotSpace.y, zAxcisForLine));
         startDot.GetComponent<LineRenderer>().positionCount = allPointsPositions.Count;
         startDot.GetComponent<LineRenderer>().SetPosition(allPointsPositions.Count - 1, new Vector3(allPointsPositions[allPointsPositions.Count - 1].x, allPointsPositions[allPointsPositions.Count - 1].y, zAxcisForLine));
     }
