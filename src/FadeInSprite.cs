@@ -17,6 +17,10 @@ public class FadeInSprite : MonoBehaviour
     {
         images = transform.GetComponentsInChildren<SpriteRenderer>();
         startAlphaImage = new float[images.Length];
+        for (int i = 0; i < images.Length; i++)
+        {
+            startAlphaImage[i] = images[i].color.a;
+        }
 
         // Unless testing, sprites start invisible and their authored alpha is kept.
         if (!fadeInTest)
@@ -37,22 +41,25 @@ public class FadeInSprite : MonoBehaviour
 
 
         if (fadeIn) {
+            bool allShown = true;
             for (int i = 0; i < images.Length; i++) { 
                 Color change = images[i].color;
-                change.a += 0.07f;
+                change.a = Mathf.Min(change.a + 0.07f, startAlphaImage[i]);
                 images[i].color = change;
 
-                // Alpha is already written above, so this check does not cap it at the authored
-                // value.
+                // Alpha is capped at the authored value.
                 if (change.a <= startAlphaImage[i])
                 {
                     images[i].color = change;
                 }
 
-                // Stops only once an alpha passes 1.
-                if (change.a > 1f) {
-                    fadeIn = false;
+                // Stops once every sprite reaches its authored alpha.
+                if (change.a < startAlphaImage[i]) {
+                    allShown = false;
                 }
+            }
+            if (allShown) {
+                fadeIn = false;
             }
         }
 
