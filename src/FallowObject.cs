@@ -21,15 +21,15 @@ public class FallowObject : MonoBehaviour
                 Vector3 newPos = fallowObject.transform.position;
             if (dontFallowX)
             {
-                newPos.x = transform.position.x;
+                newPos.x = transform.position.x - disposition.x;
             }
             if (dontFallowY)
             {
-                newPos.y = transform.position.y;
+                newPos.y = transform.position.y - disposition.y;
             }
             if (dontFallowZ)
             {
-                newPos.z = transform.position.z;
+                newPos.z = transform.position.z - disposition.z;
             }
             transform.position = newPos + disposition;
             }
