@@ -157,6 +157,7 @@ public class GPlaySkripta : MonoBehaviour
         Logovan = false;
         PlayerPrefs.DeleteKey("LogovanSaGoogle");
         ((PlayGamesPlatform)Social.Active).SignOut();
+        NijeLogovan();
         Debug.Log("gplay izlogovao se");
     }
     /// <summary>
