@@ -342,7 +342,7 @@ public class HintWithAssets : MonoBehaviour {
         objekat = obj;
         if (obj.GetComponent<Collider>() != null)
             obj.GetComponent<Collider>().enabled = true;
-        if (BackgroundController.instance.IsMiniGame(obj))
+        if (BackgroundController.instance != null && BackgroundController.instance.IsMiniGame(obj))
         {
             foreach (GameObject itObj in BackgroundController.instance.miniGames)
             {
@@ -357,7 +357,7 @@ public class HintWithAssets : MonoBehaviour {
         {
             // Colliders named "blocker" and mini game colliders are skipped; the mini game
             // colliders are handled above and are not listed in disabled.
-            if (co.gameObject != obj && !co.name.Equals("blocker") && !BackgroundController.instance.IsMiniGame(co.gameObject))
+            if (co.gameObject != obj && !co.name.Equals("blocker") && !(BackgroundController.instance != null && BackgroundController.instance.IsMiniGame(co.gameObject)))
             {
                 co.enabled = false;
                 disabled.Add(co);
@@ -407,9 +407,11 @@ public class HintWithAssets : MonoBehaviour {
         }
         foreach (Collider2D g in disabled2D)
         {
-            // Unlike the 3D loop, this one has no null check, so a destroyed 2D collider in the
-            // list would throw.
-            g.enabled = true;
+            // As in the 3D loop, destroyed 2D colliders in the list are skipped.
+            if (g != null)
+            {
+                g.enabled = true;
+            }
         }
         disabled.Clear();
         disabled2D.Clear();
