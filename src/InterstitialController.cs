@@ -94,6 +94,7 @@ public class InterstitialController : MonoBehaviour
         // The close time is recorded before the skip check, so a late close after a timeout still
         // updates it.
         timeWhenLastInterstitialWasClosed = DateTime.Now;
+        ResetLastInvokeType();
 
         Debug.LogError("Interstitial closed");
         if (skipIntersttitialFinishedProcedure == true)
@@ -110,6 +111,7 @@ public class InterstitialController : MonoBehaviour
     public void InterstitialNoFill()
     {
         StopSafeSwitch();
+        ResetLastInvokeType();
         if (skipIntersttitialFinishedProcedure == true)
         {
             return;
