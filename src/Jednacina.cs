@@ -168,10 +168,13 @@ public class Jednacina : MonoBehaviour
                 TurnOffPulse();
             }
 
-            // Throws if the drop was not over another tile, since otherObj is then null.
-            Vector3 savedPos = GetComponent<OnTriggerEnterEvent>().otherObj.transform.position;
-            GetComponent<OnTriggerEnterEvent>().otherObj.transform.position = oldPos;
-            transform.position = savedPos;
+            // Swaps only if the drop was over another tile; otherwise otherObj is null.
+            if (GetComponent<OnTriggerEnterEvent>().otherObj != null)
+            {
+                Vector3 savedPos = GetComponent<OnTriggerEnterEvent>().otherObj.transform.position;
+                GetComponent<OnTriggerEnterEvent>().otherObj.transform.position = oldPos;
+                transform.position = savedPos;
+            }
 
             if (calc != null)
             {
