@@ -31,13 +31,17 @@ public class KeyControl : MonoBehaviour {
 
 
     /// <summary>
-    /// Does not halve the length, so in steampunk mode a new code expects twice as many presses.
+    /// Halves the length in steampunk mode, as Start does.
     /// </summary>
     public void SetPassCode(string code)
     {
         
         passCode = code;
         numbersInResult = passCode.Length;
+        if (crticeZaSteamPunk.Length > 0)
+        {
+            numbersInResult = passCode.Length/2;
+        }
     }
 
     public string GetPassCode()
