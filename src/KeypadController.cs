@@ -63,9 +63,12 @@ public class KeypadController : MonoBehaviour
     public void SetPassCode(string code)
     {
         passCode = code;
-        // Always uses the full length, so on a steampunk pad this undoes the halving from Start
-        // and an entry would need twice as many presses.
+        // Steampunk keys append two characters, so the press count is halved there, as in Start.
         numbersInResult = passCode.Length;
+        if (crticeZaSteamPunk.Length > 0)
+        {
+            numbersInResult = passCode.Length / 2;
+        }
     }
 
     /// <summary>
