@@ -48,9 +48,12 @@ public class Level : MonoBehaviour
     public static Camera levelCamera;
     public static bool restarted = false;
 
+    private float startPoints;
+
     private void Awake()
     {
         instance = this;
+        startPoints = points;
     }
 
     private bool lvlStarted = false;
@@ -162,6 +165,7 @@ public class Level : MonoBehaviour
         PlayerPrefs.SetInt("lastPlayed", indexForBackPack);
 
         timePass = 0;
+        points = startPoints;
         doorAnimator = door.GetComponent<Animator>();
         // Points drain linearly between maxTime and zeroPointsTime. Example: points 1000, maxTime
         // 120, zeroPointsTime 600 gives 1000 / 480, about 2.08 points per second. If maxTime
