@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -26,12 +27,32 @@ public class LevelChoese : MonoBehaviour {
 		// are never picked up.
 		if (scores == null) {
 			scores = GameObject.FindGameObjectsWithTag ("LevelButton");
+			System.Array.Sort (scores, CompareHierarchyOrder);
 		}
 
 		// OnEnable runs before Start on the first show, so selectedID is still 0 here and
 		// SelectLevel clears the highlight on scores[0].
 		SetLevelsScore ();
 		StartCoroutine (LevelController.ObrisiResurse());
+	}
+
+	private static int CompareHierarchyOrder(GameObject a, GameObject b)
+	{
+		List<int> pathA = HierarchyPath (a.transform);
+		List<int> pathB = HierarchyPath (b.transform);
+		for (int i = 0; i < pathA.Count && i < pathB.Count; i++) {
+			if (pathA [i] != pathB [i])
+				return pathA [i].CompareTo (pathB [i]);
+		}
+		return pathA.Count.CompareTo (pathB.Count);
+	}
+
+	private static List<int> HierarchyPath(Transform t)
+	{
+		List<int> path = new List<int> ();
+		for (; t != null; t = t.parent)
+			path.Insert (0, t.GetSiblingIndex ());
+		return path;
 	}
 
 	//Ovo treba da se zove svaki put kad se pokaze dijalog za levele
