@@ -223,6 +223,7 @@ public class MemoryGameCube : MonoBehaviour
 
         yield return new WaitForSeconds(1f);
 
+        correct = 0;
         foreach (GameObject obj in openedObject)
         {
             obj.GetComponent<MemoryGameCube>().Unlock();
