@@ -58,6 +58,10 @@ public class MemoryZvuk : MonoBehaviour {
 		StopAllCoroutines ();
 		Particle.SetActive (false);
 		StopAllSounds ();
+		for (int i = 0; i < birds.Length; i++) {
+			birds [i].enabled = true;
+		}
+		GetComponent<BoxCollider> ().enabled = true;
 	}
 
 	/// <summary>
