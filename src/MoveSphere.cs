@@ -18,6 +18,7 @@ public class MoveSphere : MonoBehaviour
     /// Static, so every point shares the same progress through the 15-entry points path.
     /// </summary>
     static int counter;
+    private static bool finishing;
     public GameObject door;
 
     
@@ -25,13 +26,14 @@ public class MoveSphere : MonoBehaviour
     {
         startPosition = sphere.transform.localPosition;
         counter = 0;
+        finishing = false;
     }
     // Update is called once per frame
     void Update()
     {
         if(activator)
         {
-            // The last use reads points[counter + 1], so points needs at least 16 entries.
+            // points[counter + 1] is only read while that index exists in points.
             if(counter <= 14)
             {
                     if(gameObject.name.Equals(points[counter].name))
@@ -45,13 +47,15 @@ public class MoveSphere : MonoBehaviour
                             // step, and disables the previous point.
                             counter++;
                             Debug.Log(counter);
-                            points[counter].GetComponent<SphereCollider>().enabled = true;
+                            if(counter < points.Length)
+                                points[counter].GetComponent<SphereCollider>().enabled = true;
                             MistakeActive();
                             if(counter>0)
                                 points[counter-1].GetComponent<SphereCollider>().enabled = false;
                             activator = false;
                         }
-                        points[counter+1].gameObject.GetComponent<SphereCollider>().enabled = true;
+                        if(counter + 1 < points.Length)
+                            points[counter+1].gameObject.GetComponent<SphereCollider>().enabled = true;
                         
                     }
                     else 
@@ -64,10 +68,11 @@ public class MoveSphere : MonoBehaviour
             }
         }
 
-            // This runs every frame while counter is 14, so Delay can be started more than once
-            // before it resets counter.
-            if (counter == 14)
+            // This runs every frame while counter is 14; the shared flag keeps Delay to a single
+            // run until it resets counter.
+            if (counter == 14 && !finishing)
             {
+                finishing = true;
                 StartCoroutine(Delay());
             }
         
@@ -99,6 +104,7 @@ public class MoveSphere : MonoBehaviour
         gameObject.transform.parent.parent.GetComponent<Animator>().SetBool("Front", false);
         yield return new WaitForSeconds(0.5f);
         counter = 0;
+        finishing = false;
         
     }
     /// <summary>
