@@ -185,6 +185,7 @@ public class MusicController : MonoBehaviour {
 					room[i].musicLoop.Play ();
 					StartCoroutine (FadeMusicIn (i, fadeInTime));
 				} else {
+					room[i].musicLoop.volume = room[i].musicLoopVolume;
 					room[i].musicLoop.Play ();
 				}
 			} else {
