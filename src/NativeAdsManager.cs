@@ -31,6 +31,7 @@ public class NativeAdsManager : MonoBehaviour
     private static UnifiedNativeAdEventArgs unifiedNativeAdEventArgs;
     private bool ulaz = true;
     private bool threadFinished;
+    private bool retryNativeAdRequest;
     System.Threading.Thread t2;
 
     /// <summary>
@@ -104,12 +105,22 @@ public class NativeAdsManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // A failed load only raises this flag; the retry is scheduled here on the main thread.
+        // Any pending retry is cancelled first, so repeated failures keep a single retry three
+        // seconds out.
+        if (retryNativeAdRequest)
+        {
+            retryNativeAdRequest = false;
+            CancelInvoke("RequestNativeAd");
+            Invoke("RequestNativeAd", 3f);
+        }
    
         // SDK callbacks only raise this flag; the UI and texture work is done here in Update on
         // the main thread. The flag is cleared first so the block runs once per loaded ad.
         if (unifiedNativeAdLoaded)
         {           
 			unifiedNativeAdLoaded = false;
+            CancelInvoke("RequestNativeAd");
 
             Debug.Log("native_type Unity--> POCEO UPDATE");
             SetNativeAdTitle(nativeAd.GetHeadlineText());
@@ -204,13 +215,14 @@ public class NativeAdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Polls once per frame until threadFinished is true; it has no timeout.
+    /// Drains the queued texture work once per frame until threadFinished is true; it has no timeout.
     /// </summary>
     private IEnumerator ListenThreadEnd()
     {
         while (!threadFinished)
         {
             Debug.Log("native_type Unity--> SLUSAC THREAD FINISHED = FALSE");
+            RunThread();
             yield return null;
         }
         Debug.Log("native_type Unity--> SLUSAC THREAD FINISHED, PRIKAZUJE SE REKLAMA");
@@ -289,16 +301,14 @@ public class NativeAdsManager : MonoBehaviour
 		unifiedNativeAdLoaded = false;
         unifiedNativeAdFullyLoaded = false;
 
-        // Cancels any pending retry before scheduling a new one, so repeated failures keep a
-        // single retry three seconds out.
-        CancelInvoke("RequestNativeAd");
-        Invoke("RequestNativeAd", 3f);
+        // The retry is scheduled from Update on the main thread.
+        retryNativeAdRequest = true;
     }
 
     private void HandleUnifiedNativeAdLoaded(object sender, UnifiedNativeAdEventArgs e)
     {
-        // A successful load cancels a retry scheduled by an earlier failure.
-        CancelInvoke("RequestNativeAd");
+        // A successful load drops a retry raised by an earlier failure; Update cancels a scheduled one.
+        retryNativeAdRequest = false;
         Debug.Log("*** native_type Unity--> HandleUnifiedNativeAdLoaded start");
 
         nativeAd = e.nativeAd;
