@@ -25,6 +25,7 @@ public class ObjectClickEventsSnake : MonoBehaviour
             Clicked();
 
         pressed = false;
+        overInvoked = false;
 
         // onExit fires on every release, even if OnMouseExit already fired it during the press.
         onExit.Invoke();
@@ -61,7 +62,7 @@ public class ObjectClickEventsSnake : MonoBehaviour
 
     private void OnMouseOver()
     {
-        // With onOverLoop true, onOver fires once until OnMouseExit clears overInvoked. With it
+        // With onOverLoop true, onOver fires once until OnMouseExit or release clears overInvoked. With it
         // false, onOver fires every frame while pressed and over the object.
         if (pressed && !overInvoked)
         {
