@@ -79,6 +79,8 @@ public class OnEnableCloud : MonoBehaviour
             onEnd.Invoke();
             fadeOut = true;
             canEnd = false;
+            fadeIn = false;
+            back = false;
         }
 
         FadeIn();
@@ -125,6 +127,8 @@ public class OnEnableCloud : MonoBehaviour
     {
         fadeOut = true;
         canEnd = false;
+        fadeIn = false;
+        back = false;
     }
 
     void FadeIn()
