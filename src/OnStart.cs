@@ -223,6 +223,7 @@ public class OnStart : MonoBehaviour
         // Also cancels a pending StopTimeDeley, so a queued pause cannot freeze time after it was
         // resumed. It stops the drum mix coroutine too.
         StopAllCoroutines();
+        started = false;
         Time.timeScale = 1;
     }
 
@@ -347,9 +348,12 @@ public class OnStart : MonoBehaviour
                 for (int i = 0; i < LevelCanvas.instance.transform.childCount; i++)
                 {
                     GameObject go = LevelCanvas.instance.transform.GetChild(i).gameObject;
-                    Debug.Log("gift_screen UNITY gasi se " + go.name);
-                    go.SetActive(false);
-                    activeDialogs.Add(go);
+                    if (go.activeSelf)
+                    {
+                        Debug.Log("gift_screen UNITY gasi se " + go.name);
+                        go.SetActive(false);
+                        activeDialogs.Add(go);
+                    }
                 }
             }
 
