@@ -20,12 +20,14 @@ public class OnTriggerDestination : MonoBehaviour
 
     private bool dot1 = false;
     private bool dot2 = false;
+    private bool bothFired = false;
 
     bool done = false;
     void Update()
     {
-        // This fires every frame while both are in, not only once.
-        if(dot1 && dot2){
+        // This fires once each time both are in.
+        if(dot1 && dot2 && !bothFired){
+            bothFired = true;
             onBothEnter.Invoke();
             Debug.Log("oba su u destinaciji");
         }
@@ -49,8 +51,8 @@ public class OnTriggerDestination : MonoBehaviour
             if(!onRelese){
                Debug.Log("upala");
                 onOtherEnter1.Invoke();
-                // dot1 and dot2 are never cleared on exit, so once both objects have entered,
-                // onBothEnter keeps firing.
+                // dot1 and dot2 are cleared on exit, so onBothEnter fires once each time
+                // both objects are in.
                 dot1 = true;
                 done = true;
             }
@@ -75,11 +77,15 @@ public class OnTriggerDestination : MonoBehaviour
         if (other.gameObject.name.Equals(otherName1)){
             otherObj = null;
             done = false;
+            dot1 = false;
+            bothFired = false;
             onOtherExit1.Invoke();
         }
         if (other.gameObject.name.Equals(otherName2)){
             otherObj = null;
             done = false;
+            dot2 = false;
+            bothFired = false;
             onOtherExit2.Invoke();
         }
     }
