@@ -81,6 +81,17 @@ public class OnTriggerEnterEvenLvl1 : MonoBehaviour
 		}
 	}
 
+	void OnTriggerExit2D (Collider2D other)
+	{
+		if (other.gameObject.name.Equals(otherName)) {
+			otherObj = null;
+			if (other.GetComponent<AssetItemMouseControllerLvl1> () != null)
+				other.GetComponent<AssetItemMouseControllerLvl1> ().enterInDestination = false;
+			done = false;
+			onOtherExit.Invoke ();
+		}
+	}
+
 	void OnTriggerExit (Collider other)
 	{
 		if (other.gameObject.name.Equals(otherName)) {
@@ -104,6 +115,7 @@ public class OnTriggerEnterEvenLvl1 : MonoBehaviour
 				{
 					otherObj = other.gameObject;
 					onOtherEnter.Invoke();
+					done = true;
 				}
 				else
 				{
