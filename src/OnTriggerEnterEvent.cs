@@ -132,6 +132,7 @@ public class OnTriggerEnterEvent : MonoBehaviour
             {
                 otherObj = other.gameObject;
                 onOtherEnter.Invoke();
+                done = true;
             }
             else
             {
@@ -150,6 +151,7 @@ public class OnTriggerEnterEvent : MonoBehaviour
             {
                 otherObj = other.gameObject;
                 onOtherEnter.Invoke();
+                done = true;
                 Debug.Log(">>>>>>>>>>>>>>>> on stay inovke");
             }
             else
