@@ -466,6 +466,11 @@ public class PointerAnim : MonoBehaviour {
             }
         }
 
+        if (positionObj == null)
+        {
+            return;
+        }
+
         Transform posObj = positionObj.transform;
 
         if (positionObj.GetComponent<ObjectClickEvents>() != null)
