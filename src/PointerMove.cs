@@ -64,17 +64,29 @@ public class PointerMove : MonoBehaviour
         StartCoroutine(ReturnDelay());
     }
 
+    private void OnDisable()
+    {
+        speed = startSpeed;
+        currentDestination = null;
+    }
+
     IEnumerator ReturnDelay()
     {
         rightSpeed = speed;
         speed = 0f;
-        // Assumes a child exists; if it does not, this throws. It swaps sr1 to sr2 after 0.4 s, as
+        // If a child exists, it swaps the child's sprite sr1 to sr2 after 0.4 s, as
         // if pressing, then starts moving after 0.8 s with speed held at zero.
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+        if (transform.childCount != 0)
+        {
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+        }
         Invoke("ReturnSprite", 1f);
         Debug.Log("Enabled");
         yield return new WaitForSeconds(0.4f);
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr2;
+        if (transform.childCount != 0)
+        {
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr2;
+        }
         yield return new WaitForSeconds(0.4f);
         speed = rightSpeed;
         currentDestination = Destination;
@@ -83,7 +95,10 @@ public class PointerMove : MonoBehaviour
     // Returns the pointer to its released sprite after the press.
     void ReturnSprite()
     {
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+        if (transform.childCount != 0)
+        {
+            transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+        }
     }
 
     void Update()
@@ -98,7 +113,10 @@ public class PointerMove : MonoBehaviour
         // target, so the check is reached.
         if (transform.position == StartPosition.position)
         {
-
+            if (currentDestination == StartPosition)
+            {
+                speed = startSpeed;
+            }
             currentDestination = Destination;
         }
         else if (transform.position == Destination.position)
