@@ -77,12 +77,16 @@ public class PointerMove1 : MonoBehaviour
         }
         FadeIn = true;
         // startSpeed holds the speed at the moment of enabling. It is the base for the slower
-        // return trip, so a halved speed left from a previous run carries into the next one.
+        // return trip; OnDisable puts speed back to it, so each run starts from the full speed.
         startSpeed = speed;
 
-        // ReturnDelay reads GetChild(0) unconditionally, so a pointer without a child throws here
-        // even though the fade code allows for that case.
+        // ReturnDelay uses the first child's SpriteRenderer when one exists, otherwise its own.
         StartCoroutine(ReturnDelay());
+    }
+    private void OnDisable()
+    {
+        speed = startSpeed;
+        currentDestination = null;
     }
     IEnumerator ReturnDelay()
     {
@@ -90,12 +94,12 @@ public class PointerMove1 : MonoBehaviour
         // (0.5 + 0.65), and only then does the pointer start moving.
         rightSpeed = speed;
         speed = 0f;
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1; //pre
+        (transform.childCount != 0 ? transform.GetChild(0).GetComponent<SpriteRenderer>() : GetComponent<SpriteRenderer>()).sprite = sr1; //pre
         Invoke("ReturnSprite", 1f);
         Debug.Log("Enabled");
         
         yield return new WaitForSeconds(0.5f);
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr2; //posle
+        (transform.childCount != 0 ? transform.GetChild(0).GetComponent<SpriteRenderer>() : GetComponent<SpriteRenderer>()).sprite = sr2; //posle
         yield return new WaitForSeconds(0.65f);
  
 
@@ -106,7 +110,7 @@ public class PointerMove1 : MonoBehaviour
     // Returns the pointer to its released sprite after the press.
     void ReturnSprite()
     {
-        transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = sr1;
+        (transform.childCount != 0 ? transform.GetChild(0).GetComponent<SpriteRenderer>() : GetComponent<SpriteRenderer>()).sprite = sr1;
     }
 
     // Update is called once per frame
@@ -122,6 +126,8 @@ public class PointerMove1 : MonoBehaviour
         // assigned, or this check throws.
         if (transform.position == StartPosition.position)                                                               //ako se stigne do pocetne tacke stavi je za cilj druga tacka
         {
+            if (currentDestination == StartPosition)
+                speed = startSpeed;
             currentDestination = Destination;
         }
         else if (transform.position == Destination.position)                                                            //ako se stigne do tacke za cilj destination onda stavi brzinu na pola 
