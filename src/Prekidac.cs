@@ -65,7 +65,7 @@ public class Prekidac : MonoBehaviour
 
         foreach (var item in objectsColor)
         {
-            // Null entries are skipped here, but LightOn does not skip them.
+            // Null entries are skipped here, as they are in LightOn.
             if (item != null && item.GetComponent<SpriteRenderer>() != null)
             {
                 var color = item.GetComponent<SpriteRenderer>();
@@ -110,6 +110,8 @@ public class Prekidac : MonoBehaviour
 
         foreach (var item in objectsColor)
         {
+            if (item == null)
+                continue;
             var color = item.GetComponent<SpriteRenderer>();
             color.color = Color.white;
         }
@@ -155,7 +157,7 @@ public class Prekidac : MonoBehaviour
 
     public void Check()
     {
-        if (laptop == true && isLightOff == true)
+        if (RollUp == true && laptop == true && isLightOff == true)
         {
             // This waits one second before showing the code. Show checks the lights again, so
             // switching them on meanwhile keeps the code hidden.
@@ -172,7 +174,7 @@ public class Prekidac : MonoBehaviour
 
     public void CheckPlatno()
     {
-        if (RollUp == true && isLightOff == true)
+        if (RollUp == true && laptop == true && isLightOff == true)
         {
             Invoke("Show", 0.4f);
         }
