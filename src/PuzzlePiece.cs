@@ -146,6 +146,7 @@ public class PuzzlePiece : MonoBehaviour
             {
                 Debug.Log(gameObject.name + " se spaja sa delom " + otherPieces[connectedOtherPieceIndex].name + " na relese");
                 ConnectWithOtherPiece();
+                connectedOtherPieceIndex = -1;
             }
 
             //disable trigeri
