@@ -108,7 +108,7 @@ public class MovePeaces : MonoBehaviour
 }
 
 /// <summary>
-/// While the static flag is set, FinishLevel is called on every frame.
+/// When the static flag is set, FinishLevel is called once on the next Update and the flag is cleared.
 /// </summary>
 public class KeyIsClicked : MonoBehaviour
 {
@@ -119,6 +119,7 @@ public class KeyIsClicked : MonoBehaviour
     {
         if (keyIsClicked)
         {
+            keyIsClicked = false;
             finish.GetComponent<Level>().FinishLevel();
         }
     }
