@@ -40,7 +40,7 @@ public class SpinWheel : MonoBehaviour
                 stopSpining = false;
                 // lastField is only set while stopping, so a stop before any "pair" trigger was
                 // entered leaves it null here.
-                TakeReward(lastField.name);
+                TakeReward(lastField != null ? lastField.name : string.Empty);
                 StartCoroutine(TurnOff());
             }
         }
