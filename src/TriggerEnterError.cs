@@ -45,6 +45,8 @@ public class TriggerEnterError : MonoBehaviour
 	}
     void OnTriggerEnter(Collider other)
     {
+        if (correctObjectIndex >= correctObjects.Length)
+            return;
         if(other.gameObject != correctObjects[correctObjectIndex])
         {
             wrongObjEntered = true;
