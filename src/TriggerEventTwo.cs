@@ -59,8 +59,7 @@ public class TriggerEventTwo : MonoBehaviour
         {
             otherObj = other.gameObject;
 
-            // The 2D path has no matching exit handler, so otherObj set here is not cleared by
-            // leaving the trigger.
+            // The 2D exit handler clears otherObj when the tracked object leaves the trigger.
             if (other.GetComponent<AssetItemMouseController>() != null)
             {
                 other.GetComponent<AssetItemMouseController>().enterInDestination = true;
@@ -70,6 +69,18 @@ public class TriggerEventTwo : MonoBehaviour
             {
                 onOtherEnter.Invoke();
                 done = true;
+            }
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.name.Equals(otherName))
+        {
+            otherObj = null;
+            if (other.GetComponent<AssetItemMouseController>() != null)
+            {
+                other.GetComponent<AssetItemMouseController>().enterInDestination = false;
             }
         }
     }
@@ -95,7 +106,7 @@ public class TriggerEventTwo : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
-        // When on, this repeats onOtherEnter every stay step until done is set, and raises
+        // When on, this raises onOtherEnter once until exit clears done, and raises
         // onOtherExit for any other overlapping collider.
         if(useOnTriggerStay && !done)
         {
@@ -103,6 +114,7 @@ public class TriggerEventTwo : MonoBehaviour
             {
                 otherObj = other.gameObject;
                 onOtherEnter.Invoke();
+                done = true;
             }
             else
             {
