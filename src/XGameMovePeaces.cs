@@ -51,7 +51,7 @@ public class XGameMovePeaces : MonoBehaviour
     { 
         if ((Camera.main.ScreenPointToRay(Input.mousePosition)).Equals(position) && pieceStatus[currentPieceNumber] != "locked")
         {
-            pieces[currentPieceNumber].transform.eulerAngles = new Vector3(0f, 0f, t + 90);
+            pieces[currentPieceNumber].transform.eulerAngles = new Vector3(0f, 0f, (Mathf.Round(pieces[currentPieceNumber].transform.eulerAngles.z / 90f) * 90f + 90f) % 360f);
             t += 90;
             rotationZ = transform.localEulerAngles.z.ToString();
             Debug.Log(gameObject.name);
