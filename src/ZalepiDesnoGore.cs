@@ -8,10 +8,10 @@ public class ZalepiDesnoGore : MonoBehaviour {
 
 	/// <summary>
 	/// Pinned once at Start to the main camera's top-right corner minus the offsets. The object's
-	/// own z is used as its distance from the camera.
+	/// z distance from the camera is kept.
 	/// </summary>
 	void Start () {
-		Vector3 desniGornjaSrkin = Camera.main.ViewportToWorldPoint (new Vector3 (1.0f, 1.0f, transform.position.z));
+		Vector3 desniGornjaSrkin = Camera.main.ViewportToWorldPoint (new Vector3 (1.0f, 1.0f, transform.position.z - Camera.main.transform.position.z));
 
 		desniGornjaSrkin.x -= odstojanjeDesno;
 		desniGornjaSrkin.y -= odstojanjeGore;
