@@ -48,7 +48,8 @@ public class ZoomAnimation : MonoBehaviour
     //get new references to child sprites for alpha action
     public void GetNewSpritesForFadeOut()
     {
-        // Only sprites is refreshed; materials keeps the list built in Start.
+        // Both sprites and materials are refreshed.
         this.sprites = this.objectForFade.transform.GetComponentsInChildren<SpriteRenderer>();
+        this.materials = this.objectForFade.transform.GetComponentsInChildren<Renderer>();
     }
 }
