@@ -56,10 +56,10 @@ public class animatBio : MonoBehaviour {
         if (Count == animalSprite.Length)
         {
             Count = 0;
-            spriteRenderer.sprite = animalSprite[Count];
+            Invoke("ShowFirstFrame", speed);
             if (delay != 0)
             {
-                Invoke("Animation", Random.Range(delay, delay + 3));
+                Invoke("Animation", speed + Random.Range(delay, delay + 3));
             }               
         }
         else
@@ -67,6 +67,11 @@ public class animatBio : MonoBehaviour {
             Invoke("Animation",speed);
         }
         
+    }
+
+    private void ShowFirstFrame()
+    {
+        spriteRenderer.sprite = animalSprite[0];
     }
 
     public void Test()
