@@ -100,8 +100,11 @@ public class onTriggerReset : MonoBehaviour
         Debug.Log("trigger enter 2D " + gameObject.name + " " + other.gameObject.name);
         if (other.gameObject.name.Equals(zelena)) {
 			otherObj = other.gameObject;
-            // Unlike the 3D path, this assumes the item carries AssetItemMouseController.
-            otherObj.GetComponent<AssetItemMouseController>().enterInDestination = true;
+            // As in the 3D path, the flag update is skipped for items without AssetItemMouseController.
+            if (otherObj.GetComponent<AssetItemMouseController>() != null)
+            {
+                otherObj.GetComponent<AssetItemMouseController>().enterInDestination = true;
+            }
             if (!onRelese) {
 				onZelenaEnter.Invoke ();
 				done = true;
@@ -110,7 +113,10 @@ public class onTriggerReset : MonoBehaviour
 
 		if (other.gameObject.name.Equals(narandzasta)) {
 			otherObj = other.gameObject;
-            otherObj.GetComponent<AssetItemMouseController>().enterInDestination = true;
+            if (otherObj.GetComponent<AssetItemMouseController>() != null)
+            {
+                otherObj.GetComponent<AssetItemMouseController>().enterInDestination = true;
+            }
             if (!onRelese) {
 				onNarandzastaEnter.Invoke ();
 				done = true;
@@ -119,7 +125,10 @@ public class onTriggerReset : MonoBehaviour
 
 		if (other.gameObject.name.Equals(ljubicasta)) {
 			otherObj = other.gameObject;
-            otherObj.GetComponent<AssetItemMouseController>().enterInDestination = true;
+            if (otherObj.GetComponent<AssetItemMouseController>() != null)
+            {
+                otherObj.GetComponent<AssetItemMouseController>().enterInDestination = true;
+            }
             if (!onRelese) {
 				onLjubicastaEnter.Invoke ();
 				done = true;
@@ -160,6 +169,21 @@ public class onTriggerReset : MonoBehaviour
 		}
 	}
 
+	void OnTriggerExit2D(Collider2D other) {//for 2D collider
+		if (IsExpected(other.gameObject.name)) {
+			otherObj = null;
+			if (other.GetComponent<AssetItemMouseController>() != null)
+			{
+				other.GetComponent<AssetItemMouseController>().enterInDestination = false;
+			}
+			done = false;
+		}
+	}
+
+	private bool IsExpected(string itemName) {
+		return itemName.Equals(zelena) || itemName.Equals(narandzasta) || itemName.Equals(ljubicasta);
+	}
+
 	void OnTriggerStay(Collider other) {
 		// done stops repeated stay events once an item has been accepted; it is set back to false
 		// only on exit.
@@ -167,7 +191,8 @@ public class onTriggerReset : MonoBehaviour
 			if (other.gameObject.name.Equals(zelena)) {
 				otherObj = other.gameObject;
 				onZelenaEnter.Invoke ();
-			} else {
+				done = true;
+			} else if (!IsExpected(other.gameObject.name)) {
 				onOtherExit.Invoke ();
 			}
 		}
@@ -176,7 +201,8 @@ public class onTriggerReset : MonoBehaviour
 			if (other.gameObject.name.Equals(narandzasta)) {
 				otherObj = other.gameObject;
 				onNarandzastaEnter.Invoke ();
-			} else {
+				done = true;
+			} else if (!IsExpected(other.gameObject.name)) {
 				onOtherExit.Invoke ();
 			}
 		}
@@ -185,7 +211,8 @@ public class onTriggerReset : MonoBehaviour
 			if (other.gameObject.name.Equals(ljubicasta)) {
 				otherObj = other.gameObject;
 				onLjubicastaEnter.Invoke ();
-			} else {
+				done = true;
+			} else if (!IsExpected(other.gameObject.name)) {
 				onOtherExit.Invoke ();
 			}
 		}
