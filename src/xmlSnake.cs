@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -56,7 +57,10 @@ public class xmlSnake : MonoBehaviour {
         // once per switch into Thai.
         if (loadLanguage == "Tajlandski")
         {
-            PromeniFontZaTai();
+            if (!BioTaiJezik)
+            {
+                PromeniFontZaTai();
+            }
             BioTaiJezik = true;
         }
         else
@@ -67,9 +71,9 @@ public class xmlSnake : MonoBehaviour {
         for (int i = 0; i < brojkeZaTekstove.Length; i++)
         {
             Tekstovi[i].text = Locales.ChildNodes[brojkeZaTekstove[i]].InnerText;
-            // The first attribute of each node is a uniform scale for its text; float.Parse
-            // follows the current culture, so "0.8" depends on the decimal separator.
-            dosli = float.Parse(Locales.ChildNodes[brojkeZaTekstove[i]].Attributes[0].Value.ToString());
+            // The first attribute of each node is a uniform scale for its text; it is parsed
+            // with the invariant culture, so "0.8" does not depend on the device's decimal separator.
+            dosli = float.Parse(Locales.ChildNodes[brojkeZaTekstove[i]].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
             mozda.x = dosli;
             mozda.y = dosli;
             mozda.z = dosli;
