@@ -222,7 +222,7 @@ public class OnEnableOnDisable : MonoBehaviour {
 	private void delay() {
 		// Zoom is turned back on only while the help-arrow timer runs, the door is shut and no
 		// hint or tutorial is active.
-		if (ArrowToHelp.instance != null && ArrowToHelp.instance.startTimer && !Level.doorOpened && !HintWithAssets.instance.playHint && !HintWithAssets.instance.tutorial) {
+		if (ArrowToHelp.instance != null && ArrowToHelp.instance.startTimer && !Level.doorOpened && (HintWithAssets.instance == null || (!HintWithAssets.instance.playHint && !HintWithAssets.instance.tutorial))) {
 			TouchController.instance.SetZoomEnabled(true);
 			Debug.Log("SET ZOOM TRUE<<<<3");
 		}
