@@ -41,8 +41,11 @@ public class KeypadControllerReverse : MonoBehaviour {
 
 	public void SetPassCode(string code) {
 		passCode = code;
-		// Does not halve for the dash layout, unlike Start.
+		// Halves for the dash layout, as Start does.
 		numbersInResult = passCode.Length;
+		if (crticeZaSteamPunk.Length > 0) {
+			numbersInResult = passCode.Length / 2;
+		}
 	}
 
 	public string GetPassCode() {
