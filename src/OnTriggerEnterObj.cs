@@ -77,6 +77,7 @@ public class OnTriggerEnterObj : MonoBehaviour
 
                 otherObj = other.gameObject;
                 onOtherEnter.Invoke();
+                done = true;
             }
             else
             {
