@@ -23,8 +23,8 @@ public class FieldOfMove : MonoBehaviour
     {
         if (sceneSize)
         {
-            Vector3 min = Camera.main.ViewportToWorldPoint(new Vector3(0.01f, 0.01f, this.transform.position.z));
-            Vector3 max = Camera.main.ViewportToWorldPoint(new Vector3(0.99f, 1, this.transform.position.z));
+            Vector3 min = Camera.main.ViewportToWorldPoint(new Vector3(0.01f, 0.01f, this.transform.position.z - Camera.main.transform.position.z));
+            Vector3 max = Camera.main.ViewportToWorldPoint(new Vector3(0.99f, 1, this.transform.position.z - Camera.main.transform.position.z));
             Vector3 localMin = transform.parent.InverseTransformPoint(min);
             Vector3 localMax = transform.parent.InverseTransformPoint(max);
             minX = localMin.x;
