@@ -32,7 +32,7 @@ public class AccelerometerDesk : MonoBehaviour
         }
 
 
-        // The rolling sound can start again at most every 3 seconds, because test only clears once
+        // The rolling sound can start again at most every 3 seconds, because EndRollSoundCooldown only clears once
         // after that delay.
         if (GetComponent<Rigidbody>().velocity.x >= 0.2f && once == false)
         {
@@ -43,12 +43,12 @@ public class AccelerometerDesk : MonoBehaviour
             {
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.KOLICA);
             }
-            Invoke("test", 3f);
+            Invoke("EndRollSoundCooldown", 3f);
             once = true;
 
         }
     }
-    void test()
+    void EndRollSoundCooldown()
     {
         once = false;
     }

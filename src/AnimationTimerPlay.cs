@@ -23,11 +23,11 @@ public class AnimationTimerPlay : MonoBehaviour {
 		if (delay <= 0) {
 			anim.SetBool (boolName, true);
 			delay = Random.Range (minDelay, maxDelay);
-			Invoke ("test", 1f);
+			Invoke ("ResetAnimationBool", 1f);
 		}
 	}
 
-	void test () {
+	void ResetAnimationBool () {
 		anim.SetBool (boolName, false);
 	}
 }

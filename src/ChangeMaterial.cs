@@ -9,10 +9,10 @@ public class ChangeMaterial : MonoBehaviour {
 	/// Applies the material after delay seconds through Invoke, so it needs an active object.
 	/// </summary>
 	public void Change (float delay) {
-		Invoke ("test", delay);
+		Invoke ("ApplyMaterial", delay);
 	}
 
-	void test () {
+	void ApplyMaterial () {
 		sr.material = mat;
 	}	
 }

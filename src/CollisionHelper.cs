@@ -18,8 +18,8 @@ public class CollisionHelper : MonoBehaviour
         else if (col.gameObject.name != "wRight" && col.gameObject.name != "wasd") // kod sudara loptice sa bilo cim
         {
             SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
-            // Cuts the bounce sound after 0.2 seconds; the string must match the method name test.
-            Invoke("test", 0.2f);
+            // Cuts the bounce sound after 0.2 seconds; the string must match the method name StopBounceSound.
+            Invoke("StopBounceSound", 0.2f);
 
         }
         // Separate if, not else if, so hitting "blocker" plays the bounce sound as well as the
@@ -30,7 +30,7 @@ public class CollisionHelper : MonoBehaviour
 
         }
     }
-    void test()
+    void StopBounceSound()
     {
         SoundsController.soundsController.StopSound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
 

@@ -28,23 +28,23 @@ public class DrawLineCross : MonoBehaviour
     public void ShowDrawingTable()
     {
         // showOnce is set inside this block, so on the first call the next block also runs. Both
-        // test and testTwo are then scheduled one second later.
+        // SpawnDots and ShowDots are then scheduled one second later.
         if(showOnce == false)
         {
             background.enabled = false;
             showOnce = true;
-            Invoke("test", 1);
+            Invoke("SpawnDots", 1);
         }
         
         if(showOnce == true)
         {
             background.enabled = false;
 
-            Invoke("testTwo", 1);
+            Invoke("ShowDots", 1);
         }
     }
 
-    void test()
+    void SpawnDots()
     {
         for (int x = 0; x < 5; x++)
         {
@@ -84,7 +84,7 @@ public class DrawLineCross : MonoBehaviour
         }
 
     }
-    void testTwo()
+    void ShowDots()
     {
         if (HintWithAssets.instance.playHint == false)
         {

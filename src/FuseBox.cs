@@ -65,11 +65,11 @@ public class FuseBox : MonoBehaviour
         // The collider is removed at once so the box cannot be clicked during the one-second delay
         // before the achievement sound.
         Destroy(GetComponent<BoxCollider>());
-        Invoke("test",1f);
+        Invoke("PlayAchievementSound",1f);
         
     }
 
-    private void test()
+    private void PlayAchievementSound()
     {
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ACHIEVEMENT);
     }

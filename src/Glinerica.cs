@@ -158,7 +158,7 @@ public class Glinerica : MonoBehaviour
 			glinericaSprite.transform.position = worldPos + offset;
 			// The assets are deactivated after 0.02 seconds and the shown sprites are cleared
 			// after 0.3 seconds.
-			Invoke("test", 0.02f);
+			Invoke("DeactivateAssets", 0.02f);
 			Invoke("Clear", 0.3f);
 		}
 
@@ -172,11 +172,11 @@ public class Glinerica : MonoBehaviour
 			Vector3 worldPos = Camera.main.ScreenToWorldPoint(pos);
 
 			osiguracSprite.transform.position = worldPos;
-			Invoke("test", 0.02f);
+			Invoke("DeactivateAssets", 0.02f);
 			Invoke("Clear", 0.3f);
 		}
 	}
-	private void test()
+	private void DeactivateAssets()
     {
 		glinericaAsset.Deactivate();
 		osiguracAsset.Deactivate();

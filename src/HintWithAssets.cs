@@ -506,22 +506,22 @@ public class HintWithAssets : MonoBehaviour {
 
     public void SetHintBtnInteractiveDelay(float b)
     {
-        Invoke("test", b);
+        Invoke("EnableHintButtonUnlessHintPlays", b);
     }
     public void SetHintBtnInteractiveDelayPlayingHint(float b)
     {
-        Invoke("test3", b);
+        Invoke("EnableHintButton", b);
     }
 
     public void SetHintBtnInteractiveDelayFalse(float b)
     {
-        Invoke("test2", b);
+        Invoke("DisableHintButtonUnlessHintPlays", b);
     }
 
     /// <summary>
     /// Enables the button after a delay unless a hint has started in the meantime.
     /// </summary>
-    void test()
+    void EnableHintButtonUnlessHintPlays()
     {
         if (!playHint)
         {
@@ -529,7 +529,7 @@ public class HintWithAssets : MonoBehaviour {
             useHintBtn.interactable = true;
         }
     }
-    void test2()
+    void DisableHintButtonUnlessHintPlays()
     {
         if (!playHint)
         {
@@ -540,7 +540,7 @@ public class HintWithAssets : MonoBehaviour {
     /// <summary>
     /// Enables the button even while a hint is playing.
     /// </summary>
-    void test3()
+    void EnableHintButton()
     {
         Debug.Log("INTERACTABLE");
         useHintBtn.interactable = true;

@@ -133,7 +133,7 @@ public class Jednacina : MonoBehaviour
         selectedObj = selected;
         // Clears shared selection 0.02 s later, after the other tile's ChangePosition in the same
         // drop has run.
-        Invoke("test",0.02f);
+        Invoke("ClearSelection",0.02f);
 
         if (selected != null)
         {
@@ -188,7 +188,7 @@ public class Jednacina : MonoBehaviour
         }
     }
 
-    private void test()
+    private void ClearSelection()
     {
         if (selectedObj != null)
         {

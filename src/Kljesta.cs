@@ -94,7 +94,7 @@ public class Kljesta : MonoBehaviour
 				kljestaAsset.backgroundColor.GetComponent<Image>().color = new Color(251, 255, 0, 255);
 				// The selection is applied a second time just after this frame, so a change made
 				// later in the same frame is overwritten.
-				Invoke("test", .001f);
+				Invoke("ReselectPliers", .001f);
 			}
 
 			else if (gameObject.GetComponent<OnTriggerEnterEvent>().otherObj != null && firstWire != null)
@@ -111,7 +111,7 @@ public class Kljesta : MonoBehaviour
 					GetComponent<OnTriggerEnterEvent>().otherObj = null;
 					AssetBar.selected = kljestaAsset.gameObject;
 					kljestaAsset.backgroundColor.GetComponent<Image>().color = new Color(251, 255, 0, 255);
-					Invoke("test", .001f);
+					Invoke("ReselectPliers", .001f);
 
 				}
 				else if (GetComponent<OnTriggerEnterEvent>().otherObj != null)
@@ -124,7 +124,7 @@ public class Kljesta : MonoBehaviour
 		
 		
     }
-	private void test()
+	private void ReselectPliers()
 	{
 		AssetBar.selected = kljestaAsset.gameObject;
 		kljestaAsset.backgroundColor.GetComponent<Image>().color = new Color(251, 255, 0, 255);

@@ -60,7 +60,7 @@ public class Kreda : MonoBehaviour {
     {
         allowed = false;
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.MAIN_BUTTON_CLICK);
-        Invoke("test", 0.1f);
+        Invoke("AllowDrag", 0.1f);
     }
 
     public void OnDrag()
@@ -101,7 +101,7 @@ public class Kreda : MonoBehaviour {
         }
     }
 
-    void test()
+    void AllowDrag()
     {
         allowed = true;
     }
@@ -374,10 +374,10 @@ public class Kreda : MonoBehaviour {
     /// </summary>
     public void Refresh()
     {
-        Invoke("asdasd", 0.02f);
+        Invoke("SyncCollidersWithMasks", 0.02f);
     }
 
-    void asdasd()
+    void SyncCollidersWithMasks()
     {
         foreach (var col in colliders)
         {

@@ -632,11 +632,11 @@ public class Level : MonoBehaviour
 
 	public void SetZoomTrueDelay(float delay)
 	{
-		// Invoke goes by name, so renaming test breaks this without a compile error.
-		Invoke("test", delay);
+		// Invoke goes by name, so renaming EnableZoom breaks this without a compile error.
+		Invoke("EnableZoom", delay);
 	}
 
-	void test()
+	void EnableZoom()
 	{
 		TouchController.instance.SetZoomEnabled(true);
 	}

@@ -107,23 +107,23 @@ public class OnStart : MonoBehaviour
     public void AnimationSoundWithDelay(int index)
     {
         indx = index;
-        // Invoke looks the method up by name, so renaming test2 silently stops the delayed sound.
-        Invoke("test2", delayTime);
+        // Invoke looks the method up by name, so renaming PlayIndexedSound silently stops the delayed sound.
+        Invoke("PlayIndexedSound", delayTime);
     }
 
     public void StopAniamtionSoundWithDelay(int index)
     {
         indxDelay = index;
-        // Same name-based lookup as above; renaming test3 breaks the delayed stop.
-        Invoke("test3", delayTime);
+        // Same name-based lookup as above; renaming StopIndexedSound breaks the delayed stop.
+        Invoke("StopIndexedSound", delayTime);
     }
 
-    void test3()
+    void StopIndexedSound()
     {
         SoundsController.soundsController.GameSounds[indxDelay].StopSound();
     }
 
-    void test2()
+    void PlayIndexedSound()
     {
         if (LoadingScreenHelper.instance != null && !LoadingScreenHelper.instance.gameObject.transform.GetChild(3).gameObject.activeSelf)
         {

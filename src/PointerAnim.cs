@@ -271,19 +271,19 @@ public class PointerAnim : MonoBehaviour {
     }
 
     /// <summary>
-    /// Applies the start transform 1.2 s later through Invoke by method name, so renaming test
+    /// Applies the start transform 1.2 s later through Invoke by method name, so renaming ApplyStartTransform
     /// breaks this silently.
     /// </summary>
     public void SetStartTransformDelay(Transform position) {
 
         current = position;
-        Invoke("test", 1.2f);
+        Invoke("ApplyStartTransform", 1.2f);
     }
 
     public void SetDestinationDelay(Transform position) {
 
         destination = position;
-        Invoke("test2", 1.2f);
+        Invoke("ApplyDestinationTransform", 1.2f);
     }
 
     /// <summary>
@@ -293,15 +293,15 @@ public class PointerAnim : MonoBehaviour {
     {
 
         destination = position;
-        Invoke("test2", 0.03f);
+        Invoke("ApplyDestinationTransform", 0.03f);
     }
 
 
-    void test() {
+    void ApplyStartTransform() {
         SetStartTransform(current);
     }
 
-    void test2() {
+    void ApplyDestinationTransform() {
         SetDestinationTransform(destination);
     }
 

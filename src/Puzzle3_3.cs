@@ -28,28 +28,28 @@ public class Puzzle3_3 : MonoBehaviour {
     public BoxCollider background;
 
     /// <summary>
-    /// test is the running index into oldPlaces. Start uses it from 0, and RestartPositions must
+    /// placeIndex is the running index into oldPlaces. Start uses it from 0, and RestartPositions must
     /// reset it before reusing it.
     /// </summary>
-    private int test = 0;
+    private int placeIndex = 0;
 	
 	void Start () {
 
         foreach (var col in colliders)
         {
-            oldPlaces[test] = col.gameObject.transform.localPosition;
-            test++;
+            oldPlaces[placeIndex] = col.gameObject.transform.localPosition;
+            placeIndex++;
         }
 	}
 
     public void RestartPositions()
     {
-        test = 0;
+        placeIndex = 0;
 
         foreach (var col in colliders)
         {
-            col.gameObject.transform.localPosition = oldPlaces[test];
-            test++;
+            col.gameObject.transform.localPosition = oldPlaces[placeIndex];
+            placeIndex++;
         }
 
         foreach (var place in places)

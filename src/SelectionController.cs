@@ -64,11 +64,11 @@ public class SelectionController : MonoBehaviour
         {
             onAllCorrect.Invoke();
             // The achievement sound plays 0.4 seconds after onAllCorrect.
-            Invoke("test", 0.4f);
+            Invoke("PlayAchievementSound", 0.4f);
         }
     }
 
-    void test()
+    void PlayAchievementSound()
     {
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ACHIEVEMENT);
     }

@@ -49,10 +49,10 @@ public class Sir : MonoBehaviour
     public void Finish()
     {
         // The 0.55 second delay holds off the collider and fade changes.
-        Invoke("test", 0.55f);
+        Invoke("DisableCollidersAndFinish", 0.55f);
     }
 
-    void test()
+    void DisableCollidersAndFinish()
     {
         foreach (BoxCollider bc in collidersToTurnOff)
         {

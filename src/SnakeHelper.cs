@@ -43,13 +43,13 @@ public class SnakeHelper : MonoBehaviour
         // more than once.
         if(once == false)
         {
-            test();
+            EndSnakeGame();
             HintWithAssets.instance.SetPlayToastMsg(false);
             levelScript.FinishLevel();
             once = true;
         }
     }
-    private void test()
+    private void EndSnakeGame()
     {
         if (HintObj.activeSelf)
         {
@@ -102,7 +102,7 @@ public class SnakeHelper : MonoBehaviour
     }
     void FinishGameDelay()
     {
-        test();
+        EndSnakeGame();
         levelScript.FinishLevel();
     }
 }

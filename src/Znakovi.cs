@@ -283,10 +283,10 @@ public class Znakovi : MonoBehaviour
     /// </summary>
     public void TurnOffPulse()
     {
-        Invoke("test", 0.03f);
+        Invoke("ClearSelection", 0.03f);
     }
 
-    private void test()
+    private void ClearSelection()
     {
         // selected is cleared only when a clicked piece exists.
         if (clickedObj != null)

@@ -25,7 +25,7 @@ public class callParentBall : MonoBehaviour
     }
 
 
-    void test()
+    void StopBounceSound()
     {
         SoundsController.soundsController.StopSound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
     }
@@ -52,12 +52,12 @@ public class callParentBall : MonoBehaviour
             Debug.Log("BALL HIT THE POD");
             SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
             // Cuts off the bounce sound after 0.2 seconds.
-            Invoke("test", 0.2f);
+            Invoke("StopBounceSound", 0.2f);
         }
         if (other.gameObject.name.Equals("Stepenik") || other.gameObject.name.Equals("Stepenik (1)"))
         {
             SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ODSKAKANJE_LOPTE);
-            Invoke("test", 0.2f);
+            Invoke("StopBounceSound", 0.2f);
         }
         if (other.gameObject.tag.Equals("wall"))
         {
