@@ -32,7 +32,7 @@ public class NativeAdsManager : MonoBehaviour
     private bool ulaz = true;
     private bool threadFinished;
     private bool retryNativeAdRequest;
-    System.Threading.Thread t2;
+    System.Threading.Thread workerThread;
 
     /// <summary>
     /// The static instance is assigned at construction, so the last constructed manager wins.
@@ -319,9 +319,9 @@ public class NativeAdsManager : MonoBehaviour
         functionsToRunInMainThread = new List<System.Action>();
         if (secoundTime)
         {
-            // The new thread only queues bFunction; the texture calls inside it run later, when
+            // The new thread only queues loadImages; the texture calls inside it run later, when
             // RunThread is called.
-            StartThreadedFunction(() => SlowFunctionThatDoesAUnityThing(e));
+            StartThreadedFunction(() => QueueNativeAdImageLoad(e));
         }
 
     }
@@ -372,21 +372,21 @@ public class NativeAdsManager : MonoBehaviour
 
     public void StartGettingImageTexture()
     {
-        t2.Resume();
+        workerThread.Resume();
     }
 
     public void StopGettingImageTexture()
     {
-        t2.Suspend();
+        workerThread.Suspend();
     }
 
     /// <summary>
     /// The lambda captures fields, not e, and sets threadFinished as its last step, which releases
     /// ListenThreadEnd.
     /// </summary>
-    private void SlowFunctionThatDoesAUnityThing(UnifiedNativeAdEventArgs e)
+    private void QueueNativeAdImageLoad(UnifiedNativeAdEventArgs e)
     {
-        System.Action bFunction = () =>
+        System.Action loadImages = () =>
         {
             Debug.Log("******************* native_type Unity--> NIT POCELA SA IZVRSAVANJEM - bFunction");
             //do the slow stuff
@@ -418,7 +418,7 @@ public class NativeAdsManager : MonoBehaviour
             threadFinished = true;
             Debug.Log("******************* native_type Unity--> NIT ZAVRSILA SA IZVRSAVANJEM - bFunction");
         };
-        QueueMainThreadFunction(bFunction);
+        QueueMainThreadFunction(loadImages);
     }
 
 
@@ -427,16 +427,16 @@ public class NativeAdsManager : MonoBehaviour
         functionsToRunInMainThread.Add(someFunction);
     }
 
-    public void StartThreadedFunction(System.Action someFunctionWithNoParams)
+    public void StartThreadedFunction(System.Action action)
     {
-        t2 = new System.Threading.Thread(someFunctionWithNoParams.Invoke);
-        t2.Start();
+        workerThread = new System.Threading.Thread(action.Invoke);
+        workerThread.Start();
     }
 
     public void StopThread()
     {
         try {
-            t2.Abort();
+            workerThread.Abort();
         }
 		catch(System.Exception)
 		{
