@@ -183,10 +183,10 @@ public class BackgroundController : MonoBehaviour
     public void DisableTouchFor(float sec)
     {
         GetComponent<Collider>().enabled = false;
-        StartCoroutine(TouchDisable(sec));
+        StartCoroutine(EnableTouchAfter(sec));
     }
 
-    IEnumerator TouchDisable(float sec)
+    IEnumerator EnableTouchAfter(float sec)
     {
         yield return new WaitForSeconds(sec);
         GetComponent<Collider>().enabled = true;

@@ -136,9 +136,9 @@ public class BlocksIstorija : MonoBehaviour
             col.enabled = false;
         }
 
-        Invoke("TurnColOff", 1f);
+        Invoke("EnableBoardAndBackground", 1f);
     }
-    void TurnColOff()
+    void EnableBoardAndBackground()
     {
         tabla.enabled = true;
         background.enabled = true;

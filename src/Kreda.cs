@@ -275,10 +275,10 @@ public class Kreda : MonoBehaviour {
         {
             obj.enabled = false;
         }
-        Invoke("TurnOff", 1f);
+        Invoke("EnableBoardAndBackground", 1f);
     }
 
-    void TurnOff()
+    void EnableBoardAndBackground()
     {
         tabla.enabled = true;
         background.enabled = true;

@@ -387,34 +387,34 @@ public class ObjectFunctions : MonoBehaviour
 
     public void DeactivateSpriteComponentDelay(GameObject obj)
     {
-        StartCoroutine(DeactivateSprite(obj, false));
+        StartCoroutine(SetSpriteEnabledAfterDelay(obj, false));
     }
 
     public void ActivateSpriteComponentDelay(GameObject obj)
     {
-        StartCoroutine(DeactivateSprite(obj, true));
+        StartCoroutine(SetSpriteEnabledAfterDelay(obj, true));
     }
 
     public void DeactivateAllSpriteComponentDelay(GameObject obj)
     {
-        StartCoroutine(DeactivateAllSprites(obj, false));
+        StartCoroutine(SetAllSpritesEnabledAfterDelay(obj, false));
     }
 
     public void ActivateAllSpriteComponentDelay(GameObject obj)
     {
-        StartCoroutine(DeactivateAllSprites(obj, true));
+        StartCoroutine(SetAllSpritesEnabledAfterDelay(obj, true));
     }
 
     /// <summary>
-    /// Despite the name, b decides the result: true enables the renderer.
+    /// b decides the result: true enables the renderer.
     /// </summary>
-    IEnumerator DeactivateSprite(GameObject obj, bool b)
+    IEnumerator SetSpriteEnabledAfterDelay(GameObject obj, bool b)
     {
         yield return new WaitForSeconds(delay);
         obj.GetComponent<SpriteRenderer>().enabled = b;
     }
 
-    IEnumerator DeactivateAllSprites(GameObject obj, bool b)
+    IEnumerator SetAllSpritesEnabledAfterDelay(GameObject obj, bool b)
     {
         yield return new WaitForSeconds(delay);
         foreach (SpriteRenderer s in obj.GetComponentsInChildren<SpriteRenderer>())
@@ -463,35 +463,35 @@ public class ObjectFunctions : MonoBehaviour
 
     public void DeactivateColliderComponentDelay(GameObject obj)
     {
-        StartCoroutine(DeactivateCollider(obj, false));
+        StartCoroutine(SetColliderEnabledAfterDelay(obj, false));
     }
 
     public void ActivateColliderComponentDelay(GameObject obj)
     {
-        StartCoroutine(DeactivateCollider(obj, true));
+        StartCoroutine(SetColliderEnabledAfterDelay(obj, true));
     }
 
     public void DeactivateAllColliderComponentDelay(GameObject obj)
     {
-        StartCoroutine(DeactivateAllColliders(obj, false));
+        StartCoroutine(SetAllCollidersEnabledAfterDelay(obj, false));
     }
 
     public void ActivateAllColliderComponentDelay(GameObject obj)
     {
-        StartCoroutine(DeactivateAllColliders(obj, true));
+        StartCoroutine(SetAllCollidersEnabledAfterDelay(obj, true));
     }
 
-    IEnumerator DeactivateCollider(GameObject obj, bool b)
+    IEnumerator SetColliderEnabledAfterDelay(GameObject obj, bool b)
     {
         yield return new WaitForSeconds(delay);
         obj.GetComponent<Collider>().enabled = b;
     }
 
     /// <summary>
-    /// Despite the name, b decides the result: true enables every collider. Only 3D Collider is
+    /// b decides the result: true enables every collider. Only 3D Collider is
     /// covered, not Collider2D.
     /// </summary>
-    IEnumerator DeactivateAllColliders(GameObject obj, bool b)
+    IEnumerator SetAllCollidersEnabledAfterDelay(GameObject obj, bool b)
     {
         yield return new WaitForSeconds(delay);
         foreach (Collider s in obj.GetComponentsInChildren<Collider>())
