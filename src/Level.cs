@@ -78,7 +78,7 @@ public class Level : MonoBehaviour
             }
             if (room.Equals("Muzicko"))
             {
-                StartCoroutine(MetronomDelay2());
+                StartCoroutine(MetronomDelay());
             }
             if (room.Equals("Hemija"))
             {
@@ -193,7 +193,7 @@ public class Level : MonoBehaviour
         }
         if (room.Equals("Muzicko"))
         {
-            StartCoroutine(MetronomDelay2());
+            StartCoroutine(MetronomDelay());
         }
         if (room.Equals("Hemija"))
         {
@@ -573,7 +573,7 @@ public class Level : MonoBehaviour
 		}
 	}
 
-    IEnumerator MetronomDelay2()
+    IEnumerator MetronomDelay()
     {
         Debug.Log("MUZICKO Uso");
         // Waits in real time, so the metronome starts after 0.4 s even when Time.timeScale is

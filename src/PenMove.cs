@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class PenMove : MonoBehaviour
 {
     public UnityEngine.Events.UnityEvent onDrag;
-    float i;
+    float alpha;
     bool eventTriggered;
     public float endOnAlphaPercent;
     public UnityEngine.Events.UnityEvent onAlphaPercent;
@@ -21,16 +21,16 @@ bool once = false;
         
         if (other.name.Equals("WhiteBackground"))
         {
-            other.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, i);
+            other.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, alpha);
             // Adds 0.002 per physics step rather than per second, so the shading speed follows the
             // fixed timestep.
-            i += 0.002f;
+            alpha += 0.002f;
            
             Debug.Log(" OVDE IDE ZVUK Prevlacenje grafita po platnu");
             
             // endOnAlphaPercent is a percentage; 50 means an alpha of 0.5, reached after 250
             // steps.
-            if (i > endOnAlphaPercent /100 && eventTriggered == false)
+            if (alpha > endOnAlphaPercent /100 && eventTriggered == false)
             {
                 eventTriggered = true;
                 SoundsController.soundsController.StopSound(SoundsController.SOUND_IDS.GRAPHITE_PEN);

@@ -75,14 +75,14 @@ public class PuzzleBio : MonoBehaviour
             obj.GetComponent<Pulsing>().puls = false;
             selected.GetComponent<Pulsing>().puls = false;
             // Kept before the selected piece's id is overwritten, so obj can take the old slot.
-            int s2 = selected.GetComponent<Pulsing>().currentPositionId;
+            int selectedPositionId = selected.GetComponent<Pulsing>().currentPositionId;
 
 
             selected.transform.localPosition = positions[obj.GetComponent<Pulsing>().currentPositionId];
             selected.GetComponent<Pulsing>().currentPositionId = obj.GetComponent<Pulsing>().currentPositionId;
 
-            obj.transform.localPosition =positions[ s2];
-            obj.GetComponent<Pulsing>().currentPositionId = s2;
+            obj.transform.localPosition =positions[ selectedPositionId];
+            obj.GetComponent<Pulsing>().currentPositionId = selectedPositionId;
             counter = 0;
 
             //provjeravanje da li je slagalica složena
@@ -90,16 +90,16 @@ public class PuzzleBio : MonoBehaviour
             {
                 // Solved when each id is one below the next piece's, with pairs involving the last
                 // slot or slot 0 excepted; ids 0..5 in array order pass.
-                int tmp = pieces[i].GetComponent<Pulsing>().currentPositionId;
-                int tmp2;
+                int positionId = pieces[i].GetComponent<Pulsing>().currentPositionId;
+                int nextPositionId;
                 if (i + 1 < pieces.Length)
                 {
-                    tmp2 = pieces[i+1].GetComponent<Pulsing>().currentPositionId;
+                    nextPositionId = pieces[i+1].GetComponent<Pulsing>().currentPositionId;
                 }else
                 {
-                    tmp2 = pieces[0].GetComponent<Pulsing>().currentPositionId;
+                    nextPositionId = pieces[0].GetComponent<Pulsing>().currentPositionId;
                 }
-                if (tmp == tmp2 - 1 || tmp == pieces.Length - 1 || tmp2 == 0)
+                if (positionId == nextPositionId - 1 || positionId == pieces.Length - 1 || nextPositionId == 0)
                 {
 
                 }

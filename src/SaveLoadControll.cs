@@ -137,15 +137,15 @@ public class SaveLoadControll : MonoBehaviour
         trenutnoVremeString += meseci[DateTime.Now.Month - 1];
         trenutnoVremeString += " ";
 
-        int pomocna_temp = DateTime.Now.Day;
-        trenutnoVremeString += pomocna_temp;
+        int day = DateTime.Now.Day;
+        trenutnoVremeString += day;
 
         // Suffix comes from the last digit only, so day 11 gives "11st" and day 12 gives "12nd".
-        if (pomocna_temp % 10 == 1)
+        if (day % 10 == 1)
             trenutnoVremeString += "st, ";
-        else if (pomocna_temp % 10 == 2)
+        else if (day % 10 == 2)
             trenutnoVremeString += "nd, ";
-        else if (pomocna_temp % 10 == 3)
+        else if (day % 10 == 3)
             trenutnoVremeString += "rd, ";
         else
             trenutnoVremeString += "th, ";

@@ -18,8 +18,7 @@ public class ScrollProgress : MonoBehaviour {
 
     private void OnEnable() {
         Debug.Log("RASPORED NIVOA OnEnable currentLevelID=" + LevelController.currentLevelID);
-        int invertedIndex = RasporedNivoa.instance.UzmiIndexPoID(LevelController.currentLevelID);
-        int index = invertedIndex;
+        int index = RasporedNivoa.instance.UzmiIndexPoID(LevelController.currentLevelID);
         // Scrolls so the current level sits at slot currentLvlPlace; for example, index 10, place
         // 2 and width 400 give -3200.
         float newWidth = index * -oneFieldWidth;

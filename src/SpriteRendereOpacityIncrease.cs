@@ -5,14 +5,14 @@ using UnityEngine;
 /// </summary>
 public class SpriteRendereOpacityIncrease : MonoBehaviour
 {
-    private float i;
+    private float alpha;
     GameObject other;
     
     public void increaseTransparency(Collider other){
         
-        other.GetComponentInParent<SpriteRenderer>().color= new Color(1f, 1f, 1f, i);
-        i += 0.01f;
-        Debug.Log(i);
+        other.GetComponentInParent<SpriteRenderer>().color= new Color(1f, 1f, 1f, alpha);
+        alpha += 0.01f;
+        Debug.Log(alpha);
         Debug.Log("POCINJEM DA POVECAVAM TRANSPARENCY");
     }
 }
