@@ -73,9 +73,9 @@ public class AccelerometerDesk : MonoBehaviour
     {
         if (oneTime == false && col.gameObject.name.Equals("Right"))
         {
-            // Slot 67 is checked so a collision impact that is already playing is not started
+            // The impact sound is checked so a collision impact that is already playing is not started
             // twice.
-            if (SoundsController.soundsController.GameSounds[67].Clip.isPlaying == false)   
+            if (SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.KOLICA_UDARAC].Clip.isPlaying == false)   
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.KOLICA_UDARAC);
             oneTime = true;
         }

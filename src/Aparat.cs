@@ -58,9 +58,8 @@ public class Aparat : MonoBehaviour
 
 	public void Press()
     {
-		// Index 129 is taken as the moving-cooler clip; the sound is not restarted while it is
-		// already playing.
-		if (!SoundsController.soundsController.GameSounds[129].Clip.isPlaying)
+		// The sound is not restarted while it is already playing.
+		if (!SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.MOVING_WATERCOOLER].Clip.isPlaying)
 			SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.MOVING_WATERCOOLER);
 	}
 

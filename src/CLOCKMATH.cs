@@ -81,9 +81,7 @@ public class ClockMath : MonoBehaviour
         if (old != asd)
         {
             old = asd;
-            // GameSounds[77] is read as the ART_CLOCK entry; if the SOUND_IDS order changes this
-            // index must change too.
-            if (!SoundsController.soundsController.GameSounds[77].Clip.isPlaying)
+            if (!SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ART_CLOCK].Clip.isPlaying)
             {
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ART_CLOCK);
             }
@@ -97,7 +95,7 @@ public class ClockMath : MonoBehaviour
 
         // Child 3 of the loading screen being active means loading is showing, so the tick is
         // silenced.
-        if (LoadingScreenHelper.instance.gameObject.transform.GetChild(3).gameObject.activeSelf && SoundsController.soundsController.GameSounds[77].Clip.isPlaying)
+        if (LoadingScreenHelper.instance.gameObject.transform.GetChild(3).gameObject.activeSelf && SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ART_CLOCK].Clip.isPlaying)
         {
             SoundsController.soundsController.StopSound(SoundsController.SOUND_IDS.ART_CLOCK);
         }

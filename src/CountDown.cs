@@ -93,6 +93,6 @@ public class CountDown : MonoBehaviour //odbrojavac za trajanje eng zvuka
 
     private void Stop()
     {
-        SoundsController.soundsController.GameSounds[134].StopSound();
+        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.COUNT_DOWN].StopSound();
     }
 }

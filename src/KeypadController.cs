@@ -223,10 +223,9 @@ public class KeypadController : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ACHIEVEMENT); 
-        // Stops GameSounds entries 5 and 6 after the success sound; the indices depend on the
-        // SoundsController list order.
-        SoundsController.soundsController.GameSounds[5].StopSound();
-        SoundsController.soundsController.GameSounds[6].StopSound();
+        // Stops the silhouette sounds after the success sound.
+        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.SILHOUETTE].StopSound();
+        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.SILHOUETTE_STEPS].StopSound();
 
         GetComponent<Collider>().enabled = false;
         Debug.Log("CORRECT <<< ZVUK");

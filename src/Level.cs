@@ -114,8 +114,8 @@ public class Level : MonoBehaviour
                 {
                     // Plays this sound directly only when it is not already playing, so restarting
                     // the level does not stack a second copy.
-                    if (!SoundsController.soundsController.GameSounds[83].Clip.isPlaying)
-                        SoundsController.soundsController.GameSounds[83].Clip.Play();              
+                    if (!SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ELECTRICAL_HUM].Clip.isPlaying)
+                        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ELECTRICAL_HUM].Clip.Play();              
                
                 }
                 if (gameObject.name.Equals("27(Clone)"))
@@ -225,9 +225,9 @@ public class Level : MonoBehaviour
         {
             if (gameObject.name.Equals("91(Clone)"))
             {
-                if (!SoundsController.soundsController.GameSounds[83].Clip.isPlaying)
+                if (!SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ELECTRICAL_HUM].Clip.isPlaying)
                 {
-                    SoundsController.soundsController.GameSounds[83].Clip.Play();
+                    SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ELECTRICAL_HUM].Clip.Play();
                 }
             }
             if (gameObject.name.Equals("27(Clone)"))

@@ -745,82 +745,82 @@ public class LevelController : MonoBehaviour
         switch (currentLvlInstance.GetComponent<Level>().room)
         {
             case "Informatika":
-            if (!MusicController._instance.room[0].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Informatika].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Informatika, true, musicFadeInDelay);
             }
                 break;
 
             case "Geografija":
-            if (!MusicController._instance.room[1].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Geografija].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Geografija, true, musicFadeInDelay);
             }
                 break;
 
             case "Basta":
-            if (!MusicController._instance.room[2].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Basta].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Basta, true, musicFadeInDelay);
             }
                 break;
 
             case "Biblioteka":
-            if (!MusicController._instance.room[3].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Biblioteka].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Biblioteka, true, musicFadeInDelay);
             }
                 break;
 
             case "Biologija":
-            if (!MusicController._instance.room[4].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Biologija].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Biologija, true, musicFadeInDelay);
             }
                 break;
 
             case "Matematika":
-            if (!MusicController._instance.room[5].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Matematika].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Matematika, true, musicFadeInDelay);
             }
                 break;
 
             case "Fizicko":
-            if (!MusicController._instance.room[6].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Fizicko].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Fizicko, true, musicFadeInDelay);
             }
                 break;
 
             case "Likovno":
-            if (!MusicController._instance.room[7].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Likovno].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Likovno, true, musicFadeInDelay);
             }
                 break;
 
             case "Muzicko":
-            if (!MusicController._instance.room[8].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Muzicko].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Muzicko, true, musicFadeInDelay);
             }
                 break;
 
             case "Hemija":
-            if (!MusicController._instance.room[9].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Hemija].musicLoop.isPlaying)
             {
 				MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Hemija, true, musicFadeInDelay);
             }
 				break;
 			case "Kantina":
-                    if (!MusicController._instance.room[10].musicLoop.isPlaying)
+                    if (!MusicController._instance.room[(int)MusicController.Room.Kantina].musicLoop.isPlaying)
                     {
                         MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Kantina, true, musicFadeInDelay);
                     }
                 break;
             case "Istorija":
-                    if (!MusicController._instance.room[11].musicLoop.isPlaying)
+                    if (!MusicController._instance.room[(int)MusicController.Room.Istorija].musicLoop.isPlaying)
                     {
                         MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Istorija, true, musicFadeInDelay);
                     }
@@ -842,82 +842,82 @@ public class LevelController : MonoBehaviour
         switch (currentLvlInstance.GetComponent<Level>().room)
         {
             case "Informatika":
-            if (!MusicController._instance.room[0].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Informatika].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Informatika, false, 0f);
             }
                 break;
 
             case "Geografija":
-            if (!MusicController._instance.room[1].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Geografija].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Geografija, false, musicFadeInDelay);
             }
                 break;
 
             case "Basta":
-            if (!MusicController._instance.room[2].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Basta].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Basta, false, musicFadeInDelay);
             }
                 break;
 
             case "Biblioteka":
-            if (!MusicController._instance.room[3].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Biblioteka].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Biblioteka, false, musicFadeInDelay);
             }
                 break;
 
             case "Biologija":
-            if (!MusicController._instance.room[4].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Biologija].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Biologija, false, musicFadeInDelay);
             }
                 break;
 
             case "Matematika":
-            if (!MusicController._instance.room[5].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Matematika].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Matematika, false, musicFadeInDelay);
             }
                 break;
 
             case "Fizicko":
-            if (!MusicController._instance.room[6].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Fizicko].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Fizicko, false, musicFadeInDelay);
             }
                 break;
 
             case "Likovno":
-            if (!MusicController._instance.room[7].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Likovno].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Likovno, false, musicFadeInDelay);
             }
                 break;
 
             case "Muzicko":
-            if (!MusicController._instance.room[8].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Muzicko].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Muzicko, false, musicFadeInDelay);
             }
                 break;
 
             case "Hemija":
-            if (!MusicController._instance.room[9].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Hemija].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Hemija, false, musicFadeInDelay);
             }
                 break;
 			case "Kantina":
-            if (!MusicController._instance.room[10].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Kantina].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Kantina, false, musicFadeInDelay);
             }
                 break;
             case "Istorija":
-            if (!MusicController._instance.room[11].musicLoop.isPlaying)
+            if (!MusicController._instance.room[(int)MusicController.Room.Istorija].musicLoop.isPlaying)
             {
                 MusicController._instance.PlayMusicForCurrentRoom(MusicController.Room.Istorija, false, musicFadeInDelay);
             }

@@ -128,8 +128,8 @@ public class PuzzleBio : MonoBehaviour
         yield return new WaitForSeconds(1.3f);
         transform.parent.GetComponent<Animator>().SetBool("Front", false);
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ACHIEVEMENT);
-        SoundsController.soundsController.GameSounds[5].StopSound();
-        SoundsController.soundsController.GameSounds[6].StopSound();
+        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.SILHOUETTE].StopSound();
+        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.SILHOUETTE_STEPS].StopSound();
         yield return new WaitForSeconds(0.4f);
         // Level sits three parents up.
         transform.parent.transform.parent.parent.

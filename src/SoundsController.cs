@@ -241,14 +241,14 @@ public class SoundsController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// These indexes refer to array slots, not enum values. If GameSounds is reordered, a different
+	/// The SOUND_IDS values are used as GameSounds slots here. If GameSounds is reordered, a different
 	/// set of sounds keeps playing during a listener pause.
 	/// </summary>
 	public void IgnoreSounds () {
-		GameSounds[9].Clip.ignoreListenerPause = true;
-		GameSounds[12].Clip.ignoreListenerPause = true;
-		GameSounds[15].Clip.ignoreListenerPause = true;
-		GameSounds[17].Clip.ignoreListenerPause = true;
+		GameSounds[(int)SOUND_IDS.MAIN_BUTTON_CLICK].Clip.ignoreListenerPause = true;
+		GameSounds[(int)SOUND_IDS.SHOP_BUY].Clip.ignoreListenerPause = true;
+		GameSounds[(int)SOUND_IDS.REWARD].Clip.ignoreListenerPause = true;
+		GameSounds[(int)SOUND_IDS.LOCKED_ITEM].Clip.ignoreListenerPause = true;
 	}
 
 	public void SetVolume (bool enable) {
