@@ -50,10 +50,9 @@ public class AssetBarItem : MonoBehaviour {
 	}
 
 	void Start () {
-		Vector3 up = new Vector3(0,0,0);
 		// The selection highlight is created at runtime under the slot, as a sibling of this
 		// button, so it stays in place while the button moves.
-		GameObject newItem = Instantiate (LevelController.instance.SelectStatePrefab, up , transform.rotation) as GameObject;
+		GameObject newItem = Instantiate (LevelController.instance.SelectStatePrefab, Vector3.zero, transform.rotation);
 		newItem.transform.parent = this.transform.parent;
 		newItem.transform.localPosition = new Vector3 (0, 0, 0);
 		backgroundColor = newItem;

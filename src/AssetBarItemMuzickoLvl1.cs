@@ -390,9 +390,6 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
                     //ako move pomeraj za Yosu;
 					if (dragOut == false)
 					{
-						Vector3 assetPosition = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, transform.position.z - Camera.main.transform.position.z);
-						// The y value comes from position, at the item's depth, not from
-						// assetPosition.
 						Vector3 poss = Camera.main.ScreenToWorldPoint (position);
 						transform.position = new Vector3 (transform.position.x, poss.y, transform.position.z);
 					}

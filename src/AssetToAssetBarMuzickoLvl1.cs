@@ -65,9 +65,8 @@ public class AssetToAssetBarMuzickoLvl1 : MonoBehaviour
         {
             if (otherObjectOnScene.transform.position != objInAssets.transform.position)
             {
-                Vector3 killsizeOfObject = startScaleForAssetBarOut;
                 otherObjectOnScene.transform.position = Vector3.Lerp(otherObjectOnScene.transform.position, objInAssets.transform.position, lerp * speedUp);
-                otherObjectOnScene.transform.localScale = Vector3.Lerp(otherObjectOnScene.transform.localScale, killsizeOfObject, lerp);
+                otherObjectOnScene.transform.localScale = Vector3.Lerp(otherObjectOnScene.transform.localScale, startScaleForAssetBarOut, lerp);
                 // Only x is checked, with a 0.3 margin, so the flight ends as the object gets
                 // close.
                 if (Mathf.Abs(otherObjectOnScene.transform.position.x - objInAssets.transform.position.x) < 0.3f)

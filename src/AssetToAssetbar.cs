@@ -66,9 +66,8 @@ public class AssetToAssetbar : MonoBehaviour
         {
             if (otherObjectOnScene.transform.position != objInAssets.transform.position)
             {
-                Vector3 scaleForAssetBarOut = startScaleForAssetBarOut;
                 otherObjectOnScene.transform.position = Vector3.Lerp(otherObjectOnScene.transform.position, objInAssets.transform.position, lerp * speedUp);
-                otherObjectOnScene.transform.localScale = Vector3.Lerp(otherObjectOnScene.transform.localScale, scaleForAssetBarOut, lerp);
+                otherObjectOnScene.transform.localScale = Vector3.Lerp(otherObjectOnScene.transform.localScale, startScaleForAssetBarOut, lerp);
                 if (Mathf.Abs(otherObjectOnScene.transform.position.x - objInAssets.transform.position.x) < 0.3f)
                 {
                     if (Mathf.Abs(otherObjectOnScene.transform.position.y - objInAssets.transform.position.y) < 0.3f)

@@ -43,7 +43,7 @@ public class ClickedColor : MonoBehaviour
             MoveColors.yellow = false;
             GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
             instance.name = "Green";
-            instance.transform.localPosition = new Vector3(-3.716f, (float)(-0.506), -1f);
+            instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.green);
             counter += 1;
             position += 0.7f;
@@ -57,7 +57,7 @@ public class ClickedColor : MonoBehaviour
             MoveColors.red = false;
             GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
             instance.name = "Purple";
-            instance.transform.localPosition = new Vector3(-3.716f, (float)(-0.506), -1f);
+            instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.magenta);
             counter += 1;
             position += 0.7f;
@@ -71,7 +71,7 @@ public class ClickedColor : MonoBehaviour
             MoveColors.yellow = false;
             GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
             instance.name = "Orange";
-            instance.transform.localPosition = new Vector3(-3.716f, (float)(-0.506), -1f);
+            instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));
             counter += 1;
             position += 0.7f;

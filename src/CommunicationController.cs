@@ -1382,13 +1382,11 @@ public class CommunicationController : MonoBehaviour {
 
     public void CallToastMsgNoMoreHints(string x)
     {
-        string s = x;
-
         using (AndroidJavaClass javaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             using (AndroidJavaObject activity = javaClass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                activity.Call("ToastMsgHint", s);
+                activity.Call("ToastMsgHint", x);
             }
         }
     }

@@ -25,7 +25,7 @@ public class ContentGridWeight : MonoBehaviour {
 
         // Width over height, so this assumes landscape; e.g. 1920x1080 gives 1.78 and the _9_16
         // bucket.
-        float ratio = (float)screenWidth / (float)screenHeight;
+        float ratio = (float)screenWidth / screenHeight;
             Debug.Log("kolicnik " + ratio);
 
 

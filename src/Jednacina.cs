@@ -83,8 +83,7 @@ public class Jednacina : MonoBehaviour
             {
                 colliderToChange = clickedObj.GetComponent<OnTriggerEnterEvent>().otherObj;          
             }
-            GameObject me = this.gameObject;
-            clickedObj.transform.position = me.transform.position;
+            clickedObj.transform.position = transform.position;
             clickedObj.GetComponent<Animator>().SetBool("play", false);
             // Both run 0.1 s later so the move has registered with physics first.
             Invoke("TurnColOff", 0.1f);

@@ -37,8 +37,6 @@ public class Kosilica : MonoBehaviour {
 
 	void OnTriggerExit (Collider other) {
 		if (other.name == "KosilicaTrigger") {
-			// This rotation is never used; the leaf is spawned with identity rotation.
-			Quaternion changedRotation = new Quaternion (Quaternion.identity.x, Quaternion.identity.y, 75f, Quaternion.identity.w);
 			Instantiate (leaf, transform.position, Quaternion.identity, transform.parent);
 			Color c = Natpis.color;
 			// Each pass adds 0.35 alpha, so the third pass (1.05) reaches full opacity, plays the

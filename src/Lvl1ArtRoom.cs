@@ -157,7 +157,7 @@ public class Lvl1ArtRoom : MonoBehaviour
         {
             GameObject instance = Instantiate(prefabVial, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
             instance.name = "Green";
-            instance.transform.localPosition = new Vector3(-4.24f, (float)(-0.83), (float)(-0.01));
+            instance.transform.localPosition = new Vector3(-4.24f, -0.83f, -0.01f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.green);
             activator = false;
             blue = false;
@@ -168,7 +168,7 @@ public class Lvl1ArtRoom : MonoBehaviour
         {
             GameObject instance = Instantiate(prefabVial, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
             instance.name = "Purple";
-            instance.transform.localPosition = new Vector3(-4.24f, (float)(-0.83), (float)(-0.01));
+            instance.transform.localPosition = new Vector3(-4.24f, -0.83f, -0.01f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.magenta);
             activator = false;
             blue = false;
@@ -179,7 +179,7 @@ public class Lvl1ArtRoom : MonoBehaviour
         {
             GameObject instance = Instantiate(prefabVial, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
             instance.name = "Orange";
-            instance.transform.localPosition = new Vector3(-4.24f, (float)(-0.83), (float)(-0.01));
+            instance.transform.localPosition = new Vector3(-4.24f, -0.83f, -0.01f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));
             activator = false;
             red = false;

@@ -76,7 +76,6 @@ public class Plocice5_3 : MonoBehaviour
     public Vector3 GetNextPosition()
     {
         
-       float closestX  = positionXForLocalBooks;
        for(int i=0;i<positionsTaken.Length;i++)
         {
             

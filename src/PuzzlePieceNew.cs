@@ -416,7 +416,7 @@ public class PuzzlePieceNew : MonoBehaviour
         else
         {
             Debug.Log(gameObject.name + " hit wall up ");
-            yMax = transform.transform.localPosition.y;
+            yMax = transform.localPosition.y;
 			Debug.Log("rotation =" + rotation + " ymax = " + yMax);
             wallHited = true;
         }
@@ -431,7 +431,7 @@ public class PuzzlePieceNew : MonoBehaviour
         else
         {
             Debug.Log(gameObject.name + " hit wall right ");
-            xMax = transform.transform.localPosition.x;
+            xMax = transform.localPosition.x;
 			Debug.Log("rotation =" + rotation + " xMax = " + xMax);
             wallHited = true;
         }
@@ -445,7 +445,7 @@ public class PuzzlePieceNew : MonoBehaviour
         else
         {
             Debug.Log(gameObject.name + " hit wall down ");
-            yMin = transform.transform.localPosition.y;
+            yMin = transform.localPosition.y;
 			Debug.Log("rotation =" + rotation + " yMin = " + yMin);
             wallHited = true;
         }
@@ -459,7 +459,7 @@ public class PuzzlePieceNew : MonoBehaviour
         else
         {
             Debug.Log(gameObject.name + " hit wall left ");
-            xMin = transform.transform.localPosition.x;
+            xMin = transform.localPosition.x;
 			Debug.Log("rotation =" + rotation + " xMin = " + xMin);
             wallHited = true;
         }

@@ -30,15 +30,15 @@ public class SendPositionForCTAButton : MonoBehaviour
         Debug.Log("Screen width: " + Screen.width);
         Debug.Log("Screen height: " + Screen.height);
 
-         float pomX = (float)hudKamera.WorldToScreenPoint(pointLeftBottom.position).x;
+         float pomX = hudKamera.WorldToScreenPoint(pointLeftBottom.position).x;
 
-        float pomY = (float)(hudKamera.WorldToScreenPoint(pointLeftBottom.position).y);
+        float pomY = hudKamera.WorldToScreenPoint(pointLeftBottom.position).y;
 
         Debug.Log("Poz X: " + pomX);
         Debug.Log("Poz Y: " + pomY);
 
-        float pomX2 = (float)(hudKamera.WorldToScreenPoint(pointUpRight.position).x);
-        float pomY2 = (float)(hudKamera.WorldToScreenPoint(pointUpRight.position).y);
+        float pomX2 = hudKamera.WorldToScreenPoint(pointUpRight.position).x;
+        float pomY2 = hudKamera.WorldToScreenPoint(pointUpRight.position).y;
 
         int width = (int)pomX2 - (int)pomX;
         int height = (int) pomY2 -(int)pomY ;

@@ -22,7 +22,7 @@ public class SetCameraFieldOfView : MonoBehaviour {
 
         // Height over width, so taller screens get a wider view. Example: 1920×1080 gives 0.5625
         // and about 49.7; 1080×1920 gives 1.778 and about 142.1.
-        float screenAspect = (float)Screen.height / (float)Screen.width;
+        float screenAspect = (float)Screen.height / Screen.width;
 
 		float fieldOV = 75.960175f * screenAspect + 7.0198717f;
 
@@ -48,7 +48,7 @@ public class SetCameraFieldOfView : MonoBehaviour {
 		int h = Screen.height;
 		// Width over height, the inverse of Start's ratio. Example: 1920×1080 gives 1.778, so
 		// _9_16 and zoom speed 0.0071.
-		kolicnik = (float)w / (float)h;
+		kolicnik = (float)w / h;
 		Vector3 prez = new Vector3 ();
 		Vector3 tablet = new Vector3 ();
 

@@ -73,7 +73,7 @@ public class xmlSnake : MonoBehaviour {
             Tekstovi[i].text = Locales.ChildNodes[brojkeZaTekstove[i]].InnerText;
             // The first attribute of each node is a uniform scale for its text; it is parsed
             // with the invariant culture, so "0.8" does not depend on the device's decimal separator.
-            dosli = float.Parse(Locales.ChildNodes[brojkeZaTekstove[i]].Attributes[0].Value.ToString(), CultureInfo.InvariantCulture);
+            dosli = float.Parse(Locales.ChildNodes[brojkeZaTekstove[i]].Attributes[0].Value, CultureInfo.InvariantCulture);
             mozda.x = dosli;
             mozda.y = dosli;
             mozda.z = dosli;
