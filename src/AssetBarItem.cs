@@ -54,7 +54,7 @@ public class AssetBarItem : MonoBehaviour {
 		// button, so it stays in place while the button moves.
 		GameObject newItem = Instantiate (LevelController.instance.SelectStatePrefab, Vector3.zero, transform.rotation);
 		newItem.transform.parent = this.transform.parent;
-		newItem.transform.localPosition = new Vector3 (0, 0, 0);
+		newItem.transform.localPosition = Vector3.zero;
 		backgroundColor = newItem;
 		scaleMovePosition = transform.position;
 		Color temp = backgroundColor.GetComponent<Image>().color;
@@ -438,7 +438,7 @@ public class AssetBarItem : MonoBehaviour {
 	}
 
 	public void ResetPosition(){
-		this.transform.localPosition = new Vector3 (0, 0, 0);
+		this.transform.localPosition = Vector3.zero;
 	}
 
 	public void DeactivateItem (){

@@ -55,8 +55,8 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
     }
     // Use this for initialization
     void Start () {
-        GameObject backgroundColorOb = Instantiate(LevelController.instance.SelectStatePrefab, new Vector3(0f, 0f, 0f), transform.rotation, transform.parent);
-        backgroundColorOb.transform.localPosition = new Vector3(0f, 0f, 0f);
+        GameObject backgroundColorOb = Instantiate(LevelController.instance.SelectStatePrefab, Vector3.zero, transform.rotation, transform.parent);
+        backgroundColorOb.transform.localPosition = Vector3.zero;
 
         backgroundColor = backgroundColorOb;
        
@@ -482,7 +482,7 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
 
     public void ResetPosition()
     {
-        transform.localPosition = new Vector3(0f, 0f, 0f);
+        transform.localPosition = Vector3.zero;
     }
 
     /// <summary>

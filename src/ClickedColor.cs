@@ -41,7 +41,7 @@ public class ClickedColor : MonoBehaviour
         {
             MoveColors.blue = false;
             MoveColors.yellow = false;
-            GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prifab, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Green";
             instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.green);
@@ -55,7 +55,7 @@ public class ClickedColor : MonoBehaviour
         {
             MoveColors.blue = false;
             MoveColors.red = false;
-            GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prifab, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Purple";
             instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.magenta);
@@ -69,7 +69,7 @@ public class ClickedColor : MonoBehaviour
         {
             MoveColors.red = false;
             MoveColors.yellow = false;
-            GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prifab, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Orange";
             instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));

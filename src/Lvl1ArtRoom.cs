@@ -155,7 +155,7 @@ public class Lvl1ArtRoom : MonoBehaviour
         // that was already made is never spawned again.
         if (blue == true && yellow == true && !green&&emptyVial.activeInHierarchy==true)
         {
-            GameObject instance = Instantiate(prefabVial, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prefabVial, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Green";
             instance.transform.localPosition = new Vector3(-4.24f, -0.83f, -0.01f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.green);
@@ -166,7 +166,7 @@ public class Lvl1ArtRoom : MonoBehaviour
         }
         else if (blue == true && red == true && !purple&&emptyVial.activeInHierarchy == true)
         {
-            GameObject instance = Instantiate(prefabVial, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prefabVial, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Purple";
             instance.transform.localPosition = new Vector3(-4.24f, -0.83f, -0.01f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.magenta);
@@ -177,7 +177,7 @@ public class Lvl1ArtRoom : MonoBehaviour
         }
         else if (red == true && yellow == true && !orange&&emptyVial.activeInHierarchy==true)
         {
-            GameObject instance = Instantiate(prefabVial, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prefabVial, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Orange";
             instance.transform.localPosition = new Vector3(-4.24f, -0.83f, -0.01f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));

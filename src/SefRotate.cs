@@ -107,7 +107,7 @@ public class SefRotate : MonoBehaviour
             {
                 case "Red":
                     {
-                        transform.rotation = Quaternion.Euler(0, 0, 0);
+                        transform.rotation = Quaternion.identity;
                         break;
                     }
                 case "Cyan":
@@ -147,7 +147,7 @@ public class SefRotate : MonoBehaviour
                     }
                 default:
                     {
-                        transform.rotation = Quaternion.Euler(0, 0, 0);
+                        transform.rotation = Quaternion.identity;
                         break;
                     }
             }

@@ -114,7 +114,7 @@ public class SefRotateLikovno : MonoBehaviour
 			switch (rotateCheck.GetComponent<OnTriggerEnterEvent>().otherObj.transform.GetChild(0).name)
 			{
 				case "Red":
-					transform.rotation = Quaternion.Euler(0, 0, 0 );
+					transform.rotation = Quaternion.identity;
 					break;
 
 				case "Cyan":

@@ -81,7 +81,7 @@ public class ZoomTutorial : MonoBehaviour {
 			minZoomInvoked = true;
 			HintWithAssets.hintPlaying = 0;
 			onMinZoom.Invoke ();
-			pointerPokret.localScale = new Vector3 (1, 1, 1);
+			pointerPokret.localScale = Vector3.one;
 		}
 		// Overwritten every frame, so zooming in heads to (6, 3, 8) rather than the finger
 		// midpoint.

@@ -19,7 +19,7 @@ public class pulsballs : MonoBehaviour {
 	void Start () {
         speed = 0;
         scaleUpSize = new Vector3(1.2f, 1.2f, 1);
-        normalScaleSize = new Vector3(1, 1, 1);
+        normalScaleSize = Vector3.one;
         instance = this;
     }
 	

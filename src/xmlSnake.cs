@@ -42,7 +42,7 @@ public class xmlSnake : MonoBehaviour {
 
         string loadLanguage = PlayerPrefs.GetString("jezik", "Engleski");
         float dosli = 1;
-        Vector3 mozda = new Vector3(1, 1, 1);
+        Vector3 mozda = Vector3.one;
 
         // The resource name is the saved language name, so every name that can be saved needs a
         // matching file under Lokalizacija/MiniIgrice.
