@@ -57,9 +57,9 @@ public class DrawLineCross : MonoBehaviour
                 // rules match on it.
                 temp.name = "dot_" + x.ToString() + y.ToString();
                 temp.transform.SetParent(DrawingTable.transform);
-                // Only the local z is reset to 0, so every dot lies flat on the drawing table
+                // Only the local z is reset to zAxcisForDot, so every dot lies flat on the drawing table
                 // after reparenting.
-                temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, temp.transform.localPosition.y, 0);
+                temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, temp.transform.localPosition.y, zAxcisForDot);
                 // During a hint the dots start without colliders, so they cannot be touched until
                 // the hint enables them.
                 if(HintWithAssets.instance.playHint == true)
