@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 7: ads. The activity stand-in records the requests; its answers are played with UnitySendMessage.
+// Ads. The activity stand-in records the requests; its answers are played with UnitySendMessage.
 public class AdsTests : MainSceneTest
 {
     public override void Dispose()

@@ -4,7 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 26: balls, throwing and tilt, built under the level that the main scene plays. The stand-in
+// Balls, throwing and tilt, built under the level that the main scene plays. The stand-in
 // does not simulate motion: the tests check the force that a tilt adds and place the ball where it
 // would roll, while the game's own code moves the thrown and the falling balls.
 public class BallsTiltTests : MainSceneTest

@@ -4,7 +4,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 13: camera and touch, in a room built inside the played level of the main scene.
+// Camera and touch, in a room built inside the played level of the main scene.
 public class CameraTouchTests : MainSceneTest
 {
     static Touch Finger(int id, Vector2 at) { return new Touch { fingerId = id, position = at, phase = TouchPhase.Moved }; }
@@ -142,7 +142,7 @@ public class CameraTouchTests : MainSceneTest
     }
 }
 
-// Job 13: objects pinned to the screen edges when they start.
+// Objects pinned to the screen edges when they start.
 public class PinnedObjectTests : GameTest
 {
     [Fact]

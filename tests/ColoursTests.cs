@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using Xunit;
 using static PuzzleParts;
 
-// Job 23: colours and painting, in the loaded level of the main scene (pieces at z = 8).
+// Colours and painting, in the loaded level of the main scene (pieces at z = 8).
 public class ColoursTests : MainSceneTest
 {
     // Three colour pieces; each made colour comes out as a vial to drag onto its slot.

@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using Xunit;
 using static PuzzleParts;
 
-// Job 22: drawing and tracing, in the loaded level of the main scene (pieces at z = 8).
+// Drawing and tracing, in the loaded level of the main scene (pieces at z = 8).
 public class DrawingTests : MainSceneTest
 {
     // A row of 11 segments; checkpoint 1 sits after line_2, checkpoint 2 after line_4.

@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 8: Google Play sign-in, cloud save and load, leaderboard, from the settings screen.
+// Google Play sign-in, cloud save and load, leaderboard, from the settings screen.
 public class GooglePlayTests : MainSceneTest
 {
     string SavedGames { get { return Path.Combine(DataPath, "savedgames"); } }

@@ -3,7 +3,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 5: hints, skips and coins, from the program's start; each blank level has a one-step hint.
+// Hints, skips and coins, from the program's start; each blank level has a one-step hint.
 public class HintsTests : MainSceneTest
 {
     [Fact]

@@ -133,7 +133,7 @@ public abstract class InventoryTest : MainSceneTest
     }
 }
 
-// Job 25: the inventory bar.
+// The inventory bar.
 public class InventoryBarTests : InventoryTest
 {
     GameObject lockGo, panel, keyFound, screwFound, opened, unscrewed;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
 
-// Job 15: code keypads and the padlock, played by clicks in a level of the main scene.
+// Code keypads and the padlock, played by clicks in a level of the main scene.
 public class KeypadTests : LevelPuzzleTest
 {
     TextMesh field;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 4: play a level, then win, restart, skip or go on to the next level, from the program's start.
+// Play a level, then win, restart, skip or go on to the next level, from the program's start.
 public class LevelFlowTests : MainSceneTest
 {
     static int[] Points() { return PlayerPrefsX.GetIntArray("points"); }

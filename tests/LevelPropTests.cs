@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using S = SoundsController.SOUND_IDS;
 
-// Jobs 27, 31 and 32: clocks, spot the difference and the level props, in the loaded level.
+// Clocks, spot the difference and the level props, in the loaded level.
 public class LevelPropTests : MainSceneTest
 {
     public LevelPropTests()
@@ -322,7 +322,7 @@ public class LevelPropTests : MainSceneTest
     }
 }
 
-// Job 32's movers: an object walks to the clicked point, and dragged objects follow the pointer.
+// The movers: an object walks to the clicked point, and dragged objects follow the pointer.
 public class LevelPropMoverTests : GameTest
 {
     [Fact]

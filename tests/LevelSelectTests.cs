@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 3: level order and level select, from the program's start.
+// Level order and level select, from the program's start.
 public class LevelSelectTests : MainSceneTest
 {
     [Fact]

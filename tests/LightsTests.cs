@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 28: lights, fuses and wires, on a level with the inventory bar.
+// Lights, fuses and wires, on a level with the inventory bar.
 public class LightsTests : InventoryTest
 {
     static readonly Color32 Dark = new Color32(40, 40, 40, 255);

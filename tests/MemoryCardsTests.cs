@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 17: memory cards and pairs, on a board of 16 cards (two in a row make a pair) under the
+// Memory cards and pairs, on a board of 16 cards (two in a row make a pair) under the
 // level's root: Level / Game / Board / Row / card, as the cards' lookups expect.
 public class MemoryCardsTests : LevelPieceTest
 {

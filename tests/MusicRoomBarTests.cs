@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 25: the music room's own inventory bar (the Lvl1 classes).
+// The music room's own inventory bar (the Lvl1 classes).
 public class MusicRoomBarTests : InventoryTest
 {
     AssetBarItemMuzickoLvl1 Slot(string name, GameObject item)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 20: number boards and displays, under the level's root.
+// Number boards and displays, under the level's root.
 public class NumberBoardTests : LevelPieceTest
 {
     static Sprite Digit(int n) { return MainScene.Blank(n.ToString()); }

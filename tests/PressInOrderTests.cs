@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using Xunit;
 using static PuzzleParts;
 
-// Job 21: press in order, in the loaded level of the main scene; the main camera's touch
+// Press in order, in the loaded level of the main scene; the main camera's touch
 // routes the clicks to each piece's ObjectClickEvents.
 public class PressInOrderTests : MainSceneTest
 {

@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 10: rewards, from the program's start: the spin wheel and its cooldown, and the Animator wheel (SpinWheel).
+// Rewards, from the program's start: the spin wheel and its cooldown, and the Animator wheel (SpinWheel).
 public class RewardsTests : MainSceneTest
 {
     static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 19: rotating rows and tiles, under the level's root.
+// Rotating rows and tiles, under the level's root.
 public class RotatingRowsTests : LevelPieceTest
 {
     // ActivatorZalvoza: four tiles named 1 to 4 in a square, turned one step round by a button.

@@ -6,7 +6,7 @@ using UnityEngine.Events;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 16: safe dials, the globe combination and the safe door pieces, played by drags and clicks in a level.
+// Safe dials, the globe combination and the safe door pieces, played by drags and clicks in a level.
 public class SafeTests : LevelPuzzleTest
 {
     static readonly Vector3 Centre = new Vector3(0f, 0f, 8f);

@@ -8,7 +8,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 2: saved data.
+// Saved data.
 public class SavedDataTests : GameTest
 {
     [Fact]
@@ -124,7 +124,7 @@ public class SavedDataTests : GameTest
     }
 }
 
-// Job 2: slot saves, from the load/save screen of the main scene's settings.
+// Slot saves, from the load/save screen of the main scene's settings.
 public class SlotSaveTests : MainSceneTest
 {
     static string Points() { return Find("Points").GetComponent<Text>().text; }

@@ -6,7 +6,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 14: the scene event helpers, wired as a level wires them in the Inspector.
+// The scene event helpers, wired as a level wires them in the Inspector.
 public class SceneEventTests : MainSceneTest
 {
     [Fact]
@@ -93,7 +93,7 @@ public class SceneEventTests : MainSceneTest
     }
 }
 
-// Job 14: the rules the relays, lifecycle events and fades rest on.
+// The rules the relays, lifecycle events and fades rest on.
 public class SceneEventRuleTests : GameTest
 {
     static void On(UnityEvent e, AudioSource counter) { UnityEventTools.AddPersistentListener(e, counter.Play); }

@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 9: settings, from the settings screen of the main scene.
+// Settings, from the settings screen of the main scene.
 public class SettingsTests : MainSceneTest
 {
     static string TextOf(string name) { return Find(name).GetComponent<Text>().text; }

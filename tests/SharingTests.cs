@@ -9,7 +9,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 11: sharing, promotion and the country lookup. The country service is a tiny local server.
+// Sharing, promotion and the country lookup. The country service is a tiny local server.
 public class SharingTests : MainSceneTest
 {
     // Relaunches with the country service at the given address, and waits (bounded) until the lookup has run Init.

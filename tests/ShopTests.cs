@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 6: shop and purchases, from the program's start; the billing stand-in never pays.
+// Shop and purchases, from the program's start; the billing stand-in never pays.
 public class ShopTests : MainSceneTest
 {
     [Fact]

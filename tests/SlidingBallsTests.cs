@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 33: sliding balls on a ring of eight points, from the main scene.
+// Sliding balls on a ring of eight points, from the main scene.
 public class SlidingBallsTests : MainSceneTest
 {
     // Points 2, 4, 6, 8 are the corners where the balls start; 1, 3, 5, 7 lie between them.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 30: the snake mini-game on the TV, from the main scene.
+// The snake mini-game on the TV, from the main scene.
 public class SnakeTests : MainSceneTest
 {
     GameObject tv, screen, first, second, controls, play;

@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using Xunit;
 using static PuzzleParts;
 
-// Job 24: drag onto a slot and sorting, in the loaded level of the main scene (pieces at z = 8).
+// Drag onto a slot and sorting, in the loaded level of the main scene (pieces at z = 8).
 public class SortingTests : MainSceneTest
 {
     static GameObject Trigger(string name, float x, float y)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 1: start-up and the platform bridge, from the program's start.
+// Start-up and the platform bridge, from the program's start.
 public class StartUpTests : MainSceneTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 29: tic-tac-toe for two players, played by taps on the board in a level of the main scene.
+// Tic-tac-toe for two players, played by taps on the board in a level of the main scene.
 public class TicTacToeTests : LevelPuzzleTest
 {
     Manager2P game;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 18: tile swaps and jigsaws, under the level's root: Level / Game / Board / puzzle / pieces.
+// Tile swaps and jigsaws, under the level's root: Level / Game / Board / puzzle / pieces.
 public class TileSwapTests : LevelPieceTest
 {
     GameObject board;

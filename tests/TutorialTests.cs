@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 12: the tutorial, on a level of the main scene.
+// The tutorial, on a level of the main scene.
 public class TutorialTests : MainSceneTest
 {
     static void FinishLevel()
