@@ -83,6 +83,41 @@ public class LightsTests : InventoryTest
         NoExceptions();
     }
 
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void EitherStepAloneInTheDarkKeepsTheCodeHiddenAndAMissingSpriteDoesNotStopTheLightsComingOn(bool laptopFirst)
+    {
+        GameObject sw = null, screen = null, laptop = null, code = null;
+        SpriteRenderer wall = null;
+        BuildLevel(() =>
+        {
+            wall = Make<SpriteRenderer>("Wall", root);
+            code = Hidden("Code");
+            Prekidac p = Make<Prekidac>("Prekidac", root);
+            p.objectsColor = new[] { wall, null };
+            p.sifra = code;
+            p.lightOffColor = Dark;
+            sw = On("Switch", new Vector3(0f, 0f, 8f), p.Switch);
+            screen = On("Platno", new Vector3(-4f, 0f, 8f), p.Roll, p.CheckPlatno);
+            laptop = On("Laptop", new Vector3(4f, 0f, 8f), p.Laptop, p.Check);
+        });
+
+        Click(sw);
+        Click(laptopFirst ? laptop : screen);
+        Wait(1.5f);
+        Assert.False(code.activeSelf);
+        // On and off again, past the missing sprite.
+        Click(sw);
+        Assert.Equal(Color.white, wall.color);
+        Click(sw);
+        Assert.Equal((Color)Dark, wall.color);
+        Click(laptopFirst ? screen : laptop);
+        Wait(1.5f);
+        Assert.True(code.activeSelf);
+        NoExceptions();
+    }
+
     [Fact]
     public void TheFuseBoxTakesTheTesterAndTheFuseFromTheBarAndTheFuseInPlaceFinishesTheLevel()
     {
