@@ -49,6 +49,9 @@ public class GooglePlayTests : MainSceneTest
         Assert.Contains("PlayGamesPlatform.ShowLeaderboardUI LEADERBOARD_ID_PLACEHOLDER", Host.Log);
         Tap("SignOutButton");
         Assert.False(PlayerPrefs.HasKey("LogovanSaGoogle"));
+        // Signed out, the game no longer acts signed in nor reports a save.
+        Assert.False(GPlaySkripta.prijavljenNaGoogle);
+        Assert.False(GPlaySkripta.imaSaveGame);
         NoExceptions();
     }
 
