@@ -25,6 +25,10 @@ public class HintsTests : MainSceneTest
         Tap("UseHintButton");
         Assert.Equal(0, PlayerPrefs.GetInt("hintsLeft"));
         Transform pointer = Find("HintPointer").transform, target = Find("HintTarget").transform;
+        // Hidden during its press and shown again, the pointer still sets off at full speed.
+        Wait(0.3f);
+        pointer.gameObject.SetActive(false);
+        pointer.gameObject.SetActive(true);
         for (int i = 0; i < 300 && pointer.position != target.position; i++) Frames(1);
         Assert.Equal(target.position, pointer.position);
         Tap("HintTarget");
