@@ -253,6 +253,14 @@ public class SafeTests : LevelPuzzleTest
         Assert.Same(safeOpen, safeSprite.sprite);
         Click("Key");
         AssertLevelFinishes();
+        // The key's click is spent: the restarted level with its door lock does not finish by itself.
+        Tap("RestartButton");
+        Frames(2);
+        Build(() => Make<KeyIsClicked>("DoorLock", Level.instance.transform).finish = Level.instance.gameObject);
+        Wait(3f);
+        Assert.False(Level.doorOpened);
+        Assert.False(LevelFinished);
+        NoExceptions();
     }
 
     [Fact]
