@@ -280,6 +280,9 @@ public class TileSwapTests : LevelPieceTest
         Tap(b.gameObject, b.gameObject, b.gameObject);
         DragTo(a.gameObject, 0.6f, 0f);
         Assert.Equal(b.transform, a.transform.parent);
+        // A released again does not join again: B stays under the puzzle and still drags
+        Tap(a.gameObject);
+        Assert.Equal("Puzzle", b.transform.parent.name);
         DragTo(b.gameObject, 0.5f, -2f);
         Assert.Equal(-2f, a.transform.position.y, 3);
         Frames(1);
