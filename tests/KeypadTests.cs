@@ -59,6 +59,20 @@ public class KeypadTests : LevelPuzzleTest
     }
 
     [Fact]
+    public void KeypadControllerSteamPunkTakesANewCodeOfFourPressesAndTheOldOneIsWrong()
+    {
+        KeypadController pad = Pad<KeypadController>(" 7 3 0 1", p => p.ToFront, p => p.AddTextSteamPunk, " {0}", 4, p => p.SteamPunkClear);
+        // A clue in the level sets a new code of four presses
+        Build(() => OnClick(Touchable("Clue", Root.transform, new Vector3(2.5f, -2.5f, 8f)), pad.SetPassCode, " 4 2 6 8"));
+        Click("Clue");
+        Clicks("7", "3", "0", "1");
+        Wait(2f);
+        Assert.False(LevelFinished);
+        Clicks("4", "2", "6", "8");
+        AssertLevelFinishes();
+    }
+
+    [Fact]
     public void KeypadControllerReverseHidesDigitsAndTheCodeAfterAClearFinishesTheLevel()
     {
         Pad<KeypadControllerReverse>(" 1 3 5 9", p => p.ToFront, p => p.AddTextSteamPunk, " {0}", 4, p => p.SteamPunkClear);
