@@ -61,7 +61,7 @@ public class ColoursTests : MainSceneTest
     }
 
     [Fact]
-    public void ClickedColorsMadeOutOfOrderDoNotFinishTheLevel()
+    public void ClickedColorsMadeOutOfOrderDoNotFinishTheLevelButTheRightOrderAfterDoes()
     {
         GameObject vial;
         ColourPieces(out vial);
@@ -70,6 +70,12 @@ public class ColoursTests : MainSceneTest
         Mix("ColorRed", "ColorYellow");
         Frames(2);
         Assert.False(Level.doorOpened);
+        // The count starts again: green, orange and purple in order now finish the level.
+        Mix("ColorBlue", "ColorYellow");
+        Mix("ColorRed", "ColorYellow");
+        Mix("ColorBlue", "ColorRed");
+        Frames(1);
+        Assert.True(Level.doorOpened);
         NoExceptions();
     }
 
