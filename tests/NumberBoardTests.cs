@@ -33,7 +33,7 @@ public class NumberBoardTests : LevelPieceTest
     // Calculator: eleven slots, five lines of three through the centre slot 5, each to sum 18.
     // Solved, the slots hold 1, 2, 3, 5, 4, 6, 8, 7, 9, 10, 11; here 1 and 6 start swapped.
     [Fact]
-    public void TilesSwappedSoEveryLineSumsTo18FinishTheLevel()
+    public void TilesSwappedSoEveryLineSumsTo18FinishTheLevelAndATileDroppedOffTheTilesGoesBack()
     {
         int[] start = { 6, 2, 3, 5, 4, 1, 8, 7, 9, 10, 11 };
         GameObject[] tiles = new GameObject[11];
@@ -57,7 +57,19 @@ public class NumberBoardTests : LevelPieceTest
                 tiles[i] = Tile(start[i], board.transform, calc.numbers[i].transform.position, calc, null);
                 calc.boxcolliders[i] = tiles[i].GetComponent<BoxCollider>();
             }
+            // Tile 3 also moves by drag, and goes back when dropped off the other tiles.
+            Jednacina drag = tiles[3].GetComponent<Jednacina>();
+            drag.places = new BoxCollider[0];
+            ObjectClickEvents e = tiles[3].GetComponent<ObjectClickEvents>();
+            UnityEventTools.AddPersistentListener(e.onPressedEvent, drag.GetPos);
+            UnityEventTools.AddPersistentListener(e.onDrag, drag.OnDraging);
+            UnityEventTools.AddPersistentListener(e.onRelesedEvent, drag.Return);
+            UnityEventTools.AddPersistentListener(e.onRelesedEvent, drag.ChangePosition);
         });
+        Vector3 home = tiles[3].transform.position;
+        Host.Drag(Host.ScreenPointOf(tiles[3]), Camera.main.WorldToScreenPoint(new Vector3(2.8f, 1.5f, 8f)));
+        Assert.Equal(home, tiles[3].transform.position);
+        NoExceptions();
         Tap(tiles[1], tiles[2]);
         Wait(1.5f);
         Assert.False(Level.doorOpened);
