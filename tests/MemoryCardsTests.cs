@@ -70,12 +70,15 @@ public class MemoryCardsTests : LevelPieceTest
     }
 
     [Fact]
-    public void AMistakeThatResetsAllStartsTheCountAgain()
+    public void AMistakeThatResetsAllStartsTheCountAgainWithAPairMatchedDuringItsWait()
     {
         GameObject[] cards = Cubes(true);
         Tap(cards[0], cards[1], cards[3], cards[4]);
+        // A pair matched before the cards turn back is turned back too and counts no more.
+        Tap(cards[6], cards[7]);
         Wait(2.1f);
         Assert.Equal("MemoryGameCubeBack", State(cards[0]));
+        Assert.Equal("MemoryGameCubeBack", State(cards[6]));
         Pairs(cards, 1);
         Wait(2.5f);
         Assert.False(Level.doorOpened);
