@@ -10,6 +10,8 @@ public class AdsTests : MainSceneTest
     {
         VideoController.hintVideoWatched = false;
         RasporedNivoa.InterstitialPosleLvl = 0;
+        NativeAdsManager.secoundTime = false;
+        BackQuitGame.enabledDialog = false;
         base.Dispose();
     }
 
@@ -129,6 +131,23 @@ public class AdsTests : MainSceneTest
         Assert.Equal("NativeFullScreenLoaded(False)", Host.ActivityCalls[Host.ActivityCalls.Count - 1]);
         Wait(5.1f);
         Assert.Equal("NativeFullScreenLoaded(True)", Host.ActivityCalls[Host.ActivityCalls.Count - 1]);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ANativeAdAskedForOnALaterLoadIsShownOnceTheNextAdHasLoaded()
+    {
+        // The game scene is ready after the start interstitial: later loads take the end-level ad.
+        Tap("Continue");
+        Send("InterstitialNoFill", "");
+        Wait(1.5f);
+        Assert.Contains("GameSceneReady()", Host.ActivityCalls);
+
+        // Asked for at once, the overlay waits for the next ad and its images, loaded five seconds on.
+        Send("ShowNativeAdInUnity", "interstitial");
+        Wait(5.5f);
+        Assert.True(Find("NativeInterstitial").activeSelf);
+        Assert.NotNull(Find("NativeAdImage").GetComponent<UnityEngine.UI.Image>().sprite);
         NoExceptions();
     }
 }
