@@ -91,6 +91,58 @@ public class SceneEventTests : MainSceneTest
         Assert.Equal(3, ticks.playCount);
         NoExceptions();
     }
+
+    [Fact]
+    public void TheDrumMixPlaysAgainWhenTimeIsResumedMidwayThroughIt()
+    {
+        OnStart drums = null;
+        GameObject drum = null, resume = null;
+        Build(() =>
+        {
+            drums = Make<OnStart>("Drums");
+            UnityEventTools.AddPersistentListener((drum = Clickable("Drum", new Vector3(-2f, 0f, 8f))).AddComponent<ObjectClickEvents>().onClick, drums.PlayMix);
+            UnityEventTools.AddPersistentListener((resume = Clickable("Resume", new Vector3(2f, 0f, 8f))).AddComponent<ObjectClickEvents>().onClick, drums.StartTime);
+        });
+        AudioSource big = Find("DRUM_BIG").GetComponent<AudioSource>();
+
+        // Time resumed midway stops the mix; the next tap plays it from its start.
+        Click(drum);
+        Wait(1f);
+        Click(resume);
+        Click(drum);
+        Assert.Equal(2, big.playCount);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void TheGiftScreenHidesTheOpenLevelPanelsAndOnClosingShowsThemAgainButNotOnesAlreadyClosed()
+    {
+        OnStart gift = CommunicationController.communicationController.giftScreenOnStart;
+        GameObject bar = null, closed = null;
+        Build(() =>
+        {
+            // Wired as the game's gift screen: it hides the dialogs when shown and restores them when closed.
+            gift.transform.parent.gameObject.AddComponent<Animator>();
+            UnityEventTools.AddPersistentListener(gift.onEnable, gift.DeactivateSiblings);
+            UnityEventTools.AddPersistentListener(gift.onDisable, gift.ActivateSiblings);
+            // The level canvas: the dim layer first, an open bar and a panel already closed.
+            Transform level = Canvas();
+            UI("Dim", level, new Vector2(540f, 960f), new Vector2(1080f, 1920f)).AddComponent<Image>();
+            bar = UI("AssetBar", level, new Vector2(1000f, 960f), new Vector2(80f, 800f));
+            (closed = UI("HintPanel", level, new Vector2(540f, 960f), new Vector2(600f, 600f))).SetActive(false);
+            level.gameObject.AddComponent<LevelCanvas>();
+        });
+        Frames(1);
+
+        Android.UnitySendMessage("Komunikacija", "GiftScreenOnStart", "2");
+        Assert.True(Find("GiftScreen").activeSelf);
+        Assert.False(bar.activeSelf);
+        Tap("CloseGift");
+        Frames(2);
+        Assert.True(bar.activeSelf);
+        Assert.False(closed.activeSelf);
+        NoExceptions();
+    }
 }
 
 // The rules the relays, lifecycle events and fades rest on.
