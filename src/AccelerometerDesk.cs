@@ -32,7 +32,7 @@ public class AccelerometerDesk : MonoBehaviour
         }
 
 
-        // The rolling sound can start again at most every 3 seconds, because test only clears once
+        // The rolling sound can start again at most every 3 seconds, because EndRollSoundCooldown only clears once
         // after that delay.
         if (GetComponent<Rigidbody>().velocity.x >= 0.2f && once == false)
         {
@@ -43,12 +43,12 @@ public class AccelerometerDesk : MonoBehaviour
             {
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.KOLICA);
             }
-            Invoke("test", 3f);
+            Invoke("EndRollSoundCooldown", 3f);
             once = true;
 
         }
     }
-    void test()
+    void EndRollSoundCooldown()
     {
         once = false;
     }
@@ -73,9 +73,9 @@ public class AccelerometerDesk : MonoBehaviour
     {
         if (oneTime == false && col.gameObject.name.Equals("Right"))
         {
-            // Slot 67 is checked so a collision impact that is already playing is not started
+            // The impact sound is checked so a collision impact that is already playing is not started
             // twice.
-            if (SoundsController.soundsController.GameSounds[67].Clip.isPlaying == false)   
+            if (SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.KOLICA_UDARAC].Clip.isPlaying == false)   
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.KOLICA_UDARAC);
             oneTime = true;
         }

@@ -50,12 +50,11 @@ public class AssetBarItem : MonoBehaviour {
 	}
 
 	void Start () {
-		Vector3 up = new Vector3(0,0,0);
 		// The selection highlight is created at runtime under the slot, as a sibling of this
 		// button, so it stays in place while the button moves.
-		GameObject newItem = Instantiate (LevelController.instance.SelectStatePrefab, up , transform.rotation) as GameObject;
+		GameObject newItem = Instantiate (LevelController.instance.SelectStatePrefab, Vector3.zero, transform.rotation);
 		newItem.transform.parent = this.transform.parent;
-		newItem.transform.localPosition = new Vector3 (0, 0, 0);
+		newItem.transform.localPosition = Vector3.zero;
 		backgroundColor = newItem;
 		scaleMovePosition = transform.position;
 		Color temp = backgroundColor.GetComponent<Image>().color;
@@ -210,7 +209,7 @@ public class AssetBarItem : MonoBehaviour {
 	public void Relesed()
 	{
 
-		if (item.GetComponent<SpriteRenderer> () != null) {
+		if (item != null && item.GetComponent<SpriteRenderer> () != null) {
 			
 			item.GetComponent<SpriteRenderer>().sortingOrder=sortingOrderItem;
 		}
@@ -439,7 +438,7 @@ public class AssetBarItem : MonoBehaviour {
 	}
 
 	public void ResetPosition(){
-		this.transform.localPosition = new Vector3 (0, 0, 0);
+		this.transform.localPosition = Vector3.zero;
 	}
 
 	public void DeactivateItem (){

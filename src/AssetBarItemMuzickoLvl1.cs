@@ -55,8 +55,8 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
     }
     // Use this for initialization
     void Start () {
-        GameObject backgroundColorOb = Instantiate(LevelController.instance.SelectStatePrefab, new Vector3(0f, 0f, 0f), transform.rotation, transform.parent);
-        backgroundColorOb.transform.localPosition = new Vector3(0f, 0f, 0f);
+        GameObject backgroundColorOb = Instantiate(LevelController.instance.SelectStatePrefab, Vector3.zero, transform.rotation, transform.parent);
+        backgroundColorOb.transform.localPosition = Vector3.zero;
 
         backgroundColor = backgroundColorOb;
        
@@ -95,7 +95,6 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
 			if (scale < 0.2f) {
 				if(item.GetComponent<SpriteRenderer>() != null)
 				{	
-					sortingOrderItem = item.GetComponent<SpriteRenderer> ().sortingOrder;
 					// While the item scales up it draws on top at sorting order 101; the old order
 					// is restored afterwards.
 					item.GetComponent<SpriteRenderer> ().sortingOrder = 101;
@@ -229,7 +228,7 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
 	public void Relesed()
 	{
 
-		if(item.GetComponent<SpriteRenderer>() != null)
+		if(item != null && item.GetComponent<SpriteRenderer>() != null)
 			{
 				item.GetComponent<SpriteRenderer> ().sortingOrder = sortingOrderItem;
 			}
@@ -391,9 +390,6 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
                     //ako move pomeraj za Yosu;
 					if (dragOut == false)
 					{
-						Vector3 assetPosition = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, transform.position.z - Camera.main.transform.position.z);
-						// The y value comes from position, at the item's depth, not from
-						// assetPosition.
 						Vector3 poss = Camera.main.ScreenToWorldPoint (position);
 						transform.position = new Vector3 (transform.position.x, poss.y, transform.position.z);
 					}
@@ -420,6 +416,10 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
         ResetPosition();
         //idef u scene
         item.transform.position = transform.position;
+        if (item.GetComponent<SpriteRenderer>() != null)
+        {
+            sortingOrderItem = item.GetComponent<SpriteRenderer>().sortingOrder;
+        }
         //scale
         scale = 0f;
         scaleUp = true;
@@ -482,7 +482,7 @@ public class AssetBarItemMuzickoLvl1 : MonoBehaviour {
 
     public void ResetPosition()
     {
-        transform.localPosition = new Vector3(0f, 0f, 0f);
+        transform.localPosition = Vector3.zero;
     }
 
     /// <summary>

@@ -30,8 +30,9 @@ public class ClickedColor : MonoBehaviour
             if (colors[0] == 1 && colors[1] == 2 && colors[2] == 3)
             {
                 transform.parent.GetComponent<Level>().FinishLevel();
-                counter = 0;
             }
+            counter = 0;
+            colors.Clear();
         }
 
         // The static flags come from MoveColors. Both flags are cleared first so that the same
@@ -40,9 +41,9 @@ public class ClickedColor : MonoBehaviour
         {
             MoveColors.blue = false;
             MoveColors.yellow = false;
-            GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prifab, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Green";
-            instance.transform.localPosition = new Vector3(-3.716f, (float)(-0.506), -1f);
+            instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.green);
             counter += 1;
             position += 0.7f;
@@ -54,9 +55,9 @@ public class ClickedColor : MonoBehaviour
         {
             MoveColors.blue = false;
             MoveColors.red = false;
-            GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prifab, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Purple";
-            instance.transform.localPosition = new Vector3(-3.716f, (float)(-0.506), -1f);
+            instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", Color.magenta);
             counter += 1;
             position += 0.7f;
@@ -68,9 +69,9 @@ public class ClickedColor : MonoBehaviour
         {
             MoveColors.red = false;
             MoveColors.yellow = false;
-            GameObject instance = Instantiate(prifab, new Vector3(0f, 0f, 0f), Quaternion.identity, parent.transform);
+            GameObject instance = Instantiate(prifab, Vector3.zero, Quaternion.identity, parent.transform);
             instance.name = "Orange";
-            instance.transform.localPosition = new Vector3(-3.716f, (float)(-0.506), -1f);
+            instance.transform.localPosition = new Vector3(-3.716f, -0.506f, -1f);
             instance.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 0.5f, 0f));
             counter += 1;
             position += 0.7f;

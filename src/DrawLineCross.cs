@@ -28,23 +28,23 @@ public class DrawLineCross : MonoBehaviour
     public void ShowDrawingTable()
     {
         // showOnce is set inside this block, so on the first call the next block also runs. Both
-        // test and testTwo are then scheduled one second later.
+        // SpawnDots and ShowDots are then scheduled one second later.
         if(showOnce == false)
         {
             background.enabled = false;
             showOnce = true;
-            Invoke("test", 1);
+            Invoke("SpawnDots", 1);
         }
         
         if(showOnce == true)
         {
             background.enabled = false;
 
-            Invoke("testTwo", 1);
+            Invoke("ShowDots", 1);
         }
     }
 
-    void test()
+    void SpawnDots()
     {
         for (int x = 0; x < 5; x++)
         {
@@ -57,9 +57,9 @@ public class DrawLineCross : MonoBehaviour
                 // rules match on it.
                 temp.name = "dot_" + x.ToString() + y.ToString();
                 temp.transform.SetParent(DrawingTable.transform);
-                // Only the local z is reset to 0, so every dot lies flat on the drawing table
+                // Only the local z is reset to zAxcisForDot, so every dot lies flat on the drawing table
                 // after reparenting.
-                temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, temp.transform.localPosition.y, 0);
+                temp.transform.localPosition = new Vector3(temp.transform.localPosition.x, temp.transform.localPosition.y, zAxcisForDot);
                 // During a hint the dots start without colliders, so they cannot be touched until
                 // the hint enables them.
                 if(HintWithAssets.instance.playHint == true)
@@ -84,7 +84,7 @@ public class DrawLineCross : MonoBehaviour
         }
 
     }
-    void testTwo()
+    void ShowDots()
     {
         if (HintWithAssets.instance.playHint == false)
         {

@@ -83,8 +83,7 @@ public class Jednacina : MonoBehaviour
             {
                 colliderToChange = clickedObj.GetComponent<OnTriggerEnterEvent>().otherObj;          
             }
-            GameObject me = this.gameObject;
-            clickedObj.transform.position = me.transform.position;
+            clickedObj.transform.position = transform.position;
             clickedObj.GetComponent<Animator>().SetBool("play", false);
             // Both run 0.1 s later so the move has registered with physics first.
             Invoke("TurnColOff", 0.1f);
@@ -133,7 +132,7 @@ public class Jednacina : MonoBehaviour
         selectedObj = selected;
         // Clears shared selection 0.02 s later, after the other tile's ChangePosition in the same
         // drop has run.
-        Invoke("test",0.02f);
+        Invoke("ClearSelection",0.02f);
 
         if (selected != null)
         {
@@ -168,10 +167,13 @@ public class Jednacina : MonoBehaviour
                 TurnOffPulse();
             }
 
-            // Throws if the drop was not over another tile, since otherObj is then null.
-            Vector3 savedPos = GetComponent<OnTriggerEnterEvent>().otherObj.transform.position;
-            GetComponent<OnTriggerEnterEvent>().otherObj.transform.position = oldPos;
-            transform.position = savedPos;
+            // Swaps only if the drop was over another tile; otherwise otherObj is null.
+            if (GetComponent<OnTriggerEnterEvent>().otherObj != null)
+            {
+                Vector3 savedPos = GetComponent<OnTriggerEnterEvent>().otherObj.transform.position;
+                GetComponent<OnTriggerEnterEvent>().otherObj.transform.position = oldPos;
+                transform.position = savedPos;
+            }
 
             if (calc != null)
             {
@@ -185,7 +187,7 @@ public class Jednacina : MonoBehaviour
         }
     }
 
-    private void test()
+    private void ClearSelection()
     {
         if (selectedObj != null)
         {

@@ -63,9 +63,12 @@ public class KeypadController : MonoBehaviour
     public void SetPassCode(string code)
     {
         passCode = code;
-        // Always uses the full length, so on a steampunk pad this undoes the halving from Start
-        // and an entry would need twice as many presses.
+        // Steampunk keys append two characters, so the press count is halved there, as in Start.
         numbersInResult = passCode.Length;
+        if (crticeZaSteamPunk.Length > 0)
+        {
+            numbersInResult = passCode.Length / 2;
+        }
     }
 
     /// <summary>
@@ -220,10 +223,9 @@ public class KeypadController : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.ACHIEVEMENT); 
-        // Stops GameSounds entries 5 and 6 after the success sound; the indices depend on the
-        // SoundsController list order.
-        SoundsController.soundsController.GameSounds[5].StopSound();
-        SoundsController.soundsController.GameSounds[6].StopSound();
+        // Stops the silhouette sounds after the success sound.
+        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.SILHOUETTE].StopSound();
+        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.SILHOUETTE_STEPS].StopSound();
 
         GetComponent<Collider>().enabled = false;
         Debug.Log("CORRECT <<< ZVUK");

@@ -48,9 +48,12 @@ public class Level : MonoBehaviour
     public static Camera levelCamera;
     public static bool restarted = false;
 
+    private float startPoints;
+
     private void Awake()
     {
         instance = this;
+        startPoints = points;
     }
 
     private bool lvlStarted = false;
@@ -75,7 +78,7 @@ public class Level : MonoBehaviour
             }
             if (room.Equals("Muzicko"))
             {
-                StartCoroutine(MetronomDelay2());
+                StartCoroutine(MetronomDelay());
             }
             if (room.Equals("Hemija"))
             {
@@ -111,8 +114,8 @@ public class Level : MonoBehaviour
                 {
                     // Plays this sound directly only when it is not already playing, so restarting
                     // the level does not stack a second copy.
-                    if (!SoundsController.soundsController.GameSounds[83].Clip.isPlaying)
-                        SoundsController.soundsController.GameSounds[83].Clip.Play();              
+                    if (!SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ELECTRICAL_HUM].Clip.isPlaying)
+                        SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ELECTRICAL_HUM].Clip.Play();              
                
                 }
                 if (gameObject.name.Equals("27(Clone)"))
@@ -162,6 +165,7 @@ public class Level : MonoBehaviour
         PlayerPrefs.SetInt("lastPlayed", indexForBackPack);
 
         timePass = 0;
+        points = startPoints;
         doorAnimator = door.GetComponent<Animator>();
         // Points drain linearly between maxTime and zeroPointsTime. Example: points 1000, maxTime
         // 120, zeroPointsTime 600 gives 1000 / 480, about 2.08 points per second. If maxTime
@@ -189,7 +193,7 @@ public class Level : MonoBehaviour
         }
         if (room.Equals("Muzicko"))
         {
-            StartCoroutine(MetronomDelay2());
+            StartCoroutine(MetronomDelay());
         }
         if (room.Equals("Hemija"))
         {
@@ -221,9 +225,9 @@ public class Level : MonoBehaviour
         {
             if (gameObject.name.Equals("91(Clone)"))
             {
-                if (!SoundsController.soundsController.GameSounds[83].Clip.isPlaying)
+                if (!SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ELECTRICAL_HUM].Clip.isPlaying)
                 {
-                    SoundsController.soundsController.GameSounds[83].Clip.Play();
+                    SoundsController.soundsController.GameSounds[(int)SoundsController.SOUND_IDS.ELECTRICAL_HUM].Clip.Play();
                 }
             }
             if (gameObject.name.Equals("27(Clone)"))
@@ -569,7 +573,7 @@ public class Level : MonoBehaviour
 		}
 	}
 
-    IEnumerator MetronomDelay2()
+    IEnumerator MetronomDelay()
     {
         Debug.Log("MUZICKO Uso");
         // Waits in real time, so the metronome starts after 0.4 s even when Time.timeScale is
@@ -628,11 +632,11 @@ public class Level : MonoBehaviour
 
 	public void SetZoomTrueDelay(float delay)
 	{
-		// Invoke goes by name, so renaming test breaks this without a compile error.
-		Invoke("test", delay);
+		// Invoke goes by name, so renaming EnableZoom breaks this without a compile error.
+		Invoke("EnableZoom", delay);
 	}
 
-	void test()
+	void EnableZoom()
 	{
 		TouchController.instance.SetZoomEnabled(true);
 	}

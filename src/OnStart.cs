@@ -107,23 +107,23 @@ public class OnStart : MonoBehaviour
     public void AnimationSoundWithDelay(int index)
     {
         indx = index;
-        // Invoke looks the method up by name, so renaming test2 silently stops the delayed sound.
-        Invoke("test2", delayTime);
+        // Invoke looks the method up by name, so renaming PlayIndexedSound silently stops the delayed sound.
+        Invoke("PlayIndexedSound", delayTime);
     }
 
     public void StopAniamtionSoundWithDelay(int index)
     {
         indxDelay = index;
-        // Same name-based lookup as above; renaming test3 breaks the delayed stop.
-        Invoke("test3", delayTime);
+        // Same name-based lookup as above; renaming StopIndexedSound breaks the delayed stop.
+        Invoke("StopIndexedSound", delayTime);
     }
 
-    void test3()
+    void StopIndexedSound()
     {
         SoundsController.soundsController.GameSounds[indxDelay].StopSound();
     }
 
-    void test2()
+    void PlayIndexedSound()
     {
         if (LoadingScreenHelper.instance != null && !LoadingScreenHelper.instance.gameObject.transform.GetChild(3).gameObject.activeSelf)
         {
@@ -223,6 +223,7 @@ public class OnStart : MonoBehaviour
         // Also cancels a pending StopTimeDeley, so a queued pause cannot freeze time after it was
         // resumed. It stops the drum mix coroutine too.
         StopAllCoroutines();
+        started = false;
         Time.timeScale = 1;
     }
 
@@ -347,9 +348,12 @@ public class OnStart : MonoBehaviour
                 for (int i = 0; i < LevelCanvas.instance.transform.childCount; i++)
                 {
                     GameObject go = LevelCanvas.instance.transform.GetChild(i).gameObject;
-                    Debug.Log("gift_screen UNITY gasi se " + go.name);
-                    go.SetActive(false);
-                    activeDialogs.Add(go);
+                    if (go.activeSelf)
+                    {
+                        Debug.Log("gift_screen UNITY gasi se " + go.name);
+                        go.SetActive(false);
+                        activeDialogs.Add(go);
+                    }
                 }
             }
 

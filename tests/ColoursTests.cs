@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using Xunit;
 using static PuzzleParts;
 
-// Job 23: colours and painting, in the loaded level of the main scene (pieces at z = 8).
+// Colours and painting, in the loaded level of the main scene (pieces at z = 8).
 public class ColoursTests : MainSceneTest
 {
     // Three colour pieces; each made colour comes out as a vial to drag onto its slot.
@@ -61,7 +61,7 @@ public class ColoursTests : MainSceneTest
     }
 
     [Fact]
-    public void ClickedColorsMadeOutOfOrderDoNotFinishTheLevel()
+    public void ClickedColorsMadeOutOfOrderDoNotFinishTheLevelButTheRightOrderAfterDoes()
     {
         GameObject vial;
         ColourPieces(out vial);
@@ -70,6 +70,12 @@ public class ColoursTests : MainSceneTest
         Mix("ColorRed", "ColorYellow");
         Frames(2);
         Assert.False(Level.doorOpened);
+        // The count starts again: green, orange and purple in order now finish the level.
+        Mix("ColorBlue", "ColorYellow");
+        Mix("ColorRed", "ColorYellow");
+        Mix("ColorBlue", "ColorRed");
+        Frames(1);
+        Assert.True(Level.doorOpened);
         NoExceptions();
     }
 

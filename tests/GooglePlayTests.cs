@@ -5,7 +5,7 @@ using UnityEngine.Hosting;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 8: Google Play sign-in, cloud save and load, leaderboard, from the settings screen.
+// Google Play sign-in, cloud save and load, leaderboard, from the settings screen.
 public class GooglePlayTests : MainSceneTest
 {
     string SavedGames { get { return Path.Combine(DataPath, "savedgames"); } }
@@ -49,6 +49,9 @@ public class GooglePlayTests : MainSceneTest
         Assert.Contains("PlayGamesPlatform.ShowLeaderboardUI LEADERBOARD_ID_PLACEHOLDER", Host.Log);
         Tap("SignOutButton");
         Assert.False(PlayerPrefs.HasKey("LogovanSaGoogle"));
+        // Signed out, the game no longer acts signed in nor reports a save.
+        Assert.False(GPlaySkripta.prijavljenNaGoogle);
+        Assert.False(GPlaySkripta.imaSaveGame);
         NoExceptions();
     }
 

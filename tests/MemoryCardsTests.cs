@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 17: memory cards and pairs, on a board of 16 cards (two in a row make a pair) under the
+// Memory cards and pairs, on a board of 16 cards (two in a row make a pair) under the
 // level's root: Level / Game / Board / Row / card, as the cards' lookups expect.
 public class MemoryCardsTests : LevelPieceTest
 {
@@ -70,12 +70,15 @@ public class MemoryCardsTests : LevelPieceTest
     }
 
     [Fact]
-    public void AMistakeThatResetsAllStartsTheCountAgain()
+    public void AMistakeThatResetsAllStartsTheCountAgainWithAPairMatchedDuringItsWait()
     {
         GameObject[] cards = Cubes(true);
         Tap(cards[0], cards[1], cards[3], cards[4]);
+        // A pair matched before the cards turn back is turned back too and counts no more.
+        Tap(cards[6], cards[7]);
         Wait(2.1f);
         Assert.Equal("MemoryGameCubeBack", State(cards[0]));
+        Assert.Equal("MemoryGameCubeBack", State(cards[6]));
         Pairs(cards, 1);
         Wait(2.5f);
         Assert.False(Level.doorOpened);

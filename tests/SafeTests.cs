@@ -6,7 +6,7 @@ using UnityEngine.Events;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 16: safe dials, the globe combination and the safe door pieces, played by drags and clicks in a level.
+// Safe dials, the globe combination and the safe door pieces, played by drags and clicks in a level.
 public class SafeTests : LevelPuzzleTest
 {
     static readonly Vector3 Centre = new Vector3(0f, 0f, 8f);
@@ -253,6 +253,14 @@ public class SafeTests : LevelPuzzleTest
         Assert.Same(safeOpen, safeSprite.sprite);
         Click("Key");
         AssertLevelFinishes();
+        // The key's click is spent: the restarted level with its door lock does not finish by itself.
+        Tap("RestartButton");
+        Frames(2);
+        Build(() => Make<KeyIsClicked>("DoorLock", Level.instance.transform).finish = Level.instance.gameObject);
+        Wait(3f);
+        Assert.False(Level.doorOpened);
+        Assert.False(LevelFinished);
+        NoExceptions();
     }
 
     [Fact]

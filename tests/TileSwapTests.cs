@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// Job 18: tile swaps and jigsaws, under the level's root: Level / Game / Board / puzzle / pieces.
+// Tile swaps and jigsaws, under the level's root: Level / Game / Board / puzzle / pieces.
 public class TileSwapTests : LevelPieceTest
 {
     GameObject board;
@@ -280,6 +280,9 @@ public class TileSwapTests : LevelPieceTest
         Tap(b.gameObject, b.gameObject, b.gameObject);
         DragTo(a.gameObject, 0.6f, 0f);
         Assert.Equal(b.transform, a.transform.parent);
+        // A released again does not join again: B stays under the puzzle and still drags
+        Tap(a.gameObject);
+        Assert.Equal("Puzzle", b.transform.parent.name);
         DragTo(b.gameObject, 0.5f, -2f);
         Assert.Equal(-2f, a.transform.position.y, 3);
         Frames(1);
