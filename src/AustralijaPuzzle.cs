@@ -134,7 +134,7 @@ public class AustralijaPuzzle : MonoBehaviour {
 		}
 		checkHint ();
 		// once2 is cleared 0.1 s later, which gives trigger events in that window time to settle.
-		Invoke ("delay2", 0.1f);
+		Invoke ("ClearOnce2", 0.1f);
 	}
 
 	/// <summary>
@@ -276,7 +276,7 @@ public class AustralijaPuzzle : MonoBehaviour {
 				}
 			}
 			ont.otherObj = null;	
-			Invoke ("delay", 0.1f);
+			Invoke ("ClearTriggersAndCheckFinish", 0.1f);
 			// A group of 7 means every piece is joined, so dragging is switched off.
 			if (connected.Count == 7) {
 				
@@ -289,7 +289,7 @@ public class AustralijaPuzzle : MonoBehaviour {
 		Destroy (ont.gameObject);
 	}
 
-	void delay () {
+	void ClearTriggersAndCheckFinish () {
 		foreach (GameObject go in connected) {
 			foreach (OnTriggerEnterEvent ont in go.GetComponent<AustralijaPuzzle>().triggers) {
 				if (ont != null && ont.otherObj != null) {
@@ -305,15 +305,15 @@ public class AustralijaPuzzle : MonoBehaviour {
 		} 
 	}
 		
-	void delay2 () {
+	void ClearOnce2 () {
 		once2 = false;
 	}
 
 	public void turnOffOnTrigger () {
-		Invoke ("delay3", 0.02f);
+		Invoke ("DisableOwnTrigger", 0.02f);
 	}
 
-	void delay3 () {
+	void DisableOwnTrigger () {
 		if (GetComponent<OnTriggerEnterEvent> () != null) {
 			GetComponent<OnTriggerEnterEvent> ().enabled = false;
 		}

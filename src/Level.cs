@@ -523,22 +523,18 @@ public class Level : MonoBehaviour
         }
         // Retries every 0.02 s until an object tagged pointerKlik exists, then hides it; if that
         // object never appears the retry keeps going.
-        Invoke("delay", .02f);
+        Invoke("HidePointerWhenPresent", .02f);
 
     }
 
-    /// <summary>
-    /// Calls to Invoke("delay") find this parameterless method, not the delay coroutine with the
-    /// same name.
-    /// </summary>
-    void delay()
+    void HidePointerWhenPresent()
     {
         if(GameObject.FindGameObjectWithTag("pointerKlik") != null)
         {
             GameObject.FindGameObjectWithTag("pointerKlik").SetActive(false);
         } else
         {
-            Invoke("delay", .02f);
+            Invoke("HidePointerWhenPresent", .02f);
         }
     }
 
