@@ -27,7 +27,6 @@ public class FadeInSprite : MonoBehaviour
         {
             for (int i = 0; i < images.Length; i++)
             {
-                startAlphaImage[i] = images[i].color.a;
                 Color change = images[i].color;
                 change.a = 0f;
                 images[i].color = change;
