@@ -57,25 +57,24 @@ public class CheckPoint : MonoBehaviour
                 lastEntered = this.gameObject;
 
                 // Runs only when entering a different checkpoint than last time; entering the same
-                // one twice in a row clears the attempt instead. Equals throws if lastAdded is
-                // null, and line 79 sets it to null, so a second checkpoint with no new segment
-                // between them would hit that.
-                if (DrawShape.lastAdded.Equals(line1))
+                // one twice in a row clears the attempt instead. lastAdded is null until a new
+                // segment is drawn, and then no line matches.
+                if (string.Equals(DrawShape.lastAdded, line1))
                 {
                     DrawShape.disabledLines = disabled1;
                     disabled = disabledCheckPoint1;
                 }
-                else if (DrawShape.lastAdded.Equals(line2))
+                else if (string.Equals(DrawShape.lastAdded, line2))
                 {
                     DrawShape.disabledLines = disabled2;
                     disabled = disabledCheckPoint2;
                 }
-                else if (DrawShape.lastAdded.Equals(line3))
+                else if (string.Equals(DrawShape.lastAdded, line3))
                 {
                     DrawShape.disabledLines = disabled3;
                     disabled = disabledCheckPoint3;
                 }
-                else if (DrawShape.lastAdded.Equals(line4))
+                else if (string.Equals(DrawShape.lastAdded, line4))
                 {
                     DrawShape.disabledLines = disabled4;
                     disabled = disabledCheckPoint4;
@@ -188,8 +187,10 @@ public class DrawShape : MonoBehaviour
     public void ClearAll()
     {
         tryCombination.Clear();
-        // Clearing disabledLines unlocks any segments that checkpoints had locked.
-        disabledLines.Clear();
+        // New lists unlock the segments and checkpoints that checkpoints had locked, and leave
+        // the checkpoints' own lists as they are.
+        disabledLines = new List<string>();
+        CheckPoint.disabled = new List<CheckPoint>();
         CheckPoint.lastEntered = null;
         for (int i = 0; i < drawingTable.transform.childCount; i++)
         {

@@ -55,17 +55,28 @@ public class DrawingTests : MainSceneTest
     }
 
     [Fact]
-    public void ASegmentThatACheckPointDisablesClearsTheStroke()
+    public void ASegmentThatACheckPointDisablesClearsTheStrokeOnEveryAttempt()
     {
         CheckPoint cp1;
         List<GameObject> lines = ShapeBoard(out cp1);
         cp1.disabled2.Add("line_3");
-        Stroke(false, new Vector3(-2.4f, 0f, 8f), new Vector3(-0.9f, 0f, 8f));
+        // The stroke goes on back over the checkpoint with no new segment
+        Stroke(false, new Vector3(-2.4f, 0f, 8f), new Vector3(-1.3f, 0f, 8f));
+        Host.Pointer(Screen(new Vector3(-1.6f, 0f, 8f)));
+        Frames(1);
         Assert.False(lines[0].GetComponent<SpriteRenderer>().enabled);
         Assert.False(lines[1].GetComponent<SpriteRenderer>().enabled);
         Host.PointerUp();
         Frames(1);
         Assert.False(Level.doorOpened);
+
+        Stroke(false, new Vector3(-2.4f, 0f, 8f), new Vector3(-1.2f, 0f, 8f));
+        Assert.False(lines[0].GetComponent<SpriteRenderer>().enabled);
+        Host.PointerUp();
+        Frames(1);
+        // The second checkpoint, switched off during that attempt, takes the next one
+        Stroke(false, new Vector3(-0.8f, 0f, 8f), new Vector3(0f, 0f, 8f));
+        Assert.False(lines[3].GetComponent<SpriteRenderer>().enabled);
         NoExceptions();
     }
 
