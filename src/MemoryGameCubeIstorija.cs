@@ -47,6 +47,7 @@ public class MemoryGameCubeIstorija : MonoBehaviour
         // a new list, and the last one wins.
         rotated = false;
         correct = 0;
+        activator = 0;
         obj1 = null;
         obj2 = null;
         openedObject = new List<GameObject>();
@@ -66,8 +67,10 @@ public class MemoryGameCubeIstorija : MonoBehaviour
             activator = activator - 2;
         }
         //finish game
+        // Pushing correct past 8 lets only the first cube's Update start the finish.
         if (correct == 8)
         {
+            correct++;
             StartCoroutine(DelayFinish());
         }
     }

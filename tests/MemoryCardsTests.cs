@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
+using static PuzzleParts;
 
 // Memory cards and pairs, on a board of 16 cards (two in a row make a pair) under the
 // level's root: Level / Game / Board / Row / card, as the cards' lookups expect.
@@ -176,6 +177,22 @@ public class MemoryCardsTests : LevelPieceTest
         Pairs(cards, 0);
         Wait(2.6f);
         Assert.True(Level.doorOpened);
+        Assert.Equal(1, Played(SoundsController.SOUND_IDS.ACHIEVEMENT));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AHistoryBoardLeftWithOneCubeUpDoesNotCarryItIntoTheNextBoard()
+    {
+        GameObject[] cards = HistoryCubes();
+        Tap(cards[2]);
+        UnityEngine.Object.Destroy(board.transform.parent.gameObject);
+        cards = HistoryCubes();
+        Tap(cards[2]);
+        Wait(2.6f);
+        Tap(cards[3]);
+        Assert.Equal("MemoryGameCube", State(cards[2]));
+        Assert.Equal("MemoryGameCube", State(cards[3]));
         NoExceptions();
     }
 
