@@ -219,7 +219,8 @@ public class KeypadControllerReverse : MonoBehaviour {
 	}
 
 	public void HintDelete() {
-		// Cancels pending hidden-digit reveals and wrong-code resets before clearing.
+		// Cancels pending hidden-digit reveals and wrong-code resets before clearing, and gives
+		// back the keys and background touch that a cancelled reset had locked.
 		CancelInvoke();
 		StopAllCoroutines();
 		foreach (GameObject go in crticeZaSteamPunk) {
@@ -228,6 +229,8 @@ public class KeypadControllerReverse : MonoBehaviour {
 		numbersEntered = 0;
 		realInput = string.Empty;
 		codeTxtField.text = string.Empty;
+		EnableButtons();
+		BackgroundController.instance.EnableTouch();
 	}
 
 	public void ActivateNextStepDoneSteamPunk() {

@@ -83,6 +83,17 @@ public class KeypadTests : LevelPuzzleTest
     }
 
     [Fact]
+    public void KeypadControllerReverseClearedByTheHintDuringAWrongCodesWaitTakesTheCode()
+    {
+        KeypadControllerReverse pad = Pad<KeypadControllerReverse>(" 1 3 5 9", p => p.ToFront, p => p.AddTextSteamPunk, " {0}", 4);
+        Build(() => OnClick(Touchable("HintClear", Root.transform, new Vector3(2.5f, -2.5f, 8f)), pad.HintDelete));
+        Clicks("1", "3", "5", "8", "HintClear");
+        Wait(2f);
+        Clicks("1", "3", "5", "9");
+        AssertLevelFinishes();
+    }
+
+    [Fact]
     public void KeypadMorePassTakesAnyOfItsCodes()
     {
         Pad<KeypadMorePass>("1111,4682", p => p.ToFront, p => p.addTxt, "{0}", 0);
