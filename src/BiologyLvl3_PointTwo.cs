@@ -21,9 +21,8 @@ public class BiologyLvl3_PointTwo : MonoBehaviour
                     BilogyLvl3_ballMove1.selected.currentPoint = pointID;
                     BilogyLvl3_ballMove1.selected.MoveToNextPoint(transform.position);
                     Debug.Log(">>>>>>>>>>>>>><<<<<<<<<<<" + BilogyLvl3_ballMove1.selected);
-                    // Shares this point's array with the ball instead of copying it, so later
-                    // edits to one change the other.
-                    BilogyLvl3_ballMove1.selected.possibleMoves = previousAndNextPointsID;
+                    // A copy, so later edits of the ball's moves leave this point's array as it is.
+                    BilogyLvl3_ballMove1.selected.possibleMoves = (int[])previousAndNextPointsID.Clone();
                     taken = true;
                     return;
                 }

@@ -120,4 +120,24 @@ public class SlidingBallsTests : MainSceneTest
         Assert.Equal(6, balls[0].GetComponent<BilogyLvl3_ballMove1>().currentPoint);
         Assert.False(Level.doorOpened);
     }
+
+    [Fact]
+    public void RestartAfterAMoveOntoAPointTwoLeavesThatPointsNeighboursAsTheyWere()
+    {
+        BuildRing();
+        BiologyLvl3_PointTwo two = null;
+        Build(() =>
+        {
+            GameObject p = Clickable("PointTwo", new Vector3(2.5f, -3f, 8f), balls[0].transform.parent);
+            two = p.AddComponent<BiologyLvl3_PointTwo>();
+            two.pointID = 1;
+            two.previousAndNextPointsID = new[] { 6, 4 };
+            UnityEventTools.AddPersistentListener(p.AddComponent<ObjectClickEvents>().onClick, two.Click);
+        });
+        Click(balls[0]);
+        Click(two.gameObject);
+        Assert.True(two.taken);
+        Click(restart);
+        Assert.Equal(new[] { 6, 4 }, two.previousAndNextPointsID);
+    }
 }
