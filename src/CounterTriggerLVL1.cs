@@ -31,9 +31,8 @@ public class CounterTriggerLVL1 : MonoBehaviour
     public void TriggerCounter(int i)
     {
 
-        // Only the expected next index advances. With ordered off, every trigger sets the counter
-        // back to zero.
-        if (ordered && counter == i)
+        // With ordered off every trigger advances; with it on only the expected next index does.
+        if (!ordered || counter == i)
         {
 
             onCounterIncrise.Invoke();
@@ -50,19 +49,7 @@ public class CounterTriggerLVL1 : MonoBehaviour
         }
         else
         {
-            if (!ordered)
-            {
-                counter = 0;
-                Debug.Log(counter);
-
-
-            }
-            else if(counter != i)
-            {
-                ResetCounter();
-            }
-            
-
+            ResetCounter();
         }
     }
     public void ResetCounter()

@@ -106,6 +106,23 @@ public class PressInOrderTests : MainSceneTest
     }
 
     [Fact]
+    public void AnUnorderedCounterTriggerLVL1CountsEveryTriggerToItsEnd()
+    {
+        Build(() =>
+        {
+            CounterTriggerLVL1 ct = Make<CounterTriggerLVL1>("CounterLvl1", Level.instance.transform);
+            ct.maxCounter = 2;
+            UnityEventTools.AddPersistentListener(ct.onCounterEnd, Level.instance.FinishLevel);
+            for (int id = 0; id < 2; id++)
+                UnityEventTools.AddIntPersistentListener(Events(Piece("Note" + id, id * 1.5f - 1f, 0f), null, null, null).onClick, ct.TriggerCounter, id);
+        });
+        Tap("Note1");
+        Tap("Note0");
+        Assert.True(Level.doorOpened);
+        NoExceptions();
+    }
+
+    [Fact]
     public void CounterElementsPressedInOrderFinishTheLevel()
     {
         Counter(false, Make("Wrong"), true);
