@@ -92,12 +92,13 @@ public class OnTriggerDestination : MonoBehaviour
 
     void OnTriggerStay(Collider other) {
         // With done false, every other collider staying in the zone fires the exit events each
-        // physics step.
+        // physics step; a named object staying fires its enter once and sets done.
         if(useOnTriggerStay && !done){
            if(other.gameObject.name.Equals(otherName1)){
                
                 otherObj = other.gameObject;
                 onOtherEnter1.Invoke();
+                done = true;
            }
            else{
                onOtherExit1.Invoke();
@@ -108,6 +109,7 @@ public class OnTriggerDestination : MonoBehaviour
                
                 otherObj = other.gameObject;
                 onOtherEnter2.Invoke();
+                done = true;
            }
            else{
                onOtherExit2.Invoke();

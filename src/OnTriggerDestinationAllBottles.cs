@@ -147,7 +147,7 @@ public class OnTriggerDestinationAllBottles : MonoBehaviour
 
     /// <summary>
     /// Each stay block fires the exit event of its colour for any collider that is not that colour,
-    /// every physics step while done is false.
+    /// every physics step while done is false; a bottle staying fires its enter once and sets done.
     /// </summary>
     void OnTriggerStay(Collider other) {
         if(useOnTriggerStay && !done){
@@ -155,6 +155,7 @@ public class OnTriggerDestinationAllBottles : MonoBehaviour
                
                 otherObj = other.gameObject;
                 onPlavaEnter.Invoke();
+                done = true;
            }
            else{
                onPlavaExit.Invoke();
@@ -165,6 +166,7 @@ public class OnTriggerDestinationAllBottles : MonoBehaviour
                
                 otherObj = other.gameObject;
                 onZutaEnter.Invoke();
+                done = true;
            }
            else{
                onZutaExit.Invoke();
@@ -175,6 +177,7 @@ public class OnTriggerDestinationAllBottles : MonoBehaviour
                
                 otherObj = other.gameObject;
                 onCrvenaEnter.Invoke();
+                done = true;
            }
            else{
                onCrvenaExit.Invoke();

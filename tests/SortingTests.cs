@@ -260,6 +260,29 @@ public class SortingTests : MainSceneTest
     }
 
     [Fact]
+    public void AnObjectLeftInADestinationWithStayOnFiresItsEnterOnce()
+    {
+        int entered = 0, poured = 0;
+        Build(() =>
+        {
+            OnTriggerDestination zone = Trigger("Zone", 2f, 0f).AddComponent<OnTriggerDestination>();
+            zone.otherName1 = "Key";
+            zone.onRelese = zone.useOnTriggerStay = true;
+            zone.onOtherEnter1.AddListener(() => entered++);
+            OnTriggerDestinationAllBottles mix = Trigger("Mix", -2f, 0f).AddComponent<OnTriggerDestinationAllBottles>();
+            mix.plava = "Blue";
+            mix.onRelese = mix.useOnTriggerStay = true;
+            mix.onPlavaEnter.AddListener(() => poured++);
+            Piece("Key", 2f, 0f).AddComponent<Rigidbody>().isKinematic = true;
+            Piece("Blue", -2f, 0f).AddComponent<Rigidbody>().isKinematic = true;
+        });
+        Frames(10);
+        Assert.Equal(1, entered);
+        Assert.Equal(1, poured);
+        NoExceptions();
+    }
+
+    [Fact]
     public void ZnakoviSignsPlacedInTheCheckedOrderFinishTheLevel()
     {
         GameObject[] all = Signs();
