@@ -154,8 +154,6 @@ public class PointerMove : MonoBehaviour
                 if (col.a >= 1)
                 {
                     FadeIn = false;
-                    // With no child, the pointer is hidden once its fade-in finishes.
-                    gameObject.SetActive(false);
                 }
             }
         }

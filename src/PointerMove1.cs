@@ -167,9 +167,6 @@ public class PointerMove1 : MonoBehaviour
                 if (tmpColor.a >= 1f)
                 {
                     FadeIn = false;
-                    // With no child, finishing the fade-in deactivates the object, so that kind of
-                    // pointer only ever fades in once.
-                    gameObject.SetActive(false);
                 }
             }
         }

@@ -38,6 +38,30 @@ public class HintsTests : MainSceneTest
     }
 
     [Fact]
+    public void AHintPointerWithNoChildStaysShownAfterItsFadeIn()
+    {
+        GameObject[] pointers = new GameObject[2];
+        Build(() =>
+        {
+            Transform from = Make("From").transform, to = Make("To").transform;
+            to.position = new Vector3(1f, 0f, 0f);
+            pointers[0] = Make("Pointer0");
+            pointers[0].AddComponent<SpriteRenderer>();
+            PointerMove move = pointers[0].AddComponent<PointerMove>();
+            move.StartPosition = from;
+            move.Destination = to;
+            pointers[1] = Make("Pointer1");
+            pointers[1].AddComponent<SpriteRenderer>();
+            PointerMove1 move1 = pointers[1].AddComponent<PointerMove1>();
+            move1.StartPosition = from;
+            move1.Destination = to;
+        });
+        Wait(2f);
+        Assert.All(pointers, p => Assert.True(p.activeSelf));
+        NoExceptions();
+    }
+
+    [Fact]
     public void TooFewCoinsForAHintOpenTheShopAndTakeNothing()
     {
         PlayerPrefsX.SetLong("coins", 100);
