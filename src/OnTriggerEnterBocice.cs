@@ -48,8 +48,7 @@ public class OnTriggerEnterBocice : MonoBehaviour
             otherObj = other.gameObject;
             if (otherObj.GetComponent<AssetItemMouseController>() != null)
             {
-                // This flags the dragged item as being over a destination; nothing in this class
-                // ever clears it.
+                // This flags the dragged item as being over a destination; OnTriggerExit clears it.
                 otherObj.GetComponent<AssetItemMouseController>().enterInDestination = true;
             }
             // With onRelese set nothing fires, since this class has no release handling.
@@ -195,6 +194,18 @@ public class OnTriggerEnterBocice : MonoBehaviour
                 done = true;
             }
 
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject == otherObj)
+        {
+            otherObj = null;
+            if (other.GetComponent<AssetItemMouseController>() != null)
+            {
+                other.GetComponent<AssetItemMouseController>().enterInDestination = false;
+            }
         }
     }
 }

@@ -220,6 +220,23 @@ public class InventoryBarTests : InventoryTest
     }
 
     [Fact]
+    public void AnItemDraggedOverABottleDestinationAndAwayIsNotDroppedThere()
+    {
+        BuildLockAndPanel();
+        GameObject shelf = null;
+        Build(() => (shelf = Clickable("Shelf", new Vector3(1.5f, -1f, 8f), root)).AddComponent<OnTriggerEnterBocice>().zelena1 = key.item.name);
+        Pick(keyFound);
+        Vector2 from = Host.ScreenPointOf(key.gameObject), over = Host.ScreenPointOf(shelf), away = Camera.main.WorldToScreenPoint(new Vector3(-2f, -2f, 8f));
+        Host.Pointer(from);
+        Host.PointerDown();
+        for (int i = 1; i <= 60; i++) { Host.Pointer(i <= 30 ? Vector2.Lerp(from, over, i / 30f) : Vector2.Lerp(over, away, i / 30f - 1f)); Frames(1); }
+        Host.PointerUp();
+        Frames(2);
+        Assert.Equal(0, AssetItemMouseController.counter);
+        NoExceptions();
+    }
+
+    [Fact]
     public void TwoItemsMergeIntoOneByTapOrByDraggingOneOntoTheOther()
     {
         AssetBarItem battery = null, torch = null, rope = null, hook = null, lit = null, grapple = null;
