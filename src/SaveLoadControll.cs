@@ -225,6 +225,11 @@ public class SaveLoadControll : MonoBehaviour
 
         data.brojFloatova = data.kljuceviFloat.Count;
 
+        // The header that the load/save screen shows for the slot.
+        data.vremeFajla = VratiFormatiranoVreme();
+        data.lvl_igraca = PlayerPrefs.GetInt("progress") + 1;
+        data.brojKoina = (int)PlayerPrefsX.GetLong("coins");
+
         bf.Serialize(file, data);
 
         file.Close();

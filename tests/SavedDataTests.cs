@@ -145,6 +145,7 @@ public class SlotSaveTests : MainSceneTest
         Tap("SaveSlot1");
         Assert.True(File.Exists(Path.Combine(DataPath, "playerInfo1.dat")));
         Assert.Equal(1, PlayerPrefs.GetInt("brojSacuvanihProgresa"));
+        string coins = PlayerPrefsX.GetLong("coins").ToString();
         Tap("CloseSaveLoad");
         Tap("ResetButton");
         Wait(4f);
@@ -154,6 +155,10 @@ public class SlotSaveTests : MainSceneTest
         // The screen of the reloaded scene still reaches the kept SaveLoadControll.
         Tap("SettingsButton");
         Tap("SaveLoadButton");
+        // The slot's header, as the screen reads it from the file
+        Assert.Equal("2", PlayerPrefs.GetString("TrenutniLevelZaLoadSave1"));
+        Assert.Equal(coins, PlayerPrefs.GetString("brojKoinaZaLoadSave1"));
+        Assert.Contains(System.DateTime.Now.Year + " @ ", PlayerPrefs.GetString("VremeCuvanja1"));
         Tap("LoadSlot1");
         Wait(4f);
         Assert.Equal(1, PlayerPrefs.GetInt("progress"));
